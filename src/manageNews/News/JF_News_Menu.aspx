@@ -1,0 +1,17 @@
+<%@ Page language="c#" Codebehind="JF_News_Menu.aspx.cs" AutoEventWireup="false" Inherits="PrideRix.Net.manageNews.News.JF_News_Menu" %>
+<html>
+<head><title>栏目</title><meta http-equiv="Content-Type" content="text/html; charset=utf-8">
+<script type="text/javascript" src="../images/Tree/dtree.js"></script></head>
+<body>
+<form id="Form1" method="post" runat="server">
+<a href="JF_Main.aspx" target="main">管理首页</a><br>
+<script type="text/javascript">
+folderTree = new dTree('folderTree');
+folderTree.add(0, -1, '新闻栏目', '', '', 'main');
+folderTree.add(10, -1, '专题', '', '', 'main');
+<%=treetxt%>
+document.write(folderTree);
+</script>
+</form>
+</body>
+</html>
