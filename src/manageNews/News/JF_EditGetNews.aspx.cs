@@ -8,7 +8,7 @@ namespace PrideRix.Net.manageNews.News {
     public class JF_EditGetNews : System.Web.UI.Page {
         public string gid;
 
-        public string title;
+        public string g_name;
 
         public string g_url;
 
@@ -171,7 +171,7 @@ namespace PrideRix.Net.manageNews.News {
                     g_add.Attributes["onclick"] = "javascript:return chkGetNews();";
                 }
             } else {
-                title = Title.Text.Trim();
+                g_name = Title.Text.Trim();
                 g_url = n_Url.Text.Trim();
                 g_title = n_Title.Text.Trim();
                 g_content = n_Content.Text;
@@ -181,8 +181,8 @@ namespace PrideRix.Net.manageNews.News {
                 g_listurl = ListUrl.Text;
                 g_getcount = GetCount.Text;
                 g_category = category.SelectedValue;
-                g_s_ad = Request.Form["s_ad"];
-                g_o_ad = Request.Form["o_ad"];
+                g_s_ad = Request.Form["s_ad"].Replace("\r", "");
+                g_o_ad = Request.Form["o_ad"].Replace("\r", "");
                 g_nextpage = NextPage.Text;
                 g_newsnextpage = NewsNextPage.Text;
                 g_folderid = FolderID.SelectedValue;
@@ -218,7 +218,7 @@ namespace PrideRix.Net.manageNews.News {
                 try {
                     conn.open();
                     System.Data.OleDb.OleDbCommand cmd = new System.Data.OleDb.OleDbCommand("insert into JF_GetNews(Title,g_Title,g_Content,g_author,g_source,g_url,listurl,remark,g_audit,g_picdrain,GetCount,CategoryID,isover,s_ad,o_ad,NextPage,NewsNextPage,FolderID)values(@title,@g_Title,@g_Content,@g_author,@g_source,@g_url,@listurl,@remark,@g_audit,@g_picdrain,@GetCount,@CategoryID,@isover,@s_ad,@o_ad,@NextPage,@NewsNextPage,@FolderID)", conn.dbconn);
-                    cmd.Parameters.Add("@title", title);
+                    cmd.Parameters.Add("@title", g_name);
                     cmd.Parameters.Add("@g_title", g_title);
                     cmd.Parameters.Add("@g_content", g_content);
                     cmd.Parameters.Add("@g_author", g_author);
@@ -251,7 +251,7 @@ namespace PrideRix.Net.manageNews.News {
                 try {
                     conn.open();
                     System.Data.OleDb.OleDbCommand cmd = new System.Data.OleDb.OleDbCommand("update JF_GetNews set Title=@title,g_Title=@g_Title,g_Content=@g_Content,g_author=@g_author,g_source=@g_source,g_url=@g_url,listurl=@listurl,Remark=@remark,g_audit=@g_audit,g_picdrain=@g_picdrain,GetCount=@GetCount,CategoryID=@CategoryID,isover=@isover,s_ad=@s_ad,o_ad=@o_ad,NextPage=@NextPage,NewsNextPage=@NewsNextPage,FolderID=@FolderID where gid=@gid", conn.dbconn);
-                    cmd.Parameters.Add("@title", title);
+                    cmd.Parameters.Add("@title", g_name);
                     cmd.Parameters.Add("@g_title", g_title);
                     cmd.Parameters.Add("@g_content", g_content);
                     cmd.Parameters.Add("@g_author", g_author);
