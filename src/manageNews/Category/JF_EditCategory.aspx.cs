@@ -258,9 +258,9 @@ namespace PrideRix.Net.manageNews.Category
                 if (g_ParentID == "0")
                 {
                     strSql2 = "insert into JF_Category(CategoryName,CategoryRoot,CategoryParent,Orders,CompriseCategoryCount,SubCategoryCount,CategoryPath,FileExt," +
-                     "CategorySet,CategoryIndexTemplet,CategorySubPageTemplet,NewsTemplet,CategoryDir,CategoryDomain,PageSize,CategoryNavigation,NewsNavigation)" +
+                     "CategorySet,CategoryIndexTemplet,CategorySubPageTemplet,NewsTemplet,CategoryDir,CategoryDomain,PageSize,CategoryNavigation,NewsNavigation,AutoUpdate)" +
                      "values(@CategoryName,@CategoryRoot,@CategoryParent,0,0,0,@CategoryPath,@FileExt,@CategorySet,@CategoryIndexTemplet,@CategorySubPageTemplet,"+
-                     "@NewsTemplet,@CategoryDir,@CategoryDomain,@PageSize,@CategoryNavigation,@NewsNavigation)";
+                     "@NewsTemplet,@CategoryDir,@CategoryDomain,@PageSize,@CategoryNavigation,@NewsNavigation,@AutoUpdate)";
                     OleDbCommand cmd2 = new OleDbCommand(strSql2, conn.dbconn);
                     cmd2.Parameters.Add( "@CategoryName",  g_CategoryName);
                     cmd2.Parameters.Add( "@CategoryRoot",  mcro);
@@ -276,6 +276,7 @@ namespace PrideRix.Net.manageNews.Category
                     cmd2.Parameters.Add("@PageSize", g_PageSize);
                     cmd2.Parameters.Add("@CategoryNavigation", g_CategoryNavigation);
                     cmd2.Parameters.Add("@NewsNavigation", g_NewsNavigation);
+                    cmd2.Parameters.Add("@AutoUpdate", g_AutoUpdate);
                     cmd2.ExecuteNonQuery();
                 }
                 else
