@@ -9,7 +9,7 @@
 <a href="JF_TodayNotAuditNews.aspx" target="main">今日未审核新闻</a><br>
 <a href="JF_Recycle.aspx" target="main">回收站</a><br>
 <a href="JF_Index.aspx" target="main">首页模板</a><br>
-<a href="JF_UpdatePage.aspx?Action=Index" target="main">更新首页</a><br>
+<a href="JF_UpdatePage.aspx?Action=Index&CategoryID=0" target="main">更新首页</a><br>
 <a href="JF_Review.aspx" target="main">评论管理</a><br>
 <a href="JF_SCategory.aspx" target="main">专题分类</a><br>
 <a href="JF_GetNews.aspx" target="main">新闻采集</a><br>

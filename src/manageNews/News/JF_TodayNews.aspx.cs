@@ -103,6 +103,7 @@ namespace PrideRix.Net.manageNews.News
 			   conn.open();	
 			   string sql="select Title,InputDate,CategoryID,NewsID,Auditing,DatePath,FileName,TitleColor,TitleNews,ObjUrl,PicPath,PicDepict,Recommend,(select count(newsid) from JF_Review b where a.NewsID=b.NewsID) as ReviewCount,InputUser from JF_News a where isDel=false and a.InputDate>="+DateBegin+" and a.InputDate<="+DateEnd+" "+ssql+" order by NewsID desc";
 			
+			   pager.RecordCount=(int)new OleDbCommand("select count(NewsID) from JF_News a where isDel=false and a.InputDate>="+DateBegin+" and a.InputDate<="+DateEnd+" "+ssql,conn.dbconn).ExecuteScalar();
 			   OleDbCommand mycomm=new OleDbCommand(sql,conn.dbconn);
 			   OleDbDataAdapter myda=new OleDbDataAdapter(mycomm);
 			   DataSet ds=new DataSet();
