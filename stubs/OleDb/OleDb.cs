@@ -200,7 +200,12 @@ namespace System.Data.OleDb
 			{
 				if (dt.Columns.Count == 0)
 					for (int i = 0; i < r.FieldCount; i++)
-						dt.Columns.Add(r.GetName(i), typeof(object));
+					{
+						// as the DataAdapter does, a repeated column name gets a number: Author, Author1, ...
+						string name = r.GetName(i), unique = name;
+						for (int k = 1; dt.Columns.Contains(unique); k++) unique = name + k;
+						dt.Columns.Add(unique, typeof(object));
+					}
 				for (int row = 0; n < max && r.Read(); row++)
 				{
 					if (row < start) continue;
