@@ -30,7 +30,9 @@ namespace System.Data.OleDb
 		public OleDbConnection(string connectionString)
 		{
 			Match m = Regex.Match(connectionString, @"data source=([^;]+)", RegexOptions.IgnoreCase);
-			inner = new SqliteConnection("Data Source=" + m.Groups[1].Value.Trim() + ";Version=3");
+			// As in Jet, a reader left open (a page that ends the response before closing it) does not
+			// lock out other writers: WAL journal mode (Mono.Data.Sqlite sets the mode at every Open).
+			inner = new SqliteConnection("Data Source=" + m.Groups[1].Value.Trim() + ";Version=3;Journal Mode=WAL");
 		}
 
 		public void Open() { inner.Open(); }

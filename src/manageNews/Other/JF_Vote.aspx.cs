@@ -46,7 +46,7 @@ namespace PrideRix.Net.manageNews.Other
 				remotecode.Items.Add(new ListItem("最新投票","<script src='"+VotePath+"'></script>"));
 				for (int i = 0; i < myDataSet.Tables[0].Rows.Count; i++)
 				{
-					remotecode.Items.Add(new ListItem(myDataSet.Tables[0].Rows[i]["Title"].ToString(),"<script src='"+VotePath+"?id="+myDataSet.Tables[0].Rows[i]["VoteClassID"].ToString()+"'></script>"));
+					remotecode.Items.Add(new ListItem(myDataSet.Tables[0].Rows[i]["Title"].ToString(),"<script src='"+VotePath+"?VoteClassID="+myDataSet.Tables[0].Rows[i]["VoteClassID"].ToString()+"'></script>"));
 				}
 				if (action == "del")
 				{
