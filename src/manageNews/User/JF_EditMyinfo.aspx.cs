@@ -35,7 +35,7 @@ namespace PrideRix.Net.manageNews.User
 				}
 				else
 				{
-					Response.Write("<script>alert(\"抱歉！未找到该用户! ^_^ \");window.location.href='JF_User';</script>");
+					Response.Write("<script>alert(\"抱歉！未找到该用户! ^_^ \");window.location.href='JF_User.aspx';</script>");
 				}
 				oRsDataUser.Close();
 				conn.close();
@@ -68,6 +68,10 @@ namespace PrideRix.Net.manageNews.User
 			string gNickName=NickName.Text;
 			string gUserPwd=UserPwd.Text;
 			conn.open();
+			OleDbCommand oRsNick = new OleDbCommand("update JF_User set NickName=@NickName where UserName=@UserName",conn.dbconn);
+			oRsNick.Parameters.Add("@NickName",gNickName);
+			oRsNick.Parameters.Add("@UserName",inc.GetUserCookies("UserName", Request.RawUrl));
+			oRsNick.ExecuteNonQuery();
 			if (gUserPwd!="")
 			{
 				string sql = "update JF_User set UserPwd=@UserPwd where UserName=@UserName";
