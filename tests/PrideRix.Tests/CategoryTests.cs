@@ -113,6 +113,20 @@ public class CategoryTests(SiteFixture site)
 	}
 
 	[Fact]
+	public void PagerShowsTheLastPage()
+	{
+		string p = Unique("pg");
+		site.Db($"with recursive n(i) as (select 0 union all select i+1 from n where i<20) insert into JF_Category(CategoryName,CategoryRoot,Orders) select '{p}'||i,-1,i from n");
+		int pages = (int.Parse(site.Db("select count(*) from JF_Category")) + 19) / 20;
+		var b = Browser.Admin(site);
+		b.Get(List);
+		Assert.DoesNotContain(p + "20", b.Html);
+		b.Post(new() { ["__EVENTTARGET"] = "pager", ["__EVENTARGUMENT"] = pages.ToString() });
+		Assert.Contains($"当前页：<font color=\"red\"><b>{pages}</b>", b.Html);
+		Assert.Contains(p + "20", b.Html);
+	}
+
+	[Fact]
 	public void UserWithoutRightsIsRefused()
 	{
 		string user = Unique("catuser");
