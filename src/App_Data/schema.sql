@@ -79,7 +79,7 @@ CREATE TABLE JF_Setup (                     -- exactly one row; no key column is
   PhotoNews           VARCHAR(255) DEFAULT '',
   FiltrationWord      TEXT DEFAULT '',
   RemoteImageSavePath INT NOT NULL DEFAULT 0,              -- JF_FileManage.Fid, 0 = do not save
-  PageWordCount       VARCHAR(20) DEFAULT '',              -- read-only in code, never written
+  PageWordCount       VARCHAR(20) DEFAULT '',              -- news page word count
   ReviewTemplet       TEXT DEFAULT '',
   NewsReviewTemplet   TEXT DEFAULT '',
   WordWatermark       VARCHAR(255) DEFAULT '',

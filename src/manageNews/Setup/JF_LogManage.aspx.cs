@@ -51,6 +51,9 @@ namespace PrideRix.Net.manageNews.Setup
 		private void BindData()
 		{
 			conn.open();
+			OleDbCommand cmdCount=new OleDbCommand("Select Count(*) From JF_log "+ssql,conn.dbconn);
+			cmdCount.Parameters.Add("@UserName",UserName);
+			pager.RecordCount=(int)cmdCount.ExecuteScalar();
 			OleDbCommand cmd=new OleDbCommand("Select * From JF_log "+ssql+" order by lid desc",conn.dbconn);
 			if(ssql!="")
 				cmd.Parameters.Add("@UserName",UserName);

@@ -161,7 +161,7 @@ namespace PrideRix.Net.manageNews.Setup
 			if (setupCount==0)//判断数据库中是否存在JF_Setup的值
 			{
 				#region	数据库中不存在JF_Setup的值，进行添加操作
-				String sqladd = "insert into JF_Setup(YourDomain,RegisterNO,FileSize,FileType,PhotoNews,FiltrationWord,RemoteImageSavePath,ReviewTemplet,WordWatermark,WatermarkType,NewsReviewTemplet,CharSet,SearchTime)values(@YourDomain,@RegisterNO,@FileSize,@FileType,@PhotoNews,@FiltrationWord,@RemoteImageSavePath,@ReviewTemplet,@WordWatermark,@WatermarkType,@NewsReviewTemplet,@CharSet,@SearchTime)";
+				String sqladd = "insert into JF_Setup(YourDomain,RegisterNO,FileSize,FileType,PhotoNews,FiltrationWord,RemoteImageSavePath,ReviewTemplet,WordWatermark,WatermarkType,NewsReviewTemplet,CharSet,SearchTime,PageWordCount)values(@YourDomain,@RegisterNO,@FileSize,@FileType,@PhotoNews,@FiltrationWord,@RemoteImageSavePath,@ReviewTemplet,@WordWatermark,@WatermarkType,@NewsReviewTemplet,@CharSet,@SearchTime,@PageWordCount)";
 				OleDbCommand cmdadd =new OleDbCommand(sqladd,conn.dbconn);
 				cmdadd.Parameters.Add("@YourDomain",YourDomain);
 				cmdadd.Parameters.Add("@RegisterNO",RegisterNO);
@@ -176,6 +176,7 @@ namespace PrideRix.Net.manageNews.Setup
 				cmdadd.Parameters.Add("@NewsReviewTemplet",NewsReviewTemplet);
 				cmdadd.Parameters.Add("@g_CharSet",chars);
 				cmdadd.Parameters.Add("@SearchTime",SearchTime);
+				cmdadd.Parameters.Add("@PageWordCount",PageWordCount);
 				cmdadd.ExecuteNonQuery();
 				#endregion
 			}
@@ -184,7 +185,7 @@ namespace PrideRix.Net.manageNews.Setup
 				#region 数据库中存在JF_Setup的值，进行修改操作
 				try
 				{
-					String sqlupdate="update JF_Setup set YourDomain=@YourDomain,RegisterNO=@RegisterNO,FileSize=@FileSize,FileType=@FileType,PhotoNews=@PhotoNews,FiltrationWord=@FiltrationWord,RemoteImageSavePath=@RemoteImageSavePath,ReviewTemplet=@ReviewTemplet,WordWatermark=@WordWatermark,WatermarkType=@WatermarkType,NewsReviewTemplet=@NewsReviewTemplet,CharSet=@CharSet,SearchTime=@SearchTime";
+					String sqlupdate="update JF_Setup set YourDomain=@YourDomain,RegisterNO=@RegisterNO,FileSize=@FileSize,FileType=@FileType,PhotoNews=@PhotoNews,FiltrationWord=@FiltrationWord,RemoteImageSavePath=@RemoteImageSavePath,ReviewTemplet=@ReviewTemplet,WordWatermark=@WordWatermark,WatermarkType=@WatermarkType,NewsReviewTemplet=@NewsReviewTemplet,CharSet=@CharSet,SearchTime=@SearchTime,PageWordCount=@PageWordCount";
 					OleDbCommand cmdupdate =new OleDbCommand(sqlupdate,conn.dbconn);
 					cmdupdate.Parameters.Add("@YourDomain",YourDomain);
 					cmdupdate.Parameters.Add("@RegisterNO",RegisterNO);
@@ -199,6 +200,7 @@ namespace PrideRix.Net.manageNews.Setup
 					cmdupdate.Parameters.Add("@NewsReviewTemplet",NewsReviewTemplet);
 					cmdupdate.Parameters.Add("@g_CharSet",chars);
 					cmdupdate.Parameters.Add("@SearchTime",SearchTime);
+					cmdupdate.Parameters.Add("@PageWordCount",PageWordCount);
 					cmdupdate.ExecuteNonQuery();
 				}
 				catch(Exception ex)

@@ -119,6 +119,12 @@ namespace PrideRix.Net.manageNews.Setup
 						string[] cid=taskcategory.Split(',');
 						for(int cidnum=0;cidnum<cid.Length;cidnum++)
 						{
+							conn.open();
+							OleDbCommand sqlpid = new OleDbCommand("select CategoryParent from JF_Category where CategoryID=@CategoryID",conn.dbconn);
+							sqlpid.Parameters.Add("@CategoryID",cid[cidnum]);
+							if (sqlpid.ExecuteScalar().ToString()!="0")
+								cid[cidnum]=sqlpid.ExecuteScalar().ToString()+","+cid[cidnum];
+							conn.close();
 						
 							cd.GetCategoryPro(cid[cidnum],1);
 						}
@@ -129,6 +135,12 @@ namespace PrideRix.Net.manageNews.Setup
 						string[] cid=taskcategory.Split(',');
 						for(int cidnum=0;cidnum<cid.Length;cidnum++)
 						{
+							conn.open();
+							OleDbCommand sqlpid = new OleDbCommand("select CategoryParent from JF_Category where CategoryID=@CategoryID",conn.dbconn);
+							sqlpid.Parameters.Add("@CategoryID",cid[cidnum]);
+							if (sqlpid.ExecuteScalar().ToString()!="0")
+								cid[cidnum]=sqlpid.ExecuteScalar().ToString()+","+cid[cidnum];
+							conn.close();
 							cd.GetCategoryPro(cid[cidnum],2);
 						}
 					}

@@ -37,6 +37,8 @@ namespace PrideRix.Net.manageNews.Setup
 		private void BindData()
 		{
 			conn.open();
+			OleDbCommand countCommand =new OleDbCommand("select count(*) from JF_Task",conn.dbconn);
+			pager.RecordCount=(int)countCommand.ExecuteScalar();
 			OleDbCommand quyCommand =new OleDbCommand("select * from JF_Task order by Tid desc",conn.dbconn);
 			OleDbDataAdapter sda = new OleDbDataAdapter(quyCommand);
 			DataSet ds = new DataSet();

@@ -113,7 +113,7 @@ namespace PrideRix.Net.manageNews.Setup
 				if (otype=="watermark")
 				{
 					AttachmentDIR = System.IO.Path.GetDirectoryName(Request.PhysicalPath);
-					AttachmentDIR = AttachmentDIR.Substring(0,AttachmentDIR.LastIndexOf("\\")) + "\\images\\watermark\\";
+					AttachmentDIR = AttachmentDIR.Substring(0,AttachmentDIR.LastIndexOf(System.IO.Path.DirectorySeparatorChar)) + "\\images\\watermark\\";
 				}
                 
 				else
@@ -129,6 +129,7 @@ namespace PrideRix.Net.manageNews.Setup
 					}
 					rsFileObj.Close();
 				}
+				AttachmentDIR = AttachmentDIR.Replace('\\',System.IO.Path.DirectorySeparatorChar);
 				DirectoryInfo objFolder = new DirectoryInfo(AttachmentDIR);
 				if(objFolder.Exists==false)
 					objFolder.Create();
@@ -212,13 +213,13 @@ namespace PrideRix.Net.manageNews.Setup
 									else if (WatermarkType=="2")
 									{
                                         string ImgPath = System.IO.Path.GetDirectoryName(Request.PhysicalPath);
-                                        ImgPath = ImgPath.Substring(0, ImgPath.LastIndexOf("\\"))+"\\images\\watermark\\watermark.gif";
+                                        ImgPath = ImgPath.Substring(0, ImgPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar))+"\\images\\watermark\\watermark.gif";
 										try
 										{
 											System.Drawing.Image tImage= System.Drawing.Image.FromStream(s_upfile2.InputStream);
 											if (tImage.Width>50)
 											{
-												System.Drawing.Image wi=System.Drawing.Image.FromFile(ImgPath);
+												System.Drawing.Image wi=System.Drawing.Image.FromFile(ImgPath.Replace('\\',System.IO.Path.DirectorySeparatorChar));
 												System.Drawing.Graphics gp=System.Drawing.Graphics.FromImage(tImage);
 												gp.DrawImage(wi,new Rectangle(tImage.Width-wi.Width-5,tImage.Height-wi.Height-5,wi.Width,wi.Height),0,0,wi.Width,wi.Height,GraphicsUnit.Pixel);
                                                 gp.Dispose();
@@ -321,7 +322,7 @@ namespace PrideRix.Net.manageNews.Setup
 		private ImageFormat GetImageType(object strContentType)
 		{
 			//缩略图格式
-			if (strContentType.ToString().ToLower() == "image/pjpeg" )
+			if (strContentType.ToString().ToLower() == "image/pjpeg" || strContentType.ToString().ToLower() == "image/jpeg")
 			{
 				return ImageFormat.Jpeg;
 			}
@@ -341,7 +342,7 @@ namespace PrideRix.Net.manageNews.Setup
 			{
 				return ImageFormat.Icon;
 			}
-			else if (strContentType.ToString().ToLower() == "image/x-png")
+			else if (strContentType.ToString().ToLower() == "image/x-png" || strContentType.ToString().ToLower() == "image/png")
 			{
 				return ImageFormat.Png;
 			}
