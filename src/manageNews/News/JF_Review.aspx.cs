@@ -44,7 +44,7 @@ namespace PrideRix.Net.manageNews.News
             try
             {
                 conn.open();
-                string SQLStr="select DISTINCT a.NewsID,b.Title,b.DatePath,b.FileName,b.CategoryID,(select count(a.NewsID) from JF_Review c where c.NewsID=a.NewsID) as ReviewCount,(select top 1 d.InputDate from JF_Review d where d.NewsID=a.NewsID) as InputDate from JF_Review a inner JOIN JF_News b ON a.NewsID=b.NewsID";
+                string SQLStr="select DISTINCT a.NewsID,b.Title,b.DatePath,b.FileName,b.CategoryID,(select count(c.NewsID) from JF_Review c where c.NewsID=a.NewsID) as ReviewCount,(select top 1 d.InputDate from JF_Review d where d.NewsID=a.NewsID) as InputDate from JF_Review a inner JOIN JF_News b ON a.NewsID=b.NewsID";
                 OleDbCommand comm=new OleDbCommand(SQLStr,conn.dbconn);
 
                 OleDbDataAdapter adapter=new OleDbDataAdapter(comm);

@@ -168,6 +168,7 @@ namespace PrideRix.Net.manageNews.News
         private void BindData()
         {
             conn.open();
+            pager.RecordCount=(int)new OleDbCommand("select count(SpecialtyID) from JF_SCategory",conn.dbconn).ExecuteScalar();
             System.Data.OleDb.OleDbCommand objCmd=new System.Data.OleDb.OleDbCommand("select * from JF_SCategory order by SpecialtyID desc",conn.dbconn);    
             OleDbDataAdapter adapter=new OleDbDataAdapter(objCmd);
             DataSet myDataSet=new DataSet();

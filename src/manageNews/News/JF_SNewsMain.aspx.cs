@@ -50,6 +50,9 @@ namespace PrideRix.Net.manageNews.News
 		private void BindData()
 		{
 		   conn.open();
+		   OleDbCommand cntcomm=new OleDbCommand("select count(SpecialtyNewsID) from JF_SNews where SpecialtyID=@SpecialtyID",conn.dbconn);
+		   cntcomm.Parameters.Add("@SpecialtyID",SpecialtyID);
+		   pager.RecordCount=(int)cntcomm.ExecuteScalar();
 		   OleDbCommand mycomm=new OleDbCommand("select a.*,b.WebPath,b.FileExt from JF_SNews a inner join JF_SCategory b on a.SpecialtyID=b.SpecialtyID where a.SpecialtyID=@SpecialtyID order by SpecialtyNewsID desc",conn.dbconn);
 		   mycomm.Parameters.Add("@SpecialtyID",SpecialtyID);
 		   OleDbDataAdapter myda=new OleDbDataAdapter(mycomm);
@@ -89,6 +92,7 @@ namespace PrideRix.Net.manageNews.News
 		private void InitializeComponent()
 		{    
 		   this.s_exe.Click+= new System.EventHandler(this.s_exe_Click);
+		   this.pager.PageChanged += new PageChangedEventHandler(this.pager_PageChanged);
 		   this.Load += new System.EventHandler(this.Page_Load); 
 		}
 		#endregion

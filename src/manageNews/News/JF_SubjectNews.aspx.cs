@@ -38,6 +38,9 @@ namespace PrideRix.Net.manageNews.News
 		private void BindData()
 		{
 		   conn.open();
+		   OleDbCommand cntcomm=new OleDbCommand("select count(NewsID) from JF_News where SpecialtyNewsID like @SpecialtyNewsID",conn.dbconn);
+		   cntcomm.Parameters.Add("@SpecialtyNewsID","%,"+SpecialtyNewsID+"%");
+		   pager.RecordCount=(int)cntcomm.ExecuteScalar();
 		   OleDbCommand mycomm=new OleDbCommand("select Title,InputDate,CategoryID,NewsID,Auditing,DatePath,FileName,TitleColor,(select count(newsid) from JF_Review b where a.NewsID=b.NewsID) as ReviewCount from JF_News a where SpecialtyNewsID like @SpecialtyNewsID order by NewsID desc",conn.dbconn);
 		   mycomm.Parameters.Add("@SpecialtyNewsID","%,"+SpecialtyNewsID+"%");
 		   OleDbDataAdapter myda=new OleDbDataAdapter(mycomm);
@@ -77,6 +80,7 @@ namespace PrideRix.Net.manageNews.News
 		private void InitializeComponent()
 		{    
 		   this.n_exe.Click+= new System.EventHandler(this.n_exe_Click);
+		   this.pager.PageChanged += new PageChangedEventHandler(this.pager_PageChanged);
 		   this.Load += new System.EventHandler(this.Page_Load);
 		}
 		#endregion

@@ -1,0 +1,1 @@
+<%@ Page language="c#" Codebehind="Click.aspx.cs" AutoEventWireup="false" Inherits="PrideRix.Net.Click" %>

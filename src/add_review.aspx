@@ -1,0 +1,1 @@
+<%@ Page language="c#" Codebehind="add_review.aspx.cs" AutoEventWireup="false" Inherits="PrideRix.Net.add_review" %>

@@ -1,0 +1,1 @@
+<%@ Page language="c#" Codebehind="readnews.aspx.cs" AutoEventWireup="false" Inherits="PrideRix.Net.readnews" %>
