@@ -40,7 +40,7 @@ public sealed class SiteFixture : IDisposable
 		foreach (string dir in Directory.GetDirectories(from, "*", SearchOption.AllDirectories))
 			if (!dir.Contains("/obj")) Directory.CreateDirectory(dir.Replace(from, to));
 		foreach (string file in Directory.GetFiles(from, "*", SearchOption.AllDirectories))
-			if (!file.Contains("/obj/") && !file.EndsWith(".db")) System.IO.File.Copy(file, file.Replace(from, to));
+			if (!file.Contains("/obj/") && !Regex.IsMatch(file, @"\.db(-wal|-shm|-journal)?$")) System.IO.File.Copy(file, file.Replace(from, to));
 	}
 
 	static int FreePort()
@@ -55,7 +55,7 @@ public sealed class SiteFixture : IDisposable
 	// Runs SQL on the site's database with the sqlite3 shell; rows by line, columns by '|'.
 	public string Db(string sql)
 	{
-		var p = Process.Start(new ProcessStartInfo("sqlite3", new[] { Path.Combine(Dir, "App_Data", "PrideRix.db"), sql }) { RedirectStandardOutput = true });
+		var p = Process.Start(new ProcessStartInfo("sqlite3", new[] { "-cmd", ".timeout 20000", Path.Combine(Dir, "App_Data", "PrideRix.db"), sql }) { RedirectStandardOutput = true });
 		string output = p.StandardOutput.ReadToEnd();
 		p.WaitForExit();
 		return output.Trim();

@@ -70,6 +70,7 @@ namespace PrideRix.Net
 						cmdAudit.Parameters.Add("@NewsID",exe_ids[i]);
 						cmdAudit.ExecuteNonQuery();
 						AddReview(exe_ids[i]);
+						conn.open();
 					}
 					Rewrite(Exes);
 					break;
@@ -1274,7 +1275,7 @@ namespace PrideRix.Net
 		{
 			if(Templet.Length==0) return Templet;
 			//初始化jf系统新闻调用标签特征
-			Regex RegTag=new Regex(@"(\[|<)JF:loop\s(?<tag>.*?)(\]|(>[^>,\]]))(?<text>[\s\S]*?)(\[|<)/JF:loop(>|\])",RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.Compiled);//初始化相关信息
+			Regex RegTag=new Regex(@"(\[|<)JF:loop\s(?<tag>.*?)(\]|(>(?=[^>,\]])))(?<text>[\s\S]*?)(\[|<)/JF:loop(>|\])",RegexOptions.IgnoreCase | RegexOptions.Multiline | RegexOptions.Compiled);//初始化相关信息
 			Match MatchTag;
 			string newsTemp=null;
 			string NewsPath="";

@@ -331,7 +331,7 @@ namespace PrideRix.Net.manageNews.News
                     }
 
                     cd.GetCategoryPro(this.CategoryID, 1);
-                    Response.Write("<script>alert('新闻推荐成功! 点击确定返回');window.location.href='JF_News_Main.aspx?CategoryID=" + this.CategoryID + "&CategoryName=" + this.CategoryName + "';</script>");
+                    Response.Write("<script>alert('新闻取消推荐成功! 点击确定返回');window.location.href='JF_News_Main.aspx?CategoryID=" + this.CategoryID + "&CategoryName=" + this.CategoryName + "';</script>");
                     break;
 
                 case "move":
