@@ -53,7 +53,7 @@ public class CollectTests(SiteFixture site)
 		foreach (Match m in Regex.Matches(html, @"<select[^>]*name=""([^""]+)""[\s\S]*?</select>"))
 		{
 			Match o = Regex.Match(m.Value, @"<option selected=""selected"" value=""([^""]*)""");
-			f[m.Groups[1].Value] = o.Success ? o.Groups[1].Value : Regex.Match(m.Value, @"value=""([^""]*)""").Groups[1].Value;
+			if (o.Success || !m.Value.Contains("multiple")) f[m.Groups[1].Value] = o.Success ? o.Groups[1].Value : Regex.Match(m.Value, @"value=""([^""]*)""").Groups[1].Value;
 		}
 		return f;
 	}
@@ -185,5 +185,19 @@ public class CollectTests(SiteFixture site)
 		string[] c = site.Db($"select Title,Content,Author,Source,KeyWord,Auditing,DatePath,FileName from JF_News where CategoryID='{cid}'").Split('|');
 		Assert.Equal(new[] { "单篇" + k, "正文[一]中间[二]结束", "张三" + k, "新华社" + k, "采集", "1" }, c[..6]);
 		Assert.Contains("正文[一]中间[二]结束", File.ReadAllText(site.PathOf($"c{k}/{c[6]}/{c[7]}.html"), Gb));
+	}
+
+	[Fact]
+	public void NewsEditorCollectModeFillsTheFormFromTheArticle()
+	{
+		string cid = Category();
+		Article("a1.html", "编辑器采集" + k, "正文<b>广告二</b>结束");
+		var b = Browser.Admin(site);
+		b.Get($"/manageNews/News/JF_EditNews.aspx?gid={Rule(Url("list1.html"), cid)}&NewsUrl={Uri.EscapeDataString(Url("a1.html"))}&CategoryID={cid}");
+		var f = Form(b.Html);
+		Assert.Equal(new[] { "编辑器采集" + k, "张三" + k, "新华社" + k, "正文[二]结束", cid }, new[] { f["title"], f["author"], f["source"], f["Content"], f["rCategory"] });
+		b.Post(f, "n_add");
+		Assert.Equal("录入成功，点击确定关闭窗口", b.Alert);
+		Assert.Equal($"编辑器采集{k}|正文[二]结束|张三{k}|新华社{k}", site.Db($"select Title,Content,Author,Source from JF_News where CategoryID='{cid}'"));
 	}
 }
