@@ -102,8 +102,11 @@ public class NewsTests(SiteFixture site)
 	{
 		string cat = Category(tag);
 		for (int i = 0; i < 25; i++) News(cat, $"{tag}s{i:00}");
-		News(cat, tag + "other");
+		News(cat, tag + "other", audited: true);
 		var b = Browser.Admin(site);
+		b.Get($"{Main}?CategoryID={cat}&CategoryName={tag}&otype=unauditing");
+		Assert.Contains("总数：<font color=\"blue\"><b>25</b></font>", b.Html);
+		Assert.DoesNotContain($">{tag}other</font></a>", b.Html);
 		b.Get($"{Main}?CategoryID={cat}&CategoryName={tag}");
 		Assert.Contains($">{tag}other</font></a>", b.Html);
 		Assert.Contains("总数：<font color=\"blue\"><b>26</b></font>", b.Html);
@@ -121,11 +124,12 @@ public class NewsTests(SiteFixture site)
 	[Fact]
 	public void AuditAndDeauditOfTwoItemsWriteAndRemoveTheirFiles()
 	{
-		site.Db("update JF_Setup set ReviewTemplet='<h2>[JF:Title]</h2>[JF:loop ReviewCount=5][JF:ReviewName][/JF:loop]' where ReviewTemplet=''");
 		string cat = Category(tag), one = News(cat, tag + "a"), two = News(cat, tag + "b");
 		var b = Browser.Admin(site);
 		b.Get($"{Main}?CategoryID={cat}&CategoryName={tag}");
-		Run(b, "audit", one, two);
+		site.Db("update JF_Setup set ReviewTemplet='<h2>[JF:Title]</h2>[JF:loop ReviewCount=5][JF:ReviewName][/JF:loop]'");
+		try { Run(b, "audit", one, two); }
+		finally { site.Db("update JF_Setup set ReviewTemplet=''"); }
 		Assert.Equal("新闻审核成功! 点击确定返回", b.Alert);
 		Assert.Equal("1\n1", site.Db($"select Auditing from JF_News where NewsID in ({one},{two})"));
 		foreach (string t in new[] { "a", "b" })

@@ -5,9 +5,9 @@
 <script>
 function chkNews(otype)
 {
-	var f=document.getElementById("Form1");
-	if(f.title.value==""){alert("请输入新闻标题");f.title.focus();return false;}
-	if(f.inputdate.value==""){alert("请输入录入时间");f.inputdate.focus();return false;}
+	var t=document.getElementById("title"),d=document.getElementById("inputdate");
+	if(t.value==""){alert("请输入新闻标题");t.focus();return false;}
+	if(d.value==""){alert("请输入录入时间");d.focus();return false;}
 	return true;
 }
 function drop2text(obj,txt)
