@@ -67,7 +67,7 @@ namespace PrideRix.Net
 			{
 				try
 				{
-					OleDbCommand SQLcmd4 = new OleDbCommand("select CLickTime from JF_AdsLog where AdsID=@AdsID and ClickIP=@ClickIP", conn.dbconn);
+					OleDbCommand SQLcmd4 = new OleDbCommand("select top 1 CLickTime from JF_AdsLog where AdsID=@AdsID and ClickIP=@ClickIP order by ClickTime desc", conn.dbconn);
 					SQLcmd4.Parameters.Add("@AdsID",AdsID);
 					SQLcmd4.Parameters.Add("@ClickIP",ClickIP);
 					TimeSpan TimeSpan = System.DateTime.Now - Convert.ToDateTime(SQLcmd4.ExecuteScalar());

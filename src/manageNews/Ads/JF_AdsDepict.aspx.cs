@@ -50,7 +50,7 @@ namespace PrideRix.Net.manageNews.Ads
 			    if (TodayShowCount.Text!="0") 	TodayAverageClick.Text=string.Format("{0:F2}", Convert.ToDouble(TodayClickCount.Text)/Convert.ToDouble(TodayShowCount.Text)*100)+"%";
 			
 				string day= "#"+System.DateTime.Now.Year+"-"+System.DateTime.Now.Month.ToString()+"-1#";
-				string moonth = "#"+System.DateTime.Now.Year+"-"+System.DateTime.Now.Month.ToString()+"-"+DateTime.DaysInMonth(System.DateTime.Now.Year, System.DateTime.Now.Month)+"#";	
+				string moonth = "#"+System.DateTime.Now.Year+"-"+System.DateTime.Now.Month.ToString()+"-"+DateTime.DaysInMonth(System.DateTime.Now.Year, System.DateTime.Now.Month)+" 23:59:59#";	
 				
 				OleDbCommand myCommand2 = new OleDbCommand("select count(AdsID) from JF_AdsLog where AdsID=@AdsID and OpType='access' and AccessTime>="+day+" and AccessTime<="+moonth+"", conn.dbconn);
 				myCommand2.Parameters.Add("@AdsID", AdsID);

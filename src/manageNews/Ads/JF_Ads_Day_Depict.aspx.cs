@@ -209,7 +209,7 @@ namespace PrideRix.Net.manageNews.Ads
 			if(CurrentMonth.Checked)
 			{
 				string _stime=DateTime.Now.Year+"-"+DateTime.Now.Month.ToString()+"-1";
-				string _etime=DateTime.Now.Year+"-"+DateTime.Now.Month.ToString()+"-"+DateTime.DaysInMonth(DateTime.Now.Year,DateTime.Now.Month);
+				string _etime=DateTime.Now.Year+"-"+DateTime.Now.Month.ToString()+"-"+DateTime.DaysInMonth(DateTime.Now.Year,DateTime.Now.Month)+" 23:59:59";
 				ShowData(_stime,_etime);
 			}
 		}

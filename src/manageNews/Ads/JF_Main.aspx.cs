@@ -43,9 +43,9 @@ namespace PrideRix.Net.manageNews.Ads
             AllClick.Text=cmdclick.ExecuteScalar().ToString();
             if(AllShow.Text!="0")
                 AllAverage.Text = String.Format("{0:F2}", Convert.ToDouble(AllClick.Text)/Convert.ToDouble(AllShow.Text)*100)+"%";
-            MyCommon = new OleDbCommand("select count(aid) from JF_AdsLog where optype='access' and Month(AccessTime)="+DateTime.Now.Month+"",this.conn.dbconn);
+            MyCommon = new OleDbCommand("select count(aid) from JF_AdsLog where optype='access' and Month(AccessTime)="+DateTime.Now.Month+" and Year(AccessTime)="+DateTime.Now.Year+"",this.conn.dbconn);
             MonthShow.Text = MyCommon.ExecuteScalar().ToString();
-            cmdclick = new OleDbCommand("select count(aid) from JF_AdsLog where optype='click' and Month(ClickTime)="+DateTime.Now.Month+"",this.conn.dbconn);
+            cmdclick = new OleDbCommand("select count(aid) from JF_AdsLog where optype='click' and Month(ClickTime)="+DateTime.Now.Month+" and Year(ClickTime)="+DateTime.Now.Year+"",this.conn.dbconn);
             MonthClick.Text=cmdclick.ExecuteScalar().ToString();
             if(MonthShow.Text!="0")
                 MonthAverage.Text = String.Format("{0:F2}", Convert.ToDouble(MonthClick.Text)/Convert.ToDouble(MonthShow.Text)*100)+"%";
