@@ -10,6 +10,15 @@ namespace PrideRix.Net
 	public class add_review : System.Web.UI.Page
 	{
 		protected inc conn=new inc();
+		//表单来自按 JF_Setup.CharSet 编码生成的新闻页，须在读取表单之前设定其编码
+		public override void ProcessRequest(System.Web.HttpContext context)
+		{
+			conn.open();
+			context.Request.ContentEncoding=System.Text.Encoding.GetEncoding(new OleDbCommand("select CharSet from JF_Setup",conn.dbconn).ExecuteScalar().ToString());
+			conn.close();
+			base.ProcessRequest(context);
+		}
+
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			string NewsID=inc.FilterSql(Request.Form["NewsID"],true,true);

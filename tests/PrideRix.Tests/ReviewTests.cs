@@ -12,7 +12,9 @@ public class ReviewTests(SiteFixture site)
 {
 	readonly string k = "rv" + Guid.NewGuid().ToString("N")[..6];
 
-	string Read(string rel) => File.ReadAllText(site.PathOf(rel), CodePagesEncodingProvider.Instance.GetEncoding(site.Db("select CharSet from JF_Setup")));
+	Encoding CharSet => CodePagesEncodingProvider.Instance.GetEncoding(site.Db("select CharSet from JF_Setup"));
+
+	string Read(string rel) => File.ReadAllText(site.PathOf(rel), CharSet);
 
 	static string Val(string html, string name) =>
 		WebUtility.HtmlDecode(Regex.Match(Regex.Match(html, $"<input[^>]*name=\"{name}\"[^>]*>").Value, "value=\"([^\"]*)\"").Groups[1].Value);
@@ -25,7 +27,7 @@ public class ReviewTests(SiteFixture site)
 	// What the [JF:Review] form of a published page posts.
 	Browser Review(string news, string name, string content)
 	{
-		var b = new Browser(site) { Url = site.Base + "/add_review.aspx", Html = "<form>" };
+		var b = new Browser(site) { Url = site.Base + "/add_review.aspx", Html = "<form>", FormEncoding = CharSet };
 		b.Post(new() { ["NewsID"] = news, ["ReviewName"] = name, ["ReviewContent"] = content });
 		return b;
 	}

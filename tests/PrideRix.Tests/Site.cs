@@ -81,6 +81,7 @@ public sealed class Browser
 	readonly HttpClient http;
 	public readonly CookieContainer Cookies = new CookieContainer();
 	public string Url, Html;
+	public System.Text.Encoding FormEncoding; // a page's charset, which a browser posts its form in (UTF-8 if not set)
 
 	public Browser(SiteFixture site)
 	{
@@ -112,7 +113,8 @@ public sealed class Browser
 		form.AddRange(more.Select(f => new KeyValuePair<string, string>(f.Item1, f.Item2)));
 		if (button != null) form.Add(new(button, "submit"));
 		string action = Attr(Regex.Match(Html, @"<form[^>]*>").Value, "action") ?? Url;
-		return Send(new HttpRequestMessage(HttpMethod.Post, new Uri(new Uri(Url), action)) { Content = new FormUrlEncodedContent(form) });
+		return Send(new HttpRequestMessage(HttpMethod.Post, new Uri(new Uri(Url), action)) { Content = FormEncoding == null ? new FormUrlEncodedContent(form)
+			: new StringContent(string.Join("&", form.Select(f => System.Web.HttpUtility.UrlEncode(f.Key, FormEncoding) + "=" + System.Web.HttpUtility.UrlEncode(f.Value, FormEncoding))), null, "application/x-www-form-urlencoded") });
 	}
 
 	// Follows the location the page's script sends the browser to (after its alert, if any).
