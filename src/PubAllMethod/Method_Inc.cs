@@ -249,6 +249,7 @@ namespace PrideRix.Net
 		public static string SaveRemoteImg(string txt,string savepath,string weburl,string x)
 		{			
 			if (savepath.Length<1) return txt;				
+			savepath=savepath.Replace('\\',System.IO.Path.DirectorySeparatorChar);
 			if (!System.IO.Directory.Exists(savepath)) System.IO.Directory.CreateDirectory(savepath);
 			
 			string soldstr,extname,serverurl,newurl,strname;
@@ -315,8 +316,8 @@ namespace PrideRix.Net
 					else if(ytype=="2")
 					{						
 						string wmpath=System.IO.Path.GetDirectoryName(System.Web.HttpContext.Current.Request.PhysicalPath);
-						wmpath=wmpath.Substring(0,wmpath.LastIndexOf("\\"));
-						wmpath=wmpath + "\\images\\watermark\\watermark.gif";
+						wmpath=wmpath.Substring(0,wmpath.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
+						wmpath=System.IO.Path.Combine(wmpath,"images","watermark","watermark.gif");
 
 						try
 						{											
