@@ -81,9 +81,10 @@ public class CategoryTests(SiteFixture site)
 	public void EditChangesNameAndTempletsAndKeepsTheRest()
 	{
 		var b = Browser.Admin(site);
-		string name = Unique("edit"), id = Add(b, name);
+		string name = Unique("edit"), id = Add(b, name, Add(b, name + "p"));
 		string before = Row(id, "CategoryPath,CategoryDir,CategoryDomain,CategorySet,CategoryParent,AutoUpdate");
 		b.Get(Edit + "?CategoryID=" + id);
+		Assert.Matches("<select name=\"ParentID\"[^>]*disabled=\"disabled\"", b.Html);
 		Assert.Matches("id=\"AutoUpdate\"[^>]*checked", b.Html);
 		Assert.DoesNotContain("name=\"add\"", b.Html);
 		b.Post(Fields(b, new() { ["CategoryName"] = name + "x", ["CategoryIndexTemplet"] = "<p>i2</p>", ["CategorySubPageTemplet"] = "<p>s2</p>", ["NewsTemplet"] = "<p>n2</p>" }), "modify");

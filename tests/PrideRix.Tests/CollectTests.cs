@@ -118,6 +118,27 @@ public class CollectTests(SiteFixture site)
 			Assert.Contains($"name=\"url\" value=\"{Url(a + ".html")}\"", b.Html);
 		Assert.Contains("三号" + k, b.Html);
 		Assert.DoesNotContain("error.aspx", b.Html);
+		Assert.Contains("正在获取数据, 请稍等...", b.Html);
+	}
+
+	[Fact]
+	public void DeletedRuleOrCategoryGoesToTheErrorPage()
+	{
+		string cid = Category(), gid = Rule(Url("list1.html"), cid), article = Uri.EscapeDataString(Url("a1.html"));
+		Lists();
+		var b = Browser.Admin(site);
+		b.Get("/manageNews/News/JF_GetListNews.aspx?gid=" + gid);
+		site.Db($"delete from JF_Category where CategoryID={cid}");
+		b.Post(new(), "n_input", ("url", Url("a1.html")));
+		Assert.Contains("/manageNews/include/error.aspx", b.Url);
+		Assert.Contains("栏目不存在", b.Html);
+		site.Db($"delete from JF_GetNews where gid={gid}");
+		foreach (string page in new[] { "JF_GetListNews.aspx?", "JF_EditGetTxt.aspx?", $"JF_EditNews.aspx?CategoryID={cid}&" })
+		{
+			b.Get($"/manageNews/News/{page}gid={gid}&NewsUrl={article}");
+			Assert.Contains("/manageNews/include/error.aspx", b.Url);
+			Assert.Contains("新闻采集规则不存在", b.Html);
+		}
 	}
 
 	[Fact]

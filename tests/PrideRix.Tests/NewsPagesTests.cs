@@ -179,7 +179,7 @@ public class NewsPagesTests(SiteFixture site)
 		string cat = Category(tag);
 		for (int i = 1; i <= 4; i++) News(cat, tag + i, audited: true);
 		News(cat, tag + "draft");
-		string path = site.Dir + "\\" + tag + ".html";
+		string path = site.Dir + "/" + tag + ".html";
 		var b = Browser.Admin(site);
 		b.Get("/manageNews/News/JF_Index.aspx");
 		Assert.Contains(site.Dir + "/index.html", b.Html);
@@ -198,15 +198,12 @@ public class NewsPagesTests(SiteFixture site)
 	}
 
 	[Fact]
-	public void IndexPathMustBeAnExistingFolderWithBackslash()
+	public void IndexPathMustBeInAnExistingFolder()
 	{
 		string before = site.Db("select IndexPath from JF_Index");
 		var b = Browser.Admin(site);
 		b.Get("/manageNews/News/JF_Index.aspx");
-		b.Post(new() { ["IndexTemplet"] = "x", ["IndexPath"] = site.Dir + "/" + tag + ".html" }, "i_modify");
-		Assert.Equal("路径填写有误,请重新填写！", b.Alert);
-		b.Get("/manageNews/News/JF_Index.aspx");
-		b.Post(new() { ["IndexTemplet"] = "x", ["IndexPath"] = site.Dir + "/" + tag + "\\index.html" }, "i_modify");
+		b.Post(new() { ["IndexTemplet"] = "x", ["IndexPath"] = site.Dir + "/" + tag + "/index.html" }, "i_modify");
 		Assert.Contains("<span id=\"chkmsg\">路径不存在，请重新填写</span>", b.Html);
 		Assert.Equal(before, site.Db("select IndexPath from JF_Index"));
 		Assert.False(System.IO.Directory.Exists(site.PathOf(tag)));

@@ -130,6 +130,7 @@ namespace PrideRix.Net.manageNews.Category
                             if (conset[6] == "2") DateNameInd_Pos.SelectedIndex = 1;
                             if (conset[7] == "2") FileNameInd_Pos.SelectedIndex = 1;
                             this.ParentID.Enabled = false;
+                            this.ParentID.Attributes["disabled"] = "disabled";
                             String[] parentpath = System.Text.RegularExpressions.Regex.Split(dr[10].ToString(), ",");
                             pidctg = parentpath[parentpath.Length-1];
                             this.CatNavigation.Text = dr["CategoryNavigation"].ToString();

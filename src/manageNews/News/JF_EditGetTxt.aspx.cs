@@ -86,7 +86,6 @@ namespace PrideRix.Net.manageNews.News {
             NewsUrl = Request.QueryString["NewsUrl"];
             string gid = inc.FilterSql(Request.QueryString["gid"], true, true);
             if (!this.Page.IsPostBack) {
-                inc.PlasesWait(true, "正在获取数据, 请稍等...");
                 conn.open();
                 dr = new System.Data.OleDb.OleDbCommand("select g_Content,g_Title,g_Author,g_Source,CategoryID,s_ad,o_ad,FolderID,g_Audit from JF_GetNews where gid=@gid", conn.dbconn);
                 dr.Parameters.Add("@gid", gid);
@@ -107,6 +106,7 @@ namespace PrideRix.Net.manageNews.News {
                     return;
                 }
                 da.Close();
+                inc.PlasesWait(true, "正在获取数据, 请稍等...");
                 string g_source = inc.GetSource(NewsUrl);
                 Regex g_reg_t = new Regex("" + g_ttitle + "", RegexOptions.IgnoreCase | RegexOptions.Compiled);
                 //从页面源代码中匹配信息

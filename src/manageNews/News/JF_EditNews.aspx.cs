@@ -188,7 +188,6 @@ namespace PrideRix.Net.manageNews.News
                     string get_source = null;
                     string get_content = null;
 
-                    inc.PlasesWait(true, "正在获取数据, 请稍等...");
                     OleDbCommand conn_rule = new OleDbCommand("select g_Content,g_Title,g_Author,g_Source,CategoryID,s_ad,o_ad,FolderID,g_Audit from JF_GetNews where gid=@gid", conn.dbconn);
                     conn_rule.Parameters.Add("@gid", gid);
                     OleDbDataReader get_rule = conn_rule.ExecuteReader();
@@ -210,6 +209,7 @@ namespace PrideRix.Net.manageNews.News
                         return;
                     }
                     get_rule.Close();
+                    inc.PlasesWait(true, "正在获取数据, 请稍等...");
                     
                     //得到网页源文件
                     string Source = inc.GetSource(n_url);

@@ -29,7 +29,6 @@ namespace PrideRix.Net.manageNews.News
 			gid=inc.FilterSql(Request.QueryString["gid"],true,true);		
 			if(!this.IsPostBack)
 			{
-				inc.PlasesWait(true,"正在获取数据, 请稍等...");
 				conn.open();
 				string ListUrl,g_Url,Source,DomainUrlb,p_listurl,nextpagepatten;
 				int g_count=10;
@@ -49,6 +48,7 @@ namespace PrideRix.Net.manageNews.News
 					Response.Redirect("../include/error.aspx?err_depict=新闻采集规则不存在&err_code=&err_url="+this.Server.UrlEncode(this.Request.RawUrl)+"");
 					return;
 				}
+				inc.PlasesWait(true,"正在获取数据, 请稍等...");
 
 
 				if(ListUrl.LastIndexOf("/")<8)
@@ -130,7 +130,6 @@ namespace PrideRix.Net.manageNews.News
 
 		private void n_input_Click(object sender, System.EventArgs e)
 		{
-			inc.PlasesWait(true,"正在录入数据, 请稍等...");	
 			string saveurl=Request.Form["url"];		
 			if(saveurl==null)
 			{
@@ -214,6 +213,7 @@ namespace PrideRix.Net.manageNews.News
 					return;
 				}
 				readerrr.Close();
+				inc.PlasesWait(true,"正在录入数据, 请稍等...");	
 
 				//生成日期目录
 				if(FileDateType=="1") // 在文件名  前 加日期

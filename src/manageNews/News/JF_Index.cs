@@ -73,7 +73,7 @@ namespace PrideRix.Net.manageNews.News
 			//检查路径
 			try
 			{
-				string path=IndexPath.Text.Substring(0,IndexPath.Text.LastIndexOf("\\"));
+				string path=IndexPath.Text.Substring(0,IndexPath.Text.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
 				if(System.IO.Directory.Exists(path)==false)
 				{
 					chkmsg.Visible=true;
