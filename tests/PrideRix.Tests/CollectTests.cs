@@ -58,6 +58,14 @@ public class CollectTests(SiteFixture site)
 		return f;
 	}
 
+	// Opens an article's collect link (it opens in a new window) from the rule's collected list.
+	void OpenFromList(Browser b, string gid, string link)
+	{
+		Lists();
+		b.Get("/manageNews/News/JF_GetListNews.aspx?gid=" + gid);
+		b.Get(WebUtility.HtmlDecode(Regex.Match(b.Html, $"<a href=\"([^\"]*NewsUrl=[^\"]*a1\\.html)\" target=\"_blank\">{link}</a>").Groups[1].Value));
+	}
+
 	static string Attr(string tag, string name)
 	{
 		Match m = Regex.Match(tag, "\\b" + name + "=\"([^\"]*)\"");
@@ -193,7 +201,7 @@ public class CollectTests(SiteFixture site)
 		string cid = Category();
 		Article("a1.html", "单篇" + k, "正文<b>广告一</b>中间<b>广告二</b>结束");
 		var b = Browser.Admin(site);
-		b.Get($"/manageNews/News/JF_EditGetTxt.aspx?gid={Rule(Url("list1.html"), cid)}&NewsUrl={Uri.EscapeDataString(Url("a1.html"))}");
+		OpenFromList(b, Rule(Url("list1.html"), cid), "采集编辑");
 		var f = Form(b.Html);
 		Assert.Equal("单篇" + k, f["title"]);
 		Assert.Equal("张三" + k, f["author"]);
@@ -214,7 +222,7 @@ public class CollectTests(SiteFixture site)
 		string cid = Category();
 		Article("a1.html", "编辑器采集" + k, "正文<b>广告二</b>结束");
 		var b = Browser.Admin(site);
-		b.Get($"/manageNews/News/JF_EditNews.aspx?gid={Rule(Url("list1.html"), cid)}&NewsUrl={Uri.EscapeDataString(Url("a1.html"))}&CategoryID={cid}");
+		OpenFromList(b, Rule(Url("list1.html"), cid), "编辑器采集");
 		var f = Form(b.Html);
 		Assert.Equal(new[] { "编辑器采集" + k, "张三" + k, "新华社" + k, "正文[二]结束", cid }, new[] { f["title"], f["author"], f["source"], f["Content"], f["rCategory"] });
 		b.Post(f, "n_add");

@@ -216,17 +216,25 @@ public class NewsPagesTests(SiteFixture site)
 		for (int i = 1; i <= 3; i++) News(cat, tag + i, audited: true);
 		News(cat, tag + "draft");
 		var b = Browser.Admin(site);
-		b.Get($"/manageNews/News/JF_UpdatePage.aspx?Action=UpCatIndex&CategoryID={cat}&CategoryName={tag}");
-		Assert.Equal("栏目更新成功! 点击确定返回", b.Alert);
+		string main = $"/manageNews/News/JF_News_Main.aspx?CategoryID={cat}&CategoryName={tag}";
+		void Update(string action)
+		{
+			b.Get(main);
+			b.Get(Regex.Match(b.Html, $"href=\"(JF_UpdatePage.aspx\\?Action={action}&CategoryID={cat}&CategoryName={tag})\">").Groups[1].Value);
+			Assert.Equal("栏目更新成功! 点击确定返回", b.Alert);
+			b.Follow();
+			Assert.EndsWith(main, b.Url);
+		}
+		Update("UpCatIndex");
 		Assert.Contains($"idx<li>{tag}3</li><li>{tag}2</li><li>{tag}1</li>", Read(site.PathOf($"{tag}/index.html")));
 		Assert.False(System.IO.File.Exists(site.PathOf($"{tag}/{cat}_1.html")));
 
-		b.Get($"/manageNews/News/JF_UpdatePage.aspx?Action=UpCatSub&CategoryID={cat}");
+		Update("UpCatSub");
 		Assert.Contains($"list<li>{tag}3</li><li>{tag}2</li> 1/2", Read(site.PathOf($"{tag}/{cat}_1.html")));
 		Assert.Contains($"list<li>{tag}1</li> 2/2", Read(site.PathOf($"{tag}/{cat}_2.html")));
 
 		News(cat, tag + "4", audited: true);
-		b.Get($"/manageNews/News/JF_UpdatePage.aspx?Action=UpCatAll&CategoryID={cat}");
+		Update("UpCatAll");
 		Assert.Contains($"idx<li>{tag}4</li>", Read(site.PathOf($"{tag}/index.html")));
 		Assert.Contains($"list<li>{tag}2</li><li>{tag}1</li> 2/2", Read(site.PathOf($"{tag}/{cat}_2.html")));
 

@@ -98,6 +98,33 @@ public class NewsTests(SiteFixture site)
 	}
 
 	[Fact]
+	public void TodaysListsAndRecycleBinOpenTheEditorWhichReturnsOrRestores()
+	{
+		string cat = Category(tag), today = News(cat, tag + "t", audited: true), open = News(cat, tag + "u"), bin = News(cat, tag + "r", audited: true);
+		site.Db($"update JF_News set isDel=1 where NewsID={bin}");
+		var b = Browser.Admin(site);
+		foreach (var (list, id) in new[] { ("JF_TodayNews.aspx", today), ("JF_TodayNotAuditNews.aspx", open) })
+		{
+			b.Get("/manageNews/News/" + list);
+			b.Post(new() { ["key"] = tag, ["Field"] = "Title" }, "p_search");
+			b.Follow();
+			b.Get(Regex.Match(b.Html, $"href=\"(JF_EditNews.aspx\\?CategoryID={cat}&CategoryName={tag}&NewsID={id}&FromUrl={list})\">修改</a>").Groups[1].Value);
+			b.Post(Form(b.Html, new() { ["title"] = tag + id }), "n_modify");
+			Assert.Equal("新闻修改成功! 点击确定返回", b.Alert);
+			Assert.Equal(tag + id, site.Db($"select Title from JF_News where NewsID={id}"));
+			b.Follow();
+			Assert.EndsWith("/" + list, b.Url);
+		}
+		b.Get("/manageNews/News/JF_Recycle.aspx");
+		b.Get(Regex.Match(b.Html, $"href=\"(JF_EditNews.aspx\\?CategoryID={cat}&NewsID={bin}&FromUrl=JF_Recycle.aspx)\" target=\"_blank\">修改</a>").Groups[1].Value);
+		Assert.Contains("value=\"还原新闻\"", b.Html);
+		b.Post(Form(b.Html, new()), "n_modify");
+		Assert.Equal("还原新闻成功! 点击确定关闭窗口", b.Alert);
+		Assert.Equal("0", site.Db($"select isDel from JF_News where NewsID={bin}"));
+		Assert.Contains($"<title>{tag}r</title>", Read(FileOf(bin)));
+	}
+
+	[Fact]
 	public void SearchByTitleFindsTheItemOnTheSecondPage()
 	{
 		string cat = Category(tag);

@@ -171,6 +171,8 @@ public class OtherTests(SiteFixture site)
 		var b = new Browser(site).Login(name, "admin");
 		b.Get("/manageNews/User/JF_EditMyinfo.aspx");
 		Assert.Contains("value=\"oldnick\"", b.Html);
+		Assert.Matches("name=\"u_modify\"[^>]*onclick=\"return CheckUser\\(\\);", b.Html);
+		Assert.Contains("if(f.UserPwd.value!=f.con_UserPwd.value){alert('两次输入的密码不一致!');return false;}", b.Html);
 		b.Post(new() { ["NickName"] = "newnick", ["UserPwd"] = "new9", ["con_UserPwd"] = "new9" }, "u_modify");
 		Assert.Equal("修改成功，点击确定返回!", b.Alert);
 		Assert.Equal("newnick", site.Db($"select NickName from JF_User where UserName='{name}'"));
@@ -181,5 +183,20 @@ public class OtherTests(SiteFixture site)
 		gone.Cookies.Add(new Uri(site.Base), new Cookie("JF_UserName", Unique("nobody")));
 		gone.Get("/manageNews/User/JF_EditMyinfo.aspx");
 		Assert.Contains("window.location.href='JF_User.aspx'", gone.Html);
+	}
+
+	[Fact]
+	public void SectionMenuIsOnEachSectionPageAndItsLinksOpen()
+	{
+		var b = Browser.Admin(site);
+		foreach (string page in new[] { "Other/JF_ModifyTemplet", "Other/JF_PrivateJS", "Other/JF_Stat", "Other/JF_Vote", "User/JF_User", "User/JF_EditMyinfo" })
+		{
+			b.Get($"/manageNews/{page}.aspx");
+			Assert.Contains("<b>星河网站管理系统</b>", b.Html);
+		}
+		var links = Regex.Matches(b.Html, "<a href=\"(\\.\\./[^\"]+)\" target=\"_top\">");
+		Assert.Equal(10, links.Count);
+		foreach (Match m in links)
+			Assert.Contains("<title>", b.Get(m.Groups[1].Value));
 	}
 }

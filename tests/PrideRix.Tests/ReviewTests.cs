@@ -193,7 +193,7 @@ public class ReviewTests(SiteFixture site)
 		site.Db($"insert into JF_SNews(SpecialtyID,Title,FileName,Content) values({sid},'{k}first','{k}first','首[JF:loop NewsType=ztnews][JF:Title][/JF:loop]')");
 		string first = site.Db($"select SpecialtyNewsID from JF_SNews where Title='{k}first'");
 		site.Db($"with recursive n(i) as (select 1 union all select i+1 from n where i<20) insert into JF_SNews(SpecialtyID,Title,FileName) select {sid},'{k}p'||i,'{k}p'||i from n");
-		site.Db($"with recursive n(i) as (select 1 union all select i+1 from n where i<21) insert into JF_News(Title,CategoryID,Auditing,SpecialtyNewsID) select '{k}n'||i,'0',0,',{first}' from n");
+		site.Db($"with recursive n(i) as (select 1 union all select i+1 from n where i<21) insert into JF_News(Title,CategoryID,Auditing,SpecialtyNewsID) select '{k}n'||i,'{Category()}',0,',{first}' from n");
 		var b = Browser.Admin(site);
 		b.Get($"/manageNews/News/JF_SNewsMain.aspx?SpecialtyID={sid}");
 		Assert.Contains("记录总数：<font color=\"blue\"><b>21</b>", b.Html);

@@ -8,7 +8,8 @@
 	<asp:Repeater id="list_getnews" runat="server"><ItemTemplate>
 	<tr><td><input type="checkbox" name="url" value="<%# DataBinder.Eval(Container.DataItem,"Url") %>"></td>
 		<td><a href="<%# DataBinder.Eval(Container.DataItem,"Url") %>" target="_blank"><%# DataBinder.Eval(Container.DataItem,"Title") %></a></td>
-		<td><a href="JF_EditGetTxt.aspx?gid=<%# gid %>&NewsUrl=<%# Server.UrlEncode(DataBinder.Eval(Container.DataItem,"Url").ToString()) %>">采集编辑</a></td></tr>
+		<td><a href="JF_EditGetTxt.aspx?gid=<%# gid %>&NewsUrl=<%# Server.UrlEncode(DataBinder.Eval(Container.DataItem,"Url").ToString()) %>" target="_blank">采集编辑</a>
+			<a href="JF_EditNews.aspx?gid=<%# gid %>&NewsUrl=<%# Server.UrlEncode(DataBinder.Eval(Container.DataItem,"Url").ToString()) %>" target="_blank">编辑器采集</a></td></tr>
 	</ItemTemplate></asp:Repeater>
 	<tr><td colspan="3"><asp:Button id="n_input" runat="server" Text="录入选中新闻"></asp:Button> <a href="JF_GetNews.aspx">返回</a></td></tr>
 </table>

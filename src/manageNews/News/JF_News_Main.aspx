@@ -18,7 +18,7 @@ function Operation()
 <body>
 <form id="Form1" method="post" runat="server">
 <table width="100%" border="1" cellpadding="3" cellspacing="0">
-	<tr><td colspan="6"><b><%=CategoryName%></b> 新闻管理 <a href="JF_EditNews.aspx?CategoryID=<%=CategoryID%>&CategoryName=<%=Server.UrlEncode(CategoryName)%>">添加新闻</a> <a href="JF_News_Main.aspx?CategoryID=<%=CategoryID%>&CategoryName=<%=Server.UrlEncode(CategoryName)%>&otype=unauditing">未审核新闻</a></td></tr>
+	<tr><td colspan="6"><b><%=CategoryName%></b> 新闻管理 <a href="JF_EditNews.aspx?CategoryID=<%=CategoryID%>&CategoryName=<%=Server.UrlEncode(CategoryName)%>">添加新闻</a> <a href="JF_News_Main.aspx?CategoryID=<%=CategoryID%>&CategoryName=<%=Server.UrlEncode(CategoryName)%>&otype=unauditing">未审核新闻</a> <a href="JF_UpdatePage.aspx?Action=UpCatIndex&CategoryID=<%=CategoryID%>&CategoryName=<%=Server.UrlEncode(CategoryName)%>">更新栏目首页</a> <a href="JF_UpdatePage.aspx?Action=UpCatSub&CategoryID=<%=CategoryID%>&CategoryName=<%=Server.UrlEncode(CategoryName)%>">更新栏目分页</a> <a href="JF_UpdatePage.aspx?Action=UpCatAll&CategoryID=<%=CategoryID%>&CategoryName=<%=Server.UrlEncode(CategoryName)%>">更新栏目全部</a></td></tr>
 	<tr><td colspan="6">
 		<asp:TextBox id="key" runat="server"></asp:TextBox>
 		<asp:DropDownList id="Field" runat="server">

@@ -1,10 +1,12 @@
 <%@ Page language="c#" Codebehind="JF_ModifyTemplet.aspx.cs" AutoEventWireup="false" Inherits="PrideRix.Net.manageNews.Other.JF_ModifyTemplet" %>
+<%@ Register TagPrefix="uc1" TagName="Top_Menu" Src="../_include/Top_Menu.ascx" %>
 <html>
 <head><title>模板替换</title><meta http-equiv="Content-Type" content="text/html; charset=utf-8">
 <script type="text/javascript">
 function chkModifyTemplet(){var s=document.getElementById('souText');if(s&&s.value==''){alert('请输入要查找的内容!');return false;}return true;}
 </script></head>
 <body>
+<uc1:Top_Menu id="Top_Menu1" runat="server"></uc1:Top_Menu>
 <form id="Form1" method="post" runat="server">
 <table width="100%" border="1" cellpadding="3" cellspacing="0">
 	<tr><td>模板类型</td><td><asp:DropDownList id="TempletType" runat="server">

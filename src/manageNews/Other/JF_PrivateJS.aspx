@@ -1,4 +1,5 @@
 <%@ Page language="c#" Codebehind="JF_PrivateJS.aspx.cs" AutoEventWireup="false" Inherits="PrideRix.Net.manageNews.Other.JF_PrivateJS" %>
+<%@ Register TagPrefix="uc1" TagName="Top_Menu" Src="../_include/Top_Menu.ascx" %>
 <%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="AspNetPager" %>
 <html>
 <head><title>自定义JS</title><meta http-equiv="Content-Type" content="text/html; charset=utf-8">
@@ -8,6 +9,7 @@ function chkPrivateJSSetup(){if(document.getElementById('PrivateJSDirPath').valu
 function drop2text(o,v){o.value=v;}
 </script></head>
 <body>
+<uc1:Top_Menu id="Top_Menu1" runat="server"></uc1:Top_Menu>
 <form id="Form1" method="post" runat="server">
 <table width="100%" border="1" cellpadding="3" cellspacing="0">
 	<tr><td colspan="2"><b>参数设置</b></td></tr>

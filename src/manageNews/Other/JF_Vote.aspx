@@ -1,4 +1,5 @@
 <%@ Page language="c#" Codebehind="JF_Vote.aspx.cs" AutoEventWireup="false" Inherits="PrideRix.Net.manageNews.Other.JF_Vote" %>
+<%@ Register TagPrefix="uc1" TagName="Top_Menu" Src="../_include/Top_Menu.ascx" %>
 <%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="AspNetPager" %>
 <html>
 <head><title>调查管理</title><meta http-equiv="Content-Type" content="text/html; charset=utf-8">
@@ -7,6 +8,7 @@ function chkVote(){if(document.getElementById('VoteTitle').value==''){alert('请
 function drop2text(o,v){o.value=v;}
 </script></head>
 <body>
+<uc1:Top_Menu id="Top_Menu1" runat="server"></uc1:Top_Menu>
 <form id="Form1" method="post" runat="server">
 <table width="100%" border="1" cellpadding="3" cellspacing="0">
 	<tr><td>投票标题</td><td><asp:TextBox id="VoteTitle" runat="server" Columns="50"></asp:TextBox></td></tr>
