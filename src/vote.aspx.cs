@@ -36,6 +36,8 @@ namespace PrideRix.Net
 			else
 			{
 				Response.Write("投票不存在或已删除");
+				SQLreader.Close();
+				conn.close();
 				Response.End();
 			}
 			SQLreader.Close();

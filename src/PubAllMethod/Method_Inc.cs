@@ -262,17 +262,19 @@ namespace PrideRix.Net
 			//水印设置
 			string strText="";
 			string ytype="0";			
+			string fileType="";
 			inc ic = new inc();
 			ic.open();
 		
 			System.Data.OleDb.OleDbCommand cmd ;
-			cmd = new System.Data.OleDb.OleDbCommand("select WordWatermark,WatermarkType from JF_Setup",ic.dbconn);
+			cmd = new System.Data.OleDb.OleDbCommand("select WordWatermark,WatermarkType,FileType from JF_Setup",ic.dbconn);
 			System.Data.OleDb.OleDbDataReader mydata ;
 			mydata = cmd.ExecuteReader();
 			if(mydata.Read())
 			{			
 				strText=mydata[0].ToString();
 				ytype=mydata[1].ToString();
+				fileType=mydata[2].ToString();
 			}			
 			ic.close();
 			mydata.Close();
@@ -282,7 +284,7 @@ namespace PrideRix.Net
 				strname =DateTime.Now.ToString("yyMMddHHmmss") + x;				
 				soldstr= match.Groups["src"].ToString();
 				System.Drawing.Graphics font;
-				System.Drawing.Image image;
+				System.Drawing.Image image=null;
 				System.Drawing.Font f ;
 				System.Drawing.Brush b;
 				string drawString;
@@ -290,6 +292,7 @@ namespace PrideRix.Net
 				if (soldstr.IndexOf("http") !=-1  &&  soldstr.IndexOf(serverurl,1)==-1)
 				{
 					extname = soldstr.Split('.')[soldstr.Split('.').Length-1];
+					if ((","+fileType+",").IndexOf(","+extname.ToLower()+",")==-1) continue;
 					newurl = strname + i +"."+ extname;
 					wc.DownloadFile(soldstr,savepath+i);
 					
@@ -311,7 +314,11 @@ namespace PrideRix.Net
 							image.Dispose();
 							System.IO.File.Delete(savepath+i);
 						}				
-						catch{}
+						catch
+						{
+							if (image!=null) image.Dispose();
+							System.IO.File.Move(savepath+i,savepath+newurl);
+						}
 					}
 					else if(ytype=="2")
 					{						
@@ -319,9 +326,10 @@ namespace PrideRix.Net
 						wmpath=wmpath.Substring(0,wmpath.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
 						wmpath=System.IO.Path.Combine(wmpath,"images","watermark","watermark.gif");
 
+						System.Drawing.Image img=null;
 						try
 						{											
-							System.Drawing.Image img = System.Drawing.Image.FromFile(savepath+i);					
+							img = System.Drawing.Image.FromFile(savepath+i);					
 							if (img.Width>50)
 							{							
 								System.Drawing.Image copyImage = System.Drawing.Image.FromFile(wmpath);
@@ -332,8 +340,17 @@ namespace PrideRix.Net
 								img.Dispose();
 								System.IO.File.Delete(savepath+i);	
 							}
+							else
+							{
+								img.Dispose();
+								System.IO.File.Move(savepath+i,savepath+newurl);
+							}
 						}
-						catch{}
+						catch
+						{
+							if (img!=null) img.Dispose();
+							System.IO.File.Move(savepath+i,savepath+newurl);
+						}
 					}
 					else
 					{
@@ -376,7 +393,7 @@ namespace PrideRix.Net
 		public static string GetUserCookies(string itype,string CurUrl)
 		{
 			string itype_out="";
-			if (System.Web.HttpContext.Current.Request.Cookies["JF_UserName"]==null)
+			if (System.Web.HttpContext.Current.Request.Cookies["JF_UserName"]==null || (string)System.Web.HttpContext.Current.Session["JF_UserName"]!=System.Web.HttpContext.Current.Request.Cookies["JF_UserName"].Value)
 			{				
 				if (CurUrl=="")
 				{
@@ -385,7 +402,7 @@ namespace PrideRix.Net
 				}
 				else
 				{
-					CurUrl=System.Web.HttpContext.Current.Server.UrlDecode(CurUrl);
+					CurUrl=System.Web.HttpUtility.JavaScriptStringEncode(System.Web.HttpContext.Current.Server.UrlDecode(CurUrl));
 					System.Web.HttpContext.Current.Response.Write("<script>top.window.location.href='../Login/JF_Login.aspx?ReturnUrl="+CurUrl+"'</script>");					
 					System.Web.HttpContext.Current.Response.End();	
 				}
@@ -426,6 +443,8 @@ namespace PrideRix.Net
 					if (mysetstr.IndexOf(PermissionStr)==-1)
 					{
 						System.Web.HttpContext.Current.Response.Write("<script>alert('权限不足，当前操作需要更高的权限请与管理员联系!');history.back();</script>");
+						dr.Close();
+						ic.close();
 						System.Web.HttpContext.Current.Response.End();
 						return false;						
 					}					
@@ -434,6 +453,8 @@ namespace PrideRix.Net
 			else
 			{
 				System.Web.HttpContext.Current.Response.Write("<script>alert('您未登录或登录超时');top.window.location.href='../Login/JF_Login.aspx'</script>");
+				dr.Close();
+				ic.close();
 				return false;
 			}
 			dr.Close();

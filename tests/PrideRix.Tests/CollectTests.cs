@@ -196,6 +196,31 @@ public class CollectTests(SiteFixture site)
 	}
 
 	[Fact]
+	public void CollectedSmallGifIsSavedUnderEitherWatermark()
+	{
+		site.Db($"insert into JF_FileManage(FolderTitle,FolderPath,WebUrl) values('水印{k}','{site.PathOf("pic" + k)}/','/pic{k}/')");
+		string fid = site.Db($"select Fid from JF_FileManage where FolderTitle='水印{k}'"), cid = Category();
+		Lists();
+		Article("a1.html", "文字水印" + k, $"<img src=\"{Url("p.gif").Replace("127.0.0.1", "localhost")}\">");
+		Article("a2.html", "图片水印" + k, $"<img src=\"{Url("p.gif").Replace("127.0.0.1", "localhost")}\">");
+		File.WriteAllBytes(site.PathOf($"collect/{k}/p.gif"), Convert.FromBase64String("R0lGODlhAQABAAAAACw="));
+		string gid = Rule(Url("list1.html"), cid, int.Parse(fid));
+		var b = Browser.Admin(site);
+		try
+		{
+			foreach (var (type, file) in new[] { ("1", "a1.html"), ("2", "a2.html") })
+			{
+				site.Db($"update JF_Setup set WatermarkType='{type}', WordWatermark='星河'");
+				b.Get("/manageNews/News/JF_GetListNews.aspx?gid=" + gid);
+				b.Post(new(), "n_input", ("url", Url(file)));
+				string pic = Regex.Match(site.Db($"select Content from JF_News where CategoryID='{cid}' order by NewsID desc limit 1"), $"/pic{k}/([^\"]+)\"").Groups[1].Value;
+				Assert.True(File.Exists(site.PathOf($"pic{k}/{pic}")), "watermark " + type);
+			}
+		}
+		finally { site.Db("update JF_Setup set WatermarkType='0'"); }
+	}
+
+	[Fact]
 	public void EditGetTxtCollectsOneArticleAndSavesIt()
 	{
 		string cid = Category();

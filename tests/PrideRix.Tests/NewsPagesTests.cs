@@ -158,7 +158,7 @@ public class NewsPagesTests(SiteFixture site)
 	}
 
 	[Fact]
-	public void UserWithoutOthersDeleteRightDeletesOnlyOwnNews()
+	public void UserWithoutRightsOnOthersNewsDeletesOnlyOwnAndRecommendsNone()
 	{
 		string cat = Category(tag);
 		site.Db($"insert into JF_User(UserName,UserPwd,IsAdmin,SystemSet) values('{tag}','uVIHcjrU1Is=',0,'news|add,news|del')");
@@ -171,6 +171,22 @@ public class NewsPagesTests(SiteFixture site)
 		b.Get(Today);
 		Run(b, "del", own);
 		Assert.Equal("1", site.Db($"select isDel from JF_News where NewsID={own}"));
+		b.Get(Today);
+		Run(b, "recommend", others);
+		Assert.Equal("权限不足，当前操作需要更高的权限请与管理员联系!", b.Alert);
+		Assert.Equal("0", site.Db($"select Recommend from JF_News where NewsID={others}"));
+	}
+
+	[Fact]
+	public void LinkedCategoryTagNamingAMissingCategoryStillWritesTheIndex()
+	{
+		string cat = Category(tag);
+		News(cat, tag + "u", audited: true);
+		site.Db($"update JF_Index set IndexTemplet='[JF:loop NewsCount=1,NewsType=udlnews,CategoryID={cat}|999999]u:[JF:Title][/JF:loop]',IndexPath='{site.Dir}/{tag}u.html'");
+		var b = Browser.Admin(site);
+		b.Get("/manageNews/News/JF_UpdatePage.aspx?Action=Index&CategoryID=0");
+		Assert.Equal("首页更新成功! 点击确定返回", b.Alert);
+		Assert.Contains($"u:{tag}u", Read(site.PathOf(tag + "u.html")));
 	}
 
 	[Fact]

@@ -164,6 +164,18 @@ public class OtherTests(SiteFixture site)
 	}
 
 	[Fact]
+	public void NonAdminWithTheAddRightIsSentAwayFromTheUserForm()
+	{
+		string name = Unique("ua");
+		site.Db($"insert into JF_User(UserName,UserPwd,IsAdmin,SystemSet) values('{name}','uVIHcjrU1Is=',0,'user|add')");
+		var u = new Browser(site).Login(name, "admin");
+		u.Get("/manageNews/User/JF_EditUser.aspx");
+		Assert.Contains("window.location.href='JF_EditMyinfo.aspx'", u.Html);
+		u.Post(new() { ["UserName"] = name + "x", ["NickName"] = "x", ["UserPwd"] = "x", ["con_UserPwd"] = "x", ["IsAdmin"] = "True" }, "u_add");
+		Assert.Equal("0", site.Db($"select count(*) from JF_User where UserName='{name}x'"));
+	}
+
+	[Fact]
 	public void MyInfoChangesPasswordAndNickName()
 	{
 		string name = Unique("me");
@@ -179,8 +191,8 @@ public class OtherTests(SiteFixture site)
 		Assert.EndsWith("/manageNews/News/JF_News.aspx", new Browser(site).Login(name, "new9").Url);
 		Assert.Equal("用户名或密码错误!", new Browser(site).Login(name, "admin").Alert);
 
-		var gone = new Browser(site);
-		gone.Cookies.Add(new Uri(site.Base), new Cookie("JF_UserName", Unique("nobody")));
+		var gone = new Browser(site).Login(name, "new9");
+		site.Db($"delete from JF_User where UserName='{name}'");
 		gone.Get("/manageNews/User/JF_EditMyinfo.aspx");
 		Assert.Contains("window.location.href='JF_User.aspx'", gone.Html);
 	}

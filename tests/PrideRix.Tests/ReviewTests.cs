@@ -60,6 +60,15 @@ public class ReviewTests(SiteFixture site)
 	}
 
 	[Fact]
+	public void ReviewTemplateWithoutLoopStillPublishesItsPage()
+	{
+		site.Db("update JF_Setup set ReviewTemplet='<b>[JF:RecordCount]</b>', NewsReviewTemplet=''");
+		string a = News(Category(), k + "a");
+		Assert.Equal("评论发表成功! 点击确定返回", Review(a, "张三", "好").Alert);
+		Assert.Contains("<b>1</b>", Read($"{k}/day/comment_{k}a_1.html"));
+	}
+
+	[Fact]
 	public void ReviewWithFilteredWordIsRefused()
 	{
 		Templets();

@@ -37,6 +37,9 @@ public class StartTests(SiteFixture site)
 		Assert.Contains("/manageNews/Login/JF_Login.aspx?ReturnUrl=/manageNews/News/JF_Main.aspx", b.Url);
 		b.Post(new() { ["UserName"] = "admin", ["UserPwd"] = "admin" }, "Login");
 		Assert.EndsWith("/manageNews/News/JF_Main.aspx", b.Url);
+		var named = new Browser(site);
+		named.Get("/manageNews/News/JF_Main.aspx?CategoryName=O'Neil");
+		Assert.Contains("ReturnUrl=/manageNews/News/JF_Main.aspx?CategoryName=O\\u0027Neil'</script>", named.Html);
 	}
 
 	[Fact]

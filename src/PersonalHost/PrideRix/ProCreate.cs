@@ -92,6 +92,12 @@ namespace PrideRix.Net
 				case "recommend"://推荐
 					for(int i=0;i<exe_ids.Length;i++)
 					{
+						OleDbCommand cmdUser=new OleDbCommand("select InputUser From JF_News where NewsID=@NewsID",conn.dbconn);
+						cmdUser.Parameters.Add("@NewsID",exe_ids[i]);
+						if(cmdUser.ExecuteScalar().ToString()!=inc.GetUserCookies("UserName",HttpContext.Current.Request.RawUrl))
+							inc.ChkPermission("news|he|modify");
+						else
+							inc.ChkPermission("news|modify");
 						OleDbCommand cmdRec=new OleDbCommand("update JF_News set recommend=true where NewsID=@NewsID",conn.dbconn);
 						cmdRec.Parameters.Add("@NewsID",exe_ids[i]);
 						cmdRec.ExecuteNonQuery();
@@ -100,6 +106,12 @@ namespace PrideRix.Net
 				case "unrecommend"://取消推荐
 					for(int i=0;i<exe_ids.Length;i++)
 					{
+						OleDbCommand cmdUser=new OleDbCommand("select InputUser From JF_News where NewsID=@NewsID",conn.dbconn);
+						cmdUser.Parameters.Add("@NewsID",exe_ids[i]);
+						if(cmdUser.ExecuteScalar().ToString()!=inc.GetUserCookies("UserName",HttpContext.Current.Request.RawUrl))
+							inc.ChkPermission("news|he|modify");
+						else
+							inc.ChkPermission("news|modify");
 						OleDbCommand cmdRec=new OleDbCommand("update JF_News set recommend=false where NewsID=@NewsID",conn.dbconn);
 						cmdRec.Parameters.Add("@NewsID",exe_ids[i]);
 						cmdRec.ExecuteNonQuery();
@@ -337,6 +349,8 @@ namespace PrideRix.Net
 				else
 				{
 					//如果没有读取到，输出错误信息
+					dr0.Close();
+					conn.close();
 					HttpContext.Current.Response.Redirect("../include/error.aspx?err_depict=栏目不存在&err_code=&err_url=" + Server.UrlEncode(Request.RawUrl) + "");
 					return;
 				}
@@ -652,7 +666,7 @@ namespace PrideRix.Net
 				NewsTitle=drNews["Title"].ToString();
 			}
 			else
-				return "";
+			{drNews.Close();conn.close();return "";}
 			drNews.Close();
 			string[] oCat=CateID.Split(',');
 			OleDbCommand cmd=new OleDbCommand("select CategoryDir,CategoryPath,FileExt,CategoryDomain from JF_Category where CategoryID=@CategoryID",conn.dbconn);
@@ -690,7 +704,8 @@ namespace PrideRix.Net
 			//替换
 			string NewsTemplet=JFTemplet;
 			string PageFile=CategoryDir + CategoryPath + "\\" + DatePath + "\\comment_" + FileName + ".js";
-			NewsTemplet=NewsTemplet.Replace(Tag,ReviewTag(NewsID,NewsTitle,Url,ReviewTemplet,reCount,1));
+			if(Tag!="")
+				NewsTemplet=NewsTemplet.Replace(Tag,ReviewTag(NewsID,NewsTitle,Url,ReviewTemplet,reCount,1));
 			NewsTemplet=Regex.Replace(NewsTemplet, @"\[JF:NewsPath\]",Url,RegexOptions.IgnoreCase);
 			NewsTemplet=Regex.Replace(NewsTemplet, @"<JF:NewsPath>",Url,RegexOptions.IgnoreCase);
 			NewsTemplet=Regex.Replace(NewsTemplet, @"\[JF:Title\]",NewsTitle,RegexOptions.IgnoreCase);
@@ -735,7 +750,7 @@ namespace PrideRix.Net
 				NewsTitle=drNews["Title"].ToString();
 			}
 			else
-				return "";
+			{drNews.Close();conn.close();return "";}
 			drNews.Close();
 			
 			string[] oCat=CateID.Split(',');
@@ -786,6 +801,7 @@ namespace PrideRix.Net
 			{reCount=Convert.ToInt32(ReviewCount);}
 			catch
 			{reCount=10;}
+			if(reCount<1) reCount=10;
 			
 			int PageCount=0;
 			int RecordCount=0;
@@ -867,7 +883,8 @@ namespace PrideRix.Net
 				NewsTemplet=Regex.Replace(NewsTemplet, @"<JF:ListPage>",ListPage.ToString(),RegexOptions.IgnoreCase);
 				NewsTemplet=Regex.Replace(NewsTemplet, @"\[JF:ListPage\]",ListPage.ToString(),RegexOptions.IgnoreCase);
 				//根据栏目重新替换
-				NewsTemplet=NewsTemplet.Replace(Tag,ReviewTag(NewsID,NewsTitle,Url,ReviewTemplet,reCount,PageNum));
+				if(Tag!="")
+					NewsTemplet=NewsTemplet.Replace(Tag,ReviewTag(NewsID,NewsTitle,Url,ReviewTemplet,reCount,PageNum));
 				NewsTemplet=Regex.Replace(NewsTemplet, @"\[JF:NewsPath\]",Url,RegexOptions.IgnoreCase);
 				NewsTemplet=Regex.Replace(NewsTemplet, @"<JF:NewsPath>",Url,RegexOptions.IgnoreCase);
 				NewsTemplet=Regex.Replace(NewsTemplet, @"\[JF:Title\]",NewsTitle,RegexOptions.IgnoreCase);
@@ -902,7 +919,8 @@ namespace PrideRix.Net
 				string ListPage="<a href='comment_" + FileName + "_1." + FileExt + "'>1</a>";
 				NewsTemplet=Regex.Replace(NewsTemplet, @"<JF:ListPage>",ListPage.ToString(),RegexOptions.IgnoreCase);
 				NewsTemplet=Regex.Replace(NewsTemplet, @"\[JF:ListPage\]",ListPage.ToString(),RegexOptions.IgnoreCase);
-				NewsTemplet=NewsTemplet.Replace(Tag,ReviewTag(NewsID,NewsTitle,Url,ReviewTemplet,reCount,1));
+				if(Tag!="")
+					NewsTemplet=NewsTemplet.Replace(Tag,ReviewTag(NewsID,NewsTitle,Url,ReviewTemplet,reCount,1));
 				NewsTemplet=Regex.Replace(NewsTemplet, @"\[JF:NewsPath\]",Url,RegexOptions.IgnoreCase);
 				NewsTemplet=Regex.Replace(NewsTemplet, @"<JF:NewsPath>",Url,RegexOptions.IgnoreCase);
 				NewsTemplet=Regex.Replace(NewsTemplet, @"\[JF:Title\]",NewsTitle,RegexOptions.IgnoreCase);
@@ -1252,7 +1270,7 @@ namespace PrideRix.Net
 				DirName=dr["DirName"].ToString();
 			}
 			else
-				return;
+			{dr.Close();conn.close();return;}
 			dr.Close();
 			string CreateContent=JFTag(Content,"",0,0,Convert.ToInt16(snid));
 			CreateDir(DirPath+DirName,"","");
@@ -1656,7 +1674,7 @@ namespace PrideRix.Net
 								else 
 									SubCateFilter=SubCateFilter + "CategoryID='" + dsCate.Tables[0].Rows[i][0].ToString() + "'";
 						}
-						if(dsCate.Tables[0].Rows.Count<0)
+						if(dsCate.Tables[0].Rows.Count==0)
 						{return Filter;}
 						if(ii!=CateIDS.Length-1) SubCateFilter=SubCateFilter + " or ";
 					}

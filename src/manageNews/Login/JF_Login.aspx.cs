@@ -54,6 +54,7 @@ namespace PrideRix.Net.manageNews.Login
 			Response.Cookies["JF_UserName"].Path="/";
 			Response.Cookies["JF_NickName"].Value=NickName;
 			Response.Cookies["JF_NickName"].Path="/";
+			Session["JF_UserName"]=UserName.Text;
 
 			string ReturnUrl=Request.QueryString["ReturnUrl"];
 			if (ReturnUrl!=null && ReturnUrl.StartsWith("/") && !ReturnUrl.StartsWith("//"))

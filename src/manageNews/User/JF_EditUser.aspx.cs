@@ -32,8 +32,12 @@ namespace PrideRix.Net.manageNews.User
 			conn.open();
 			OleDbCommand oRsUser = new OleDbCommand("select isAdmin from JF_User where UserName=@UserName",conn.dbconn);
 			oRsUser.Parameters.Add("@UserName",inc.GetUserCookies("UserName", Request.RawUrl));
-			if(oRsUser.ExecuteScalar().ToString()!="True")
+			if(Convert.ToString(oRsUser.ExecuteScalar())!="True")
+			{
 				Response.Write("<script>window.location.href='JF_EditMyinfo.aspx'</script>");
+				conn.close();
+				Response.End();
+			}
 			u_modify.Attributes["onclick"]="javascript:return CheckUser('2');";
 			u_add.Attributes["onclick"]="javascript:return CheckUser('1');";
 			UserID=inc.FilterSql(Request.QueryString["UserID"],true,false);
@@ -121,6 +125,7 @@ namespace PrideRix.Net.manageNews.User
 			if((int)oRs.ExecuteScalar()>0)
 			{
 				Response.Write("<script>alert('用户名已经存在,请重新输入用户名');history.back()</script>");
+				conn.close();
 			}
 			else
 			{
