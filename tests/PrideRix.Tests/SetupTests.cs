@@ -290,6 +290,36 @@ public class SetupTests(SiteFixture site)
 	}
 
 	[Fact]
+	public void LoginLogIsListedForAUserWithAnAmpersandInTheName()
+	{
+		string user = "R&D" + Uid();
+		site.Db($"insert into JF_User(UserName,UserPwd,IsAdmin) values('{user}','uVIHcjrU1Is=',0)");
+		site.Db($"insert into JF_Log(UserName,DateAndTime) values('{user}','2024-05-10 10:00:00')");
+		var b = Browser.Admin(site);
+		b.Get("/manageNews/Setup/JF_LogManage.aspx");
+		b.Post(new() { ["list_user"] = user }, "l_sel");
+		b.Follow();
+		Assert.Contains("记录总数：<font color=\"blue\"><b>1</b>", b.Html);
+	}
+
+	[Fact]
+	public void RefreshShowsATitleWithQuotesAndFinishesWithNoContentTicked()
+	{
+		string n = Uid(), title = $"他说\"好\"{n}";
+		var (parent, child) = Categories(n);
+		News(title, parent + "," + child);
+		var b = Browser.Admin(site);
+		b.Get("/manageNews/Setup/JF_RefurNews.aspx");
+		b.Post(new() { ["categoryid"] = child, ["retype"] = "1", ["stime"] = "", ["etime"] = "" }, "s_refurnews");
+		Match shown = Regex.Match(b.Html, @"gettitle\.innerText = (""(?:[^""\\]|\\.)*"");</script>");
+		Assert.True(shown.Success, b.Html);
+		Assert.StartsWith(title + " ", System.Text.Json.JsonSerializer.Deserialize<string>(shown.Groups[1].Value));
+		b.Get("/manageNews/Setup/JF_RefurNews.aspx");
+		b.Post(new() { ["categoryid"] = child, ["stime"] = "", ["etime"] = "" }, "s_refurnews");
+		Assert.Equal("刷新新闻完成，点击确定返回！", b.Alert);
+	}
+
+	[Fact]
 	public void UserWithoutFilePermissionIsRefusedTheFileManager()
 	{
 		string user = "nofile" + Uid();

@@ -115,7 +115,10 @@ namespace PrideRix.Net.manageNews.Setup
 				check.Parameters.Add("@EditorName",name);
 				int checkcount = (int)check.ExecuteScalar();
 				if (checkcount > 0)
+				{
+					conn.close();
 					Response.Write("<script>alert('编辑名称已经存在，请更换');</script>");
+				}
 				else
 				{
 					OleDbCommand cmd=new OleDbCommand("insert into JF_Editor(EditorName)values(@EditorName)",conn.dbconn);
@@ -141,7 +144,10 @@ namespace PrideRix.Net.manageNews.Setup
 				check.Parameters.Add("@id",id);
 				int checkcount = (int)check.ExecuteScalar();
 				if (checkcount > 0)
+				{
+					conn.close();
 					Response.Write("<script>alert('编辑名称已经存在，请更换');</script>");
+				}
 				else
 				{
 					OleDbCommand cmd=new OleDbCommand("update JF_Editor set EditorName=@EditorName where id=@id",conn.dbconn);
@@ -149,7 +155,7 @@ namespace PrideRix.Net.manageNews.Setup
 					cmd.Parameters.Add("@id",id);
 					cmd.ExecuteNonQuery();
 					conn.close();
-					Response.Write("<script>alert('修改成功!点击确定返回');window.location.href='JF_Editor.aspx?page="+Request.QueryString["page"]+"'</script>");
+					Response.Write("<script>alert('修改成功!点击确定返回');window.location.href='JF_Editor.aspx?page="+Server.UrlEncode(Request.QueryString["page"])+"'</script>");
 				}
 			}
 		}
@@ -170,7 +176,7 @@ namespace PrideRix.Net.manageNews.Setup
 				cmd.ExecuteNonQuery();
 			}
 			conn.close();
-			Response.Write("<script>alert('删除成功!点击确定返回');window.location.href='JF_Editor.aspx?page="+Request.QueryString["page"]+"'</script>");
+			Response.Write("<script>alert('删除成功!点击确定返回');window.location.href='JF_Editor.aspx?page="+Server.UrlEncode(Request.QueryString["page"])+"'</script>");
         }
     }
 }

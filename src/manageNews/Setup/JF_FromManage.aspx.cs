@@ -112,7 +112,7 @@ namespace PrideRix.Net.manageNews.Setup
 			OleDbCommand cmd=new OleDbCommand("Select Count(FromName) From JF_FromManage Where FromName=@FromName",conn.dbconn);
 			cmd.Parameters.Add("@FromName",FromNames);
 			if ((int)cmd.ExecuteScalar()>0)
-			{Response.Write("<script>alert('来源名称已经存在，请更换');</script>");return;}
+			{conn.close();Response.Write("<script>alert('来源名称已经存在，请更换');</script>");return;}
 			OleDbCommand cmdAdd=new OleDbCommand("Insert Into JF_FromManage(FromName,FromPath)Values(@FromName,@FromPath)",conn.dbconn);
 			cmdAdd.Parameters.Add("@FromName",FromNames);
 			cmdAdd.Parameters.Add("@FromPath",FromPaths);
@@ -132,14 +132,14 @@ namespace PrideRix.Net.manageNews.Setup
 			cmd.Parameters.Add("@FromName",FromNames);
 			cmd.Parameters.Add("@FromID",FromID);
 			if ((int)cmd.ExecuteScalar()>0)
-			{Response.Write("<script>alert('来源名称已经存在，请更换');</script>");return;}
+			{conn.close();Response.Write("<script>alert('来源名称已经存在，请更换');</script>");return;}
 			OleDbCommand cmdModify=new OleDbCommand("Update JF_FromManage Set FromName=@FromName,FromPath=@FromPath Where FromID=@FromID",conn.dbconn);
 			cmdModify.Parameters.Add("@FromName",FromNames);
 			cmdModify.Parameters.Add("@FromPath",FromPaths);
 			cmdModify.Parameters.Add("@FromID",FromID);
 			cmdModify.ExecuteNonQuery();
 			conn.close();
-			Response.Write("<script>alert('修改成功!点击确定返回');window.location.href='JF_FromManage.aspx?page="+Request.QueryString["page"]+"'</script>");
+			Response.Write("<script>alert('修改成功!点击确定返回');window.location.href='JF_FromManage.aspx?page="+Server.UrlEncode(Request.QueryString["page"])+"'</script>");
 		}
 
 		private void f_del_Click(object sender, System.EventArgs e)
@@ -155,7 +155,7 @@ namespace PrideRix.Net.manageNews.Setup
 				cmd.ExecuteNonQuery();
 			}
 			conn.close();
-			Response.Write("<script>alert('删除成功!点击确定返回');window.location.href='JF_FromManage.aspx?page="+Request.QueryString["page"]+"'</script>");
+			Response.Write("<script>alert('删除成功!点击确定返回');window.location.href='JF_FromManage.aspx?page="+Server.UrlEncode(Request.QueryString["page"])+"'</script>");
 		}
 		
 

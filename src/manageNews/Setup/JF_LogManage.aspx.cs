@@ -96,7 +96,7 @@ namespace PrideRix.Net.manageNews.Setup
 
 		private void l_sel_Click(object sender, System.EventArgs e)
 		{
-			Response.Write("<script>window.location.href='JF_LogManage.aspx?UserName="+list_user.SelectedValue+"'</script>");
+			Response.Write("<script>window.location.href='JF_LogManage.aspx?UserName="+Server.UrlEncode(list_user.SelectedValue)+"'</script>");
 		}
 
 		private void l_delall_Click(object sender, System.EventArgs e)
@@ -104,6 +104,7 @@ namespace PrideRix.Net.manageNews.Setup
 			conn.open();
 			OleDbCommand cmd=new OleDbCommand("Delete From JF_log",conn.dbconn);
 			cmd.ExecuteNonQuery();
+			conn.close();
 			Response.Write("<script>alert('日志全部删除成功!点击确定返回');window.location.href='JF_LogManage.aspx'</script>");
 		}
 
@@ -120,7 +121,7 @@ namespace PrideRix.Net.manageNews.Setup
 				cmd.ExecuteNonQuery();
 			}
 			conn.close();
-			Response.Write("<script>alert('日志删除成功!点击确定返回');window.location.href='JF_LogManage.aspx?page="+Request.QueryString["page"]+"'</script>");
+			Response.Write("<script>alert('日志删除成功!点击确定返回');window.location.href='JF_LogManage.aspx?page="+Server.UrlEncode(Request.QueryString["page"])+"'</script>");
 		}
 
 		private void pager_PageChanged(object src, Wuqi.Webdiyer.PageChangedEventArgs e)

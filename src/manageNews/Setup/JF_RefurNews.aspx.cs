@@ -61,7 +61,7 @@ namespace PrideRix.Net.manageNews.Setup
 		{
 			string retype,categoryidlist,s_time,e_time;
 			string whereinputdata="";
-			retype=Request.Form["retype"];
+			retype=Request.Form["retype"]+"";
 			categoryidlist=Request.Form["categoryid"];
 			s_time=Request.Form["stime"];
 			e_time=Request.Form["etime"];
@@ -130,7 +130,7 @@ namespace PrideRix.Net.manageNews.Setup
 						while(Rsnews.Read())
 						{
 							Response.Flush();
-							Response.Write("<script>gettitle.innerText = \""+Rsnews["Title"].ToString()+" \\n ("+news+"/"+totalnews+")\";</script>");
+							Response.Write("<script>gettitle.innerText = \""+System.Web.HttpUtility.JavaScriptStringEncode(Rsnews["Title"].ToString())+" \\n ("+news+"/"+totalnews+")\";</script>");
 							Response.Flush();
 							cd.CreateNews(Rsnews["NewsID"].ToString());
 							news++;
@@ -141,14 +141,14 @@ namespace PrideRix.Net.manageNews.Setup
 					if (retype.IndexOf("2")!=-1)
 					{
 						Response.Flush();
-						Response.Write("<script>gettitle.innerText = \"正在刷新《"+CategoryName+"》栏目首页\";</script>");
+						Response.Write("<script>gettitle.innerText = \"正在刷新《"+System.Web.HttpUtility.JavaScriptStringEncode(CategoryName)+"》栏目首页\";</script>");
 						Response.Flush();
 						cd.GetCategoryPro(catid,1);
 					}
 					if (retype.IndexOf("3")!=-1)
 					{
 						Response.Flush();
-						Response.Write("<script>gettitle.innerText = \"正在刷新《"+CategoryName+"》栏目分页\";</script>");
+						Response.Write("<script>gettitle.innerText = \"正在刷新《"+System.Web.HttpUtility.JavaScriptStringEncode(CategoryName)+"》栏目分页\";</script>");
 						Response.Flush();
 						cd.GetCategoryPro(catid,2);
 					}

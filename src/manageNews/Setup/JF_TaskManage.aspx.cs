@@ -132,7 +132,7 @@ namespace PrideRix.Net.manageNews.Setup
 				sqldel.ExecuteNonQuery();
 			}
 			conn.close();
-			Response.Write("<script>alert('删除成功!点击确定返回');window.location.href='JF_TaskManage.aspx?page="+Request.QueryString["page"]+"'</script>");		
+			Response.Write("<script>alert('删除成功!点击确定返回');window.location.href='JF_TaskManage.aspx?page="+Server.UrlEncode(Request.QueryString["page"])+"'</script>");		
 		}
 	}
 }

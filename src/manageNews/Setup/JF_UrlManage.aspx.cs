@@ -101,6 +101,7 @@ namespace PrideRix.Net.manageNews.Setup
 				oRs.Parameters.Add("@UrlName",strUrlName);
 				if((int)oRs.ExecuteScalar()>0)
 				{
+					conn.close();
 					Response.Write("<script>alert('连接名称已经存在，请更换');</script>");
 				}
 				else
@@ -119,7 +120,7 @@ namespace PrideRix.Net.manageNews.Setup
 		{
 			string strUrlName=u_UrlName.Text.Trim();
 			string strurlpath=u_UrlPath.Text.Trim();
-			if(strUrlName.Length<1 && strurlpath.Length<1)
+			if(strUrlName.Length<1 || strurlpath.Length<1)
 			{
 				Response.Write("<script>alert('所有选项不能为空!');</script>");
 			}
@@ -131,6 +132,7 @@ namespace PrideRix.Net.manageNews.Setup
 				oRs.Parameters.Add("@Urlid",urlid);
 				if((int)oRs.ExecuteScalar()>0)
 				{
+					conn.close();
 					Response.Write("<script>alert('连接名称已经存在，请更换');</script>");
 				}
 				else
@@ -141,7 +143,7 @@ namespace PrideRix.Net.manageNews.Setup
 					oConn.Parameters.Add("@Urlid",urlid);
 					oConn.ExecuteNonQuery();
 					conn.close();
-					Response.Write("<script>alert('修改成功!点击确定返回');window.location.href='JF_UrlManage.aspx?page=" + Request.QueryString["page"] + "'</script>");
+					Response.Write("<script>alert('修改成功!点击确定返回');window.location.href='JF_UrlManage.aspx?page=" + Server.UrlEncode(Request.QueryString["page"]) + "'</script>");
 				}
 			}
 		}
@@ -169,7 +171,7 @@ namespace PrideRix.Net.manageNews.Setup
 				oRs.ExecuteNonQuery();
 			}			
 			conn.close();
-			Response.Write("<script>alert('删除成功!点击确定返回');window.location.href='JF_UrlManage.aspx?page=" + Request.QueryString["page"] + "'</script>");		
+			Response.Write("<script>alert('删除成功!点击确定返回');window.location.href='JF_UrlManage.aspx?page=" + Server.UrlEncode(Request.QueryString["page"]) + "'</script>");		
 		}
 		
 		private void BindData()
