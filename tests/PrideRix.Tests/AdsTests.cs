@@ -113,8 +113,10 @@ public class AdsTests(SiteFixture site)
 		string slot = Slot("码位");
 		b.Get(A + "JF_GetAdsCode.aspx");
 		Assert.Matches($"src='http://127\\.0\\.0\\.1/+showad\\.aspx\\?AdsCategoryID={slot}' width=300 height=100>", WebUtility.HtmlDecode(b.Html));
+		string quoted = Slot("O''Neil");
 		b.Get(A + "JF_Ads_Menu.aspx");
 		Assert.Contains($"'码位','JF_AdsManage.aspx?AdsCategoryID={slot}',''", b.Html);
+		Assert.Contains($"'O\\u0027Neil','JF_AdsManage.aspx?AdsCategoryID={quoted}',''", b.Html);
 		b.Get(A + "JF_Ads.aspx");
 		Assert.Contains("name=\"main\" src=\"JF_Main.aspx\"", b.Html);
 	}
@@ -222,6 +224,26 @@ public class AdsTests(SiteFixture site)
 	}
 
 	[Fact]
+	public void ChosenRangeCountsItsDaysFromTheFirstToTheLast()
+	{
+		var b = Browser.Admin(site);
+		string slot = Slot("段位"), ad = Ad(slot, "段甲", "AdsState=1"), query = $"_Depict.aspx?AdsID={ad}&AdsCategoryID={slot}";
+		int[] days = { 4, 5, 12, 20, 21 };
+		for (int i = 0; i < days.Length; i++)
+			foreach (string type in new[] { "access", "click" }) Log(ad, type, new DateTime(2021, 3, days[i], 9 + i, 30, 0), "10.9.0." + days[i]);
+		var range = new Dictionary<string, string> { ["range"] = "Spec", ["stime"] = "2021-3-5", ["etime"] = "2021-3-20" };
+		b.Get(A + "JF_Ads_Day" + query);
+		b.Post(range, "submit");
+		Assert.Equal("0|1|1|1|0", string.Join("|", days.Select(d => Row(b.Html, "点击次数", d + ""))));
+		b.Get(A + "JF_Ads_Hour" + query);
+		b.Post(range, "submit");
+		Assert.Equal("0|1|1|1|0", string.Join("|", days.Select((d, i) => Row(b.Html, "点击次数", 9 + i + ""))));
+		b.Get(A + "JF_Ads_IP" + query);
+		b.Post(range, "submit");
+		Assert.Equal("0|1|1|1|0", string.Join("|", days.Select(d => b.Html.Contains($"<tr><td>10.9.0.{d}</td>") ? 1 : 0)));
+	}
+
+	[Fact]
 	public void DeletingAnAdRemovesItsLogAndAddingNeedsThePermission()
 	{
 		string slot = Slot("删位"), ad = Ad(slot, "删甲", "AdsState=1"), keep = Ad(slot, "删乙", "AdsState=1");
@@ -240,5 +262,7 @@ public class AdsTests(SiteFixture site)
 		u.Post(new() { ["AdsName"] = "无权广告", ["AdsType"] = "image" }, "Ads_add");
 		Assert.Equal("权限不足，当前操作需要更高的权限请与管理员联系!", u.Alert);
 		Assert.Equal("0", site.Db("select count(*) from JF_Ads where AdsName='无权广告'"));
+		u.Get(A + "JF_Main.aspx");
+		Assert.Equal("权限不足，当前操作需要更高的权限请与管理员联系!", u.Alert);
 	}
 }

@@ -142,5 +142,18 @@ public class CategoryTests(SiteFixture site)
 		Assert.Equal(id, Row(id, "CategoryID"));
 		b.Get(Edit + "?CategoryID=" + id);
 		Assert.Contains("name=\"modify\"", b.Html);
+
+		// rights taken away while the form is open: its post is refused too
+		site.Db($"update JF_User set SystemSet='' where UserName='{user}'");
+		b.Post(Fields(b, new() { ["CategoryName"] = "revoked" }), "modify");
+		Assert.Equal("权限不足，当前操作需要更高的权限请与管理员联系!", b.Alert);
+		site.Db($"update JF_User set SystemSet='category|add' where UserName='{user}'");
+		string name = Unique("revoked");
+		b.Get(Edit);
+		b.Post(Fields(b, new() { ["ParentID"] = "0", ["CategoryName"] = name, ["CategoryPath"] = name, ["__EVENTTARGET"] = "CategoryPath" }));
+		site.Db($"update JF_User set SystemSet='' where UserName='{user}'");
+		b.Post(Fields(b, new() { ["FileExt"] = "html", ["PageSize"] = "20" }), "add");
+		Assert.Equal("权限不足，当前操作需要更高的权限请与管理员联系!", b.Alert);
+		Assert.Equal("0|0", site.Db($"select count(*),(select count(*) from JF_Category where CategoryName='revoked') from JF_Category where CategoryName='{name}'"));
 	}
 }

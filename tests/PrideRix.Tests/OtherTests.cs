@@ -75,6 +75,18 @@ public class OtherTests(SiteFixture site)
 	}
 
 	[Fact]
+	public void StatisticsCountTheNewsOfTheRangesLastDay()
+	{
+		string cid = Category(Unique("st")), a = Unique("au");
+		News(cid, "e1", a, "2021-04-30 18:00:00");
+		News(cid, "e2", a, "2021-05-01 00:00:00");
+		var b = Browser.Admin(site);
+		b.Get("/manageNews/Other/JF_Stat.aspx");
+		b.Post(new() { ["Otype"] = "Author", ["Category"] = cid, ["stime"] = "2021-04-01", ["etime"] = "2021-04-30" }, "s_submit");
+		Assert.Contains($"<td>{a}</td><td>1</td>", b.Html);
+	}
+
+	[Fact]
 	public void PollIsAddedEditedEmbeddedAndVotedOn()
 	{
 		string title = Unique("poll");
@@ -109,6 +121,21 @@ public class OtherTests(SiteFixture site)
 		Assert.Equal("1", site.Db($"select StatCount from JF_Vote where ID={opts[0]}"));
 		Assert.Contains("<tr><td>黄</td><td>3</td><td>42.86%</td></tr>", b.Html);
 		Assert.Contains("<tr><td>紫</td><td>2</td><td>28.57%</td></tr>", b.Html);
+	}
+
+	[Fact]
+	public void PollOptionsMayContainACommaWhenAddedAndEdited()
+	{
+		string title = Unique("poll");
+		var b = Browser.Admin(site);
+		b.Get("/manageNews/Other/JF_Vote.aspx");
+		b.Post(new() { ["VoteTitle"] = title, ["Votetype"] = "radio" }, "v_add", ("VoteOper", "1,000元以上"), ("StatCount", "3"), ("VoteOper", "其他"), ("StatCount", "1"));
+		string id = site.Db($"select VoteClassID from JF_VoteClass where Title='{title}'");
+		Assert.Equal("1,000元以上|3\n其他|1", site.Db($"select VoteOper,StatCount from JF_Vote where VoteClassID={id} order by ID"));
+		b.Get($"/manageNews/Other/JF_Vote.aspx?action=modify&VoteClassID={id}");
+		b.Post(new() { ["VoteTitle"] = title, ["Votetype"] = "radio" }, "v_modify",
+			("OldVoteOper", "1,000元以上"), ("OldStatCount", "3"), ("OldVoteOper", "2,000元以上"), ("OldStatCount", "2"), ("VoteOper", "A, B"), ("StatCount", "0"));
+		Assert.Equal("1,000元以上|3\n2,000元以上|2\nA, B|0", site.Db($"select VoteOper,StatCount from JF_Vote where VoteClassID={id} order by ID"));
 	}
 
 	[Fact]

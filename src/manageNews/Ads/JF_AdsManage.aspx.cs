@@ -103,7 +103,10 @@ namespace PrideRix.Net.manageNews.Ads
                 string SProportions=Request["SProportion"];
                 string Arrange_AdsIDs=Request["SP_AdsID"];
                 if(Arrange_AdsIDs==null)
+                {
+                    this.conn.close();
                     return;
+                }
                 string[] Arr_SProportion,Arr_AdsID;
                 Arr_SProportion=SProportions.Split(',');
                 Arr_AdsID=Arrange_AdsIDs.Split(',');
@@ -137,7 +140,10 @@ namespace PrideRix.Net.manageNews.Ads
                 this.conn.open();
                 string Arrange_AdsIDs=Request["Condition_AdsID"];
                 if(Arrange_AdsIDs==null)
+                {
+                    this.conn.close();
                     return;
+                }
                 string[] Arr_NewsIDs;
                 Arr_NewsIDs=Arrange_AdsIDs.Split(',');
                 for(int i=0;i<Arr_NewsIDs.Length;i++)
@@ -184,6 +190,7 @@ namespace PrideRix.Net.manageNews.Ads
                         MyComm_4.ExecuteNonQuery();
                     }
                 }
+                this.conn.close();
                 Response.Write ("<script>alert('条件设定成功，点击确定键返回!');window.location.href='JF_AdsManage.aspx?AdsCategoryID="+HttpUtility.UrlEncode(AdsCategoryID)+"'</script>");
             }
             catch(Exception err)
@@ -200,7 +207,10 @@ namespace PrideRix.Net.manageNews.Ads
                 this.conn.open();
                 string Arrange_AdsIDs=Request["Count_AdsID"];
                 if(Arrange_AdsIDs==null)
+                {
+                    this.conn.close();
                     return;
+                }
                 string[] Arr_NewsIDs;
                 Arr_NewsIDs=Arrange_AdsIDs.Split(',');
                 for(int i=0;i<Arr_NewsIDs.Length;i++)
@@ -247,6 +257,7 @@ namespace PrideRix.Net.manageNews.Ads
                         MyComm_4.ExecuteNonQuery();
                     }
                 }
+                this.conn.close();
                 Response.Write ("<script>alert('计数设定成功，点击确定键返回!');window.location.href='JF_AdsManage.aspx?AdsCategoryID="+HttpUtility.UrlEncode(AdsCategoryID)+"'</script>");
             }
             catch(Exception err)
@@ -263,7 +274,10 @@ namespace PrideRix.Net.manageNews.Ads
                 this.conn.open();
                 string Arrange_AdsIDs=Request["Operation_AdsID"];
                 if(Arrange_AdsIDs==null)    
+                {
+                    this.conn.close();
                     return;
+                }
                 string[] Arr_NewsIDs;
                 Arr_NewsIDs=Arrange_AdsIDs.Split(',');
                 for(int i=0;i<Arr_NewsIDs.Length;i++)

@@ -200,7 +200,7 @@ namespace PrideRix.Net.manageNews.Ads
 				try{
 					DateTime _stime=Convert.ToDateTime(stime.Text);
 					DateTime _etime=Convert.ToDateTime(etime.Text);
-					ShowData(_stime.Year.ToString()+"-"+_stime.Month.ToString(),_etime.Year.ToString()+"-"+_etime.Month);
+					ShowData(_stime.Year.ToString()+"-"+_stime.Month.ToString()+"-"+_stime.Day,_etime.Year.ToString()+"-"+_etime.Month+"-"+_etime.Day+" 23:59:59");
 				}
 				catch{
                     ShowData("", "");

@@ -213,7 +213,7 @@ namespace PrideRix.Net.manageNews.Ads
 			}
 			if(Spec.Checked){
 				try{
-					ShowData(Convert.ToDateTime(stime.Text).ToString(),Convert.ToDateTime(etime.Text).ToString());
+					ShowData(Convert.ToDateTime(stime.Text).ToString(),Convert.ToDateTime(etime.Text).AddSeconds(86399).ToString());
 				}
 				catch{
 					ShowData("","");

@@ -22,7 +22,7 @@ namespace PrideRix.Net.manageNews.Ads
 				adapter.Fill(ds);
 				for(int i=0;i<ds.Tables[0].Rows.Count;i++){
 					treetxt+="folderTree.add("+ds.Tables[0].Rows[i]["AdsCategoryID"]+6+
-						", 3, '"+ds.Tables[0].Rows[i]["CategoryName"]+"'" +
+						", 3, '"+System.Web.HttpUtility.JavaScriptStringEncode(ds.Tables[0].Rows[i]["CategoryName"].ToString())+"'" +
 						",'JF_AdsManage.aspx?AdsCategoryID="+ds.Tables[0].Rows[i]["AdsCategoryID"]+"'"+
 						",''" +
 						",'main','../images/Tree/images/default.url.gif');\n";

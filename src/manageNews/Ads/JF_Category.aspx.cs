@@ -140,6 +140,7 @@ namespace PrideRix.Net.manageNews.Ads
             }
             catch(Exception ex)
             {
+                this.conn.close();
                 inc.Err(ex);
             }
         }
@@ -162,6 +163,7 @@ namespace PrideRix.Net.manageNews.Ads
             }
             catch(Exception ex)
             {
+                this.conn.close();
                 inc.Err(ex);
             }
         }

@@ -34,6 +34,7 @@ namespace PrideRix.Net.manageNews.Ads
                     this.AdsType.SelectedValue=MyData["AdsType"].ToString();
                 }
                 MyData.Close();
+                this.conn.close();
             }
         }
 

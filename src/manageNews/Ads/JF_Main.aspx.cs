@@ -16,6 +16,7 @@ namespace PrideRix.Net.manageNews.Ads
 
         private void Page_Load(object sender, System.EventArgs e)
         {
+            inc.ChkPermission("ads|show");
             financial_value();
         }
         #region web 窗体

@@ -69,6 +69,7 @@ namespace PrideRix.Net.manageNews
 				}
 				catch(Exception err)
 				{
+					conn.close();
 					inc.Err(err);
 				}
 			}

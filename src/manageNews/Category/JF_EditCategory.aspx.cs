@@ -206,6 +206,7 @@ namespace PrideRix.Net.manageNews.Category
                 {
                     Response.Redirect("../include/error.aspx?err_depict=" + Server.UrlEncode(ex.Message) + "&err_code=" + Server.UrlEncode(ex.StackTrace) + "&err_url=" + Server.UrlEncode(Request.RawUrl) + "");
                 }
+            conn.close();
         }
 
         #region Web 窗体设计器生成的代码
@@ -234,6 +235,7 @@ namespace PrideRix.Net.manageNews.Category
 
         private void add_Click(object sender, System.EventArgs e)
         {//添加栏目
+            inc.ChkPermission("category|add");
             try
             {
                 conn.open();
@@ -361,6 +363,7 @@ namespace PrideRix.Net.manageNews.Category
 
         private void modify_Click(object sender, System.EventArgs e)
         {
+            inc.ChkPermission("category|modify");
             conn.open();
             OleDbCommand cmd = new OleDbCommand("update JF_Category set CategoryName=@CategoryName,FileExt=@FileExt,CategorySet=@CategorySet,CategoryIndexTemplet=@CategoryIndexTemplet," +
                         "CategorySubPageTemplet=@CategorySubPageTemplet,NewsTemplet=@NewsTemplet,CategoryDir=@CategoryDir,CategoryDomain=@CategoryDomain,PageSize=@PageSize,"+

@@ -98,6 +98,7 @@ namespace PrideRix.Net.manageNews.Other
                 string str3 = base.Request.Form["categoryid"];
                 if (str3 == null)
                 {
+                    this.conn.close();
                     return;
                 }
                 foreach (string str4 in Regex.Split(str3, ","))

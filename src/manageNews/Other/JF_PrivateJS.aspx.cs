@@ -92,6 +92,7 @@ namespace PrideRix.Net.manageNews.Other
             cmd.Parameters.Add("@JSFileName", this.g_JSFileName);
             if (((int) cmd.ExecuteScalar()) > 0)
             {
+                this.conn.close();
                 base.Response.Write("<script>alert('JS文件名已经存在，请更换!');history.back();</script>");
             }
             else

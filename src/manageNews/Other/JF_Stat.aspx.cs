@@ -94,7 +94,7 @@ namespace PrideRix.Net.manageNews.Other
             if (!this.AllDate.Checked)
             {
                 command.Parameters.Add("@stime", OleDbType.Date).Value = Convert.ToDateTime(this.stime.Text);
-                command.Parameters.Add("@etime", OleDbType.Date).Value = Convert.ToDateTime(this.etime.Text);
+                command.Parameters.Add("@etime", OleDbType.Date).Value = Convert.ToDateTime(this.etime.Text).AddSeconds(86399);
             }
             OleDbDataReader reader = command.ExecuteReader();
             this.list_stat.DataSource = reader;

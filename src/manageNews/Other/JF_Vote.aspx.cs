@@ -149,8 +149,8 @@ namespace PrideRix.Net.manageNews.Other
 				OleDbCommand cmdid=new OleDbCommand("select VoteClassID from JF_VoteClass order by VoteClassID desc",conn.dbconn);
 				string idtmp=cmdid.ExecuteScalar().ToString();
 			
-				string[] arr=voteoper.Split(',');
-				string[] arr2=statcount.Split(',');
+				string[] arr=Request.Form.GetValues("VoteOper");
+				string[] arr2=Request.Form.GetValues("StatCount");
 				for (int i=0;i<arr.Length;i++)
 					if (arr[i].Length > 0)
 					{
@@ -198,8 +198,8 @@ namespace PrideRix.Net.manageNews.Other
 				string oldstatcount = Request["OldStatCount"];
 				string ID = Request["OldID"];
 
-				String[] voteoperarr=oldvoteoper.Split(',');
-				String[] statcountarr=oldstatcount.Split(',');
+				String[] voteoperarr=Request.Form.GetValues("OldVoteOper");
+				String[] statcountarr=Request.Form.GetValues("OldStatCount");
 				String[] idarr=ID.Split(',');
 				for (int i=0;i<idarr.Length;i++)
 				{
@@ -222,8 +222,8 @@ namespace PrideRix.Net.manageNews.Other
 				string voteoper = Request["VoteOper"];
 				string statcount = Request["StatCount"];
 
-				String[] voteoperarr2=voteoper.Split(',');
-				String[] statcountarr2=statcount.Split(',');
+				String[] voteoperarr2=Request.Form.GetValues("VoteOper");
+				String[] statcountarr2=Request.Form.GetValues("StatCount");
 				String[] idarr2=ID.Split(',');
 				for (int i=0;i<voteoperarr2.Length;i++)
 				{
