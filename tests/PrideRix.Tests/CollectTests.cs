@@ -229,4 +229,16 @@ public class CollectTests(SiteFixture site)
 		Assert.Equal("录入成功，点击确定关闭窗口", b.Alert);
 		Assert.Equal($"编辑器采集{k}|正文[二]结束|张三{k}|新华社{k}", site.Db($"select Title,Content,Author,Source from JF_News where CategoryID='{cid}'"));
 	}
+
+	[Fact]
+	public void SecureLinksAndQuotedTitlesStayWhole()
+	{
+		Page("list1.html", $"<a href=\"a1.html\" class=\"n\">一号{k}</a><a href=\"https://127.0.0.1/collect/{k}/s.html\" class=\"n\">安全{k}</a>");
+		Article("a1.html", $"他说\"好\"{k}", "正文");
+		var b = Browser.Admin(site);
+		b.Get("/manageNews/News/JF_GetListNews.aspx?gid=" + Rule(Url("list1.html"), Category()));
+		Assert.Contains($"name=\"url\" value=\"https://127.0.0.1/collect/{k}/s.html\"", b.Html);
+		b.Post(new(), "n_input", ("url", Url("a1.html")));
+		Assert.Contains($"gettitle.innerText = \"他说\\\"好\\\"{k}  (1/1)\";", b.Html);
+	}
 }

@@ -244,4 +244,24 @@ public class NewsPagesTests(SiteFixture site)
 		Assert.Equal("首页更新成功! 点击确定返回", b.Alert);
 		Assert.Contains($"top:{tag}4", Read(site.PathOf(tag + "i.html")));
 	}
+
+	[Fact]
+	public void ApostropheInCategoryNameOrSearchKeyKeepsMenuAndRedirectsWhole()
+	{
+		string cat = Category(tag);
+		site.Db($"update JF_Category set CategoryName='O''Neil{tag}' where CategoryID={cat}");
+		News(cat, $"O''Neil{tag}n");
+		News(cat, tag + "other");
+		var b = Browser.Admin(site);
+		b.Get("/manageNews/News/JF_News_Menu.aspx");
+		Assert.Contains($"'O\\u0027Neil{tag}', 'JF_News_Main.aspx?CategoryID={cat}&CategoryName=O\\u0027Neil{tag}',", b.Html);
+		b.Get($"/manageNews/News/JF_UpdatePage.aspx?Action=UpCatIndex&CategoryID={cat}&CategoryName=O%27Neil{tag}");
+		b.Follow();
+		Assert.Contains($"<b>O'Neil{tag}</b> 新闻管理", b.Html);
+		b.Get(Today);
+		b.Post(new() { ["key"] = "O'Neil" + tag, ["Field"] = "Title" }, "p_search");
+		b.Follow();
+		Assert.Contains($"O'Neil{tag}n</font>", b.Html);
+		Assert.DoesNotContain(tag + "other</font>", b.Html);
+	}
 }

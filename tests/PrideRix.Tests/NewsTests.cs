@@ -240,4 +240,51 @@ public class NewsTests(SiteFixture site)
 		Assert.Contains("栏目首页更新成功!", b.Alert);
 		Assert.Contains($"<ul><li><font color='red'>{tag}loop</font></li></ul>", Read(site.PathOf($"{tag}/index.html")));
 	}
+
+	[Fact]
+	public void ApostropheInCategoryNameOrSearchKeyKeepsTheWayBackToTheList()
+	{
+		string cat = Category(tag), id = News(cat, $"O''Neil{tag}");
+		site.Db($"update JF_Category set CategoryName='O''Neil{tag}' where CategoryID={cat}");
+		var b = Browser.Admin(site);
+		b.Get($"{Edit}?CategoryID={cat}&CategoryName=O%27Neil{tag}");
+		b.Post(Form(b.Html, new() { ["title"] = tag + "added", ["Content"] = "x" }), "n_add");
+		Assert.Contains($"JF_News_Main.aspx?CategoryID={cat}&CategoryName=O%27Neil{tag}';", b.Html);
+		b.Get($"{Edit}?CategoryID={cat}&CategoryName=O%27Neil{tag}&NewsID={id}");
+		b.Post(Form(b.Html, new() { ["Content"] = "y" }), "n_modify");
+		Assert.Contains($"JF_News_Main.aspx?CategoryID={cat}&CategoryName=O%27Neil{tag}';", b.Html);
+		b.Follow();
+		b.Post(new() { ["key"] = "O'Neil", ["Field"] = "Title" }, "p_search");
+		b.Follow();
+		Assert.Contains($"<b>O'Neil{tag}</b>", b.Html);
+		Assert.Contains($">O'Neil{tag}</font></a>", b.Html);
+		Assert.DoesNotContain($">{tag}added</font>", b.Html);
+	}
+
+	[Fact]
+	public void UserWithoutTheModifyRightCannotRecommendOrPostTheEditorForms()
+	{
+		const string denied = "权限不足，当前操作需要更高的权限请与管理员联系!";
+		site.Db($"insert into JF_User(UserName,UserPwd,IsAdmin,SystemSet) values('{tag}','uVIHcjrU1Is=',0,'news|modify')");
+		string cat = Category(tag), theirs = News(cat, tag + "admins", audited: true), mine = News(cat, tag + "mine", audited: true, user: tag);
+		var u = new Browser(site).Login(tag, "admin");
+		u.Get($"{Main}?CategoryID={cat}&CategoryName={tag}");
+		Run(u, "recommend", mine);
+		Assert.Equal("新闻推荐成功! 点击确定返回", u.Alert);
+		u.Follow();
+		Run(u, "recommend", theirs);
+		Assert.Equal(denied, u.Alert);
+		Assert.Equal("1|0", site.Db($"select (select Recommend from JF_News where NewsID={mine}),Recommend from JF_News where NewsID={theirs}"));
+
+		// the editor's forms as the admin's browser got them, posted by the user
+		var a = Browser.Admin(site);
+		foreach (var (query, button) in new[] { ($"&NewsID={theirs}", "n_modify"), ("", "n_add") })
+		{
+			a.Get($"{Edit}?CategoryID={cat}&CategoryName={tag}{query}");
+			(u.Url, u.Html) = (a.Url, a.Html);
+			u.Post(Form(a.Html, new() { ["title"] = tag + button, ["Content"] = "x" }), button);
+			Assert.Equal(denied, u.Alert);
+		}
+		Assert.Equal("0", site.Db($"select count(*) from JF_News where Title in ('{tag}n_modify','{tag}n_add')"));
+	}
 }

@@ -179,7 +179,7 @@ public class ReviewTests(SiteFixture site)
 		b.Get($"/manageNews/News/JF_SubjectNews.aspx?SpecialtyNewsID={snid}");
 		Assert.Contains(k + "1<", b.Html);
 		Assert.DoesNotContain(k + "3<", b.Html);
-		Assert.Contains($"记录总数：<font color=\"blue\"><b>{site.Db($"select count(*) from JF_News where SpecialtyNewsID like '%,{snid}%'")}</b>", b.Html);
+		Assert.Contains($"记录总数：<font color=\"blue\"><b>{site.Db($"select count(*) from JF_News where SpecialtyNewsID||',' like '%,{snid},%'")}</b>", b.Html);
 		b.Post(new(), "n_exe", ("delid", n2));
 		Assert.Equal(",0", site.Db($"select SpecialtyNewsID from JF_News where NewsID={n2}"));
 		Assert.Contains($"<ol><li>{k}1</li>", Read($"{k}/p{k}.html"));
@@ -205,7 +205,7 @@ public class ReviewTests(SiteFixture site)
 		Assert.Equal("专题重写成功! 点击确定返回", b.Alert);
 		Assert.Contains("首", Read($"{k}/{k}first.html"));
 		b.Get($"/manageNews/News/JF_SubjectNews.aspx?SpecialtyNewsID={first}");
-		Assert.Contains($"记录总数：<font color=\"blue\"><b>{site.Db($"select count(*) from JF_News where SpecialtyNewsID like '%,{first}%'")}</b>", b.Html);
+		Assert.Contains($"记录总数：<font color=\"blue\"><b>{site.Db($"select count(*) from JF_News where SpecialtyNewsID||',' like '%,{first},%'")}</b>", b.Html);
 		Assert.DoesNotContain(k + "n1<", b.Html);
 		b.Post(new() { ["__EVENTTARGET"] = "pager", ["__EVENTARGUMENT"] = "2" });
 		Assert.Contains(k + "n1<", b.Html);
@@ -215,5 +215,35 @@ public class ReviewTests(SiteFixture site)
 		Assert.Equal("专题删除成功! 点击确定返回", b.Alert);
 		Assert.False(File.Exists(site.PathOf($"{k}/{k}first.html")));
 		Assert.Equal("20", site.Db($"select count(*) from JF_SNews where SpecialtyID={sid}"));
+	}
+
+	[Fact]
+	public void SubjectRightsHoldOnPostbacksAndSubjectListsOnlyItsOwnNews()
+	{
+		const string denied = "权限不足，当前操作需要更高的权限请与管理员联系!";
+		string sid = Subject(), cat = Category();
+		site.Db($"insert into JF_SNews(SpecialtyID,Title,FileName) values({sid},'{k}','{k}')");
+		string snid = site.Db($"select SpecialtyNewsID from JF_SNews where SpecialtyID={sid}");
+		News(cat, k + "own", 1, ",SpecialtyNewsID", $",',0,{snid}'");
+		News(cat, k + "other", 1, ",SpecialtyNewsID", $",',{snid}7'");   // attached to another subject whose id starts alike
+		site.Db($"insert into JF_User(UserName,UserPwd,IsAdmin,SystemSet) values('{k}','uVIHcjrU1Is=',0,'subject|update,subject|news')");
+		var u = new Browser(site).Login(k, "admin");
+		u.Get($"/manageNews/News/JF_SubjectNews.aspx?SpecialtyNewsID={snid}");
+		Assert.Contains(k + "own<", u.Html);
+		Assert.DoesNotContain(k + "other<", u.Html);
+		Assert.Contains("记录总数：<font color=\"blue\"><b>1</b>", u.Html);
+
+		var a = Browser.Admin(site);
+		a.Get($"/manageNews/News/JF_EditSNews.aspx?SpecialtyID={sid}&action=modify&SpecialtyNewsID={snid}");
+		(u.Url, u.Html) = (a.Url, a.Html);
+		u.Post(new() { ["title"] = "改" + k, ["editer"] = "", ["Content"] = "" }, "n_modify");
+		Assert.Equal(denied, u.Alert);
+		u.Get($"/manageNews/News/JF_SNewsMain.aspx?SpecialtyID={sid}");
+		u.Post(new() { ["exe"] = "del" }, "s_exe", ("delid", snid));
+		Assert.Equal(denied, u.Alert);
+		Assert.Equal(k, site.Db($"select Title from JF_SNews where SpecialtyNewsID={snid}"));
+		u.Get($"/manageNews/News/JF_SNewsMain.aspx?SpecialtyID={sid}");
+		u.Post(new() { ["exe"] = "rewrite" }, "s_exe", ("delid", snid));
+		Assert.Equal("专题重写成功! 点击确定返回", u.Alert);
 	}
 }

@@ -465,6 +465,7 @@ namespace PrideRix.Net.manageNews.News
         /// </summary>
         private void n_add_Click(object sender, System.EventArgs e)
         {
+            inc.ChkPermission("news|add");
             conn.open();
             string cmdSql, tdate = DateTime.Now.ToString();
             string sub_filename, sub_datepath;
@@ -564,12 +565,16 @@ namespace PrideRix.Net.manageNews.News
             conn.close();
 
             if (n_url != null) Response.Write("<script>alert('录入成功，点击确定关闭窗口');window.close()</script>");
-            else Response.Write("<script>alert('新闻添加成功!" + msg + " \\n点击确定返回');window.location.href='JF_News_Main.aspx?CategoryID=" + CategoryID + "&CategoryName=" + CategoryName + "';</script>");
+            else Response.Write("<script>alert('新闻添加成功!" + msg + " \\n点击确定返回');window.location.href='JF_News_Main.aspx?CategoryID=" + CategoryID + "&CategoryName=" + Server.UrlEncode(CategoryName) + "';</script>");
         }
 
         private void n_modify_Click(object sender, System.EventArgs e)
         {
             conn.open();
+            OleDbCommand cmd_user = new OleDbCommand("select InputUser from JF_News where NewsID=@NewsID", conn.dbconn);
+            cmd_user.Parameters.Add("@NewsID", NewsID);
+            if (Convert.ToString(cmd_user.ExecuteScalar()) != inc.GetUserCookies("UserName", Request.RawUrl)) inc.ChkPermission("news|he|modify");
+            else inc.ChkPermission("news|modify");
             string cmdSql;
             string sub_filename = null, sub_datepath = null;
             string sub_CategorySet = null, sub_CompriseCount = null;
@@ -685,7 +690,7 @@ namespace PrideRix.Net.manageNews.News
                     Response.Write("<script>alert('新闻修改成功! 点击确定返回');window.location.href='JF_TodayNotAuditNews.aspx';</script>");
                     break;
                 default:
-                    Response.Write("<script>alert('新闻修改成功!" + msg + "\\n点击确定返回');window.location.href='JF_News_Main.aspx?CategoryID=" + CategoryID + "&CategoryName=" + CategoryName + "';</script>");
+                    Response.Write("<script>alert('新闻修改成功!" + msg + "\\n点击确定返回');window.location.href='JF_News_Main.aspx?CategoryID=" + CategoryID + "&CategoryName=" + Server.UrlEncode(CategoryName) + "';</script>");
                     break;
             }
         }

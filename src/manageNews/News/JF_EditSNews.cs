@@ -97,6 +97,7 @@ namespace PrideRix.Net.manageNews.News
 			command.Parameters.Add("@SpecialtyID",this.SpecialtyID);
 			if((int)command.ExecuteScalar()>0)
 			{
+				this.conn.close();
 				Response.Write("<script>alert('专题文件名已经存在，请更换!');history.back();</script>");
 			}
 			else
@@ -117,6 +118,7 @@ namespace PrideRix.Net.manageNews.News
 
 		private void n_modify_Click(object sender, System.EventArgs e)
 		{
+			inc.ChkPermission("subject|modify");
 			this.conn.open();
 			OleDbCommand command=new OleDbCommand("update JF_SNews set Title=@Title,Editer=@Editer,Content=@Content where SpecialtyNewsID=@SpecialtyNewsID",this.conn.dbconn);
 			command.Parameters.Add("@Title",this.g_Title);

@@ -45,6 +45,7 @@ namespace PrideRix.Net.manageNews.News
 				}				
 				else
 				{
+					conn.close();
 					Response.Redirect("../include/error.aspx?err_depict=新闻采集规则不存在&err_code=&err_url="+this.Server.UrlEncode(this.Request.RawUrl)+"");
 					return;
 				}
@@ -62,7 +63,7 @@ namespace PrideRix.Net.manageNews.News
 
 				try
 				{
-					DomainUrlb=ListUrl.Substring(0,ListUrl.IndexOf("/",7));
+					DomainUrlb=ListUrl.Substring(0,ListUrl.IndexOf("/",8));
 				}
 				catch
 				{
@@ -92,7 +93,7 @@ namespace PrideRix.Net.manageNews.News
 				dt.Columns.Add("Title",typeof(string));
 				dt.Columns.Add("Url",typeof(string));
 
-				for(int i=0;i<NextPageUrls.Length-1;i++)
+				for(int i=0;i<NextPageUrls.Length-1&&dt.Rows.Count<g_count;i++)
 				{
 					//载入源程序
 					Source=inc.GetSource(NextPageUrls[i]);
@@ -160,6 +161,7 @@ namespace PrideRix.Net.manageNews.News
 				}
 				else
 				{
+					conn.close();
 					Response.Redirect("../include/error.aspx?err_depict=新闻采集规则不存在&err_code=&err_url="+this.Server.UrlEncode(this.Request.RawUrl)+"");
 					return;
 				}
@@ -209,6 +211,7 @@ namespace PrideRix.Net.manageNews.News
 				}
 				else
 				{
+					conn.close();
 					Response.Redirect("../include/error.aspx?err_depict=栏目不存在&err_code=&err_url="+this.Server.UrlEncode(this.Request.RawUrl)+"");
 					return;
 				}
@@ -254,7 +257,7 @@ namespace PrideRix.Net.manageNews.News
 					for(Match mattitle=regtitle.Match(Source);mattitle.Success;mattitle=mattitle.NextMatch())
 						newstitle=mattitle.Groups["title"].ToString();
 					Response.Flush();
-					Response.Write("<script>gettitle.innerText = \""+newstitle+"  ("+(i+1)+"/"+curl.Length+")\";</script>");
+					Response.Write("<script>gettitle.innerText = \""+System.Web.HttpUtility.JavaScriptStringEncode(newstitle)+"  ("+(i+1)+"/"+curl.Length+")\";</script>");
 					Response.Flush();
 					//标题结束					
 
@@ -340,7 +343,7 @@ namespace PrideRix.Net.manageNews.News
 
 		public string chkurl(string txt,string DomainUrla,string DomainUrlb)
 		{
-			if(txt.IndexOf("http://")==0)
+			if(txt.IndexOf("http://")==0||txt.IndexOf("https://")==0)
 			{
 				txt=txt;
 			}

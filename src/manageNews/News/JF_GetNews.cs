@@ -44,6 +44,7 @@ namespace PrideRix.Net.manageNews.News
 				}
 				catch(Exception ex)
 				{
+					conn.close();
 					inc.Err(ex);
 				}
 			}

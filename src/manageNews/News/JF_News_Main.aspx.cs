@@ -71,7 +71,7 @@ namespace PrideRix.Net.manageNews.News
                 }
                 this.del(inc.FilterSql(Request.QueryString["NewsID"], true, true), true);
                 cd.GetCategoryPro(this.CategoryID, 3);
-                Response.Write("<script>alert('新闻删除成功! 点击确定返回');window.location.href='JF_News_Main.aspx?CategoryID=" + this.CategoryID + "&CategoryName=" + this.CategoryName + "';</script>");
+                Response.Write("<script>alert('新闻删除成功! 点击确定返回');window.location.href='JF_News_Main.aspx?CategoryID=" + this.CategoryID + "&CategoryName=" + Server.UrlEncode(this.CategoryName) + "';</script>");
             }
             else { 
             if (!Page.IsPostBack)
@@ -237,7 +237,7 @@ namespace PrideRix.Net.manageNews.News
                 case "recrnews":
                     inc.ChkPermission("news|rewrite");
                     this.Rewrite(delid);
-                    Response.Write("<script>alert('新闻重写成功! 点击确定返回');window.location.href='JF_News_Main.aspx?CategoryID=" + this.CategoryID + "&CategoryName=" + this.CategoryName + "';</script>");
+                    Response.Write("<script>alert('新闻重写成功! 点击确定返回');window.location.href='JF_News_Main.aspx?CategoryID=" + this.CategoryID + "&CategoryName=" + Server.UrlEncode(this.CategoryName) + "';</script>");
                     break;
 
                 case "recrreview":
@@ -248,13 +248,13 @@ namespace PrideRix.Net.manageNews.News
                         cd.AddReviewJS(split[i]);
                     }
 
-                    Response.Write("<script>alert('评论重写成功! 点击确定返回');window.location.href='JF_News_Main.aspx?CategoryID=" + this.CategoryID + "&CategoryName=" + this.CategoryName + "';</script>");
+                    Response.Write("<script>alert('评论重写成功! 点击确定返回');window.location.href='JF_News_Main.aspx?CategoryID=" + this.CategoryID + "&CategoryName=" + Server.UrlEncode(this.CategoryName) + "';</script>");
                     break;
 
                 case "del":
                     this.del(delid, true);
                     cd.GetCategoryPro(this.CategoryID, 3);
-                    Response.Write("<script>alert('新闻删除成功! 点击确定返回');window.location.href='JF_News_Main.aspx?CategoryID=" + this.CategoryID + "&CategoryName=" + this.CategoryName + "';</script>");
+                    Response.Write("<script>alert('新闻删除成功! 点击确定返回');window.location.href='JF_News_Main.aspx?CategoryID=" + this.CategoryID + "&CategoryName=" + Server.UrlEncode(this.CategoryName) + "';</script>");
 
                     break;
 
@@ -282,7 +282,7 @@ namespace PrideRix.Net.manageNews.News
 
                     this.Rewrite(delid);
                     cd.GetCategoryPro(this.CategoryID, 1);
-                    Response.Write("<script>alert('新闻审核成功! 点击确定返回');window.location.href='JF_News_Main.aspx?CategoryID=" + this.CategoryID + "&CategoryName=" + this.CategoryName + "';</script>");
+                    Response.Write("<script>alert('新闻审核成功! 点击确定返回');window.location.href='JF_News_Main.aspx?CategoryID=" + this.CategoryID + "&CategoryName=" + Server.UrlEncode(this.CategoryName) + "';</script>");
                     break;
 
                 case "deaudit":
@@ -307,31 +307,55 @@ namespace PrideRix.Net.manageNews.News
 
                     this.del(delid, false);
                     cd.GetCategoryPro(this.CategoryID, 3);
-                    Response.Write("<script>alert('新闻取消审核成功! 点击确定返回');window.location.href='JF_News_Main.aspx?CategoryID=" + this.CategoryID + "&CategoryName=" + this.CategoryName + "';</script>");
+                    Response.Write("<script>alert('新闻取消审核成功! 点击确定返回');window.location.href='JF_News_Main.aspx?CategoryID=" + this.CategoryID + "&CategoryName=" + Server.UrlEncode(this.CategoryName) + "';</script>");
                     break;
 
                 case "recommend":
                     for (int i = 0; i < split.Length; i++)
                     {
+                        OleDbCommand mycomm1 = new OleDbCommand("select InputUser From JF_News where NewsID=@NewsID", conn.dbconn);
+                        mycomm1.Parameters.Add("@NewsID", split[i]);
+
+                        if (mycomm1.ExecuteScalar().ToString() != inc.GetUserCookies("UserName", Request.RawUrl))
+                        {
+                            inc.ChkPermission("news|he|modify");
+                        }
+                        else
+                        {
+                            inc.ChkPermission("news|modify");
+                        }
+
                         OleDbCommand mycomm = new OleDbCommand("update JF_News set recommend=true where NewsID=@NewsID", conn.dbconn);
                         mycomm.Parameters.Add("@NewsID", split[i]);
                         mycomm.ExecuteNonQuery();
                     }
 
                     cd.GetCategoryPro(this.CategoryID, 1);
-                    Response.Write("<script>alert('新闻推荐成功! 点击确定返回');window.location.href='JF_News_Main.aspx?CategoryID=" + this.CategoryID + "&CategoryName=" + this.CategoryName + "';</script>");
+                    Response.Write("<script>alert('新闻推荐成功! 点击确定返回');window.location.href='JF_News_Main.aspx?CategoryID=" + this.CategoryID + "&CategoryName=" + Server.UrlEncode(this.CategoryName) + "';</script>");
                     break;
 
                 case "unrecommend":
                     for (int i = 0; i < split.Length; i++)
                     {
+                        OleDbCommand mycomm1 = new OleDbCommand("select InputUser From JF_News where NewsID=@NewsID", conn.dbconn);
+                        mycomm1.Parameters.Add("@NewsID", split[i]);
+
+                        if (mycomm1.ExecuteScalar().ToString() != inc.GetUserCookies("UserName", Request.RawUrl))
+                        {
+                            inc.ChkPermission("news|he|modify");
+                        }
+                        else
+                        {
+                            inc.ChkPermission("news|modify");
+                        }
+
                         OleDbCommand mycomm = new OleDbCommand("update JF_News set recommend=false where NewsID=@NewsID", conn.dbconn);
                         mycomm.Parameters.Add("@NewsID", split[i]);
                         mycomm.ExecuteNonQuery();
                     }
 
                     cd.GetCategoryPro(this.CategoryID, 1);
-                    Response.Write("<script>alert('新闻取消推荐成功! 点击确定返回');window.location.href='JF_News_Main.aspx?CategoryID=" + this.CategoryID + "&CategoryName=" + this.CategoryName + "';</script>");
+                    Response.Write("<script>alert('新闻取消推荐成功! 点击确定返回');window.location.href='JF_News_Main.aspx?CategoryID=" + this.CategoryID + "&CategoryName=" + Server.UrlEncode(this.CategoryName) + "';</script>");
                     break;
 
                 case "move":
@@ -376,7 +400,7 @@ namespace PrideRix.Net.manageNews.News
                     }
 
                     cd.GetCategoryPro(this.CategoryID, 3);
-                    Response.Write("<script>alert('新闻转移成功! 点击确定返回');window.location.href='JF_News_Main.aspx?CategoryID=" + this.CategoryID + "&CategoryName=" + this.CategoryName + "';</script>");
+                    Response.Write("<script>alert('新闻转移成功! 点击确定返回');window.location.href='JF_News_Main.aspx?CategoryID=" + this.CategoryID + "&CategoryName=" + Server.UrlEncode(this.CategoryName) + "';</script>");
 
                     break;
             }
@@ -468,7 +492,7 @@ namespace PrideRix.Net.manageNews.News
         {
             string key = this.key.Text;
             string field = Field.SelectedValue;
-            Response.Write("<script>window.location.href='JF_News_Main.aspx?Key=" + key + "&Field=" + field + "&CategoryID=" + CategoryID + "&CategoryName=" + CategoryName + "';</script>");
+            Response.Write("<script>window.location.href='JF_News_Main.aspx?Key=" + Server.UrlEncode(key) + "&Field=" + field + "&CategoryID=" + CategoryID + "&CategoryName=" + Server.UrlEncode(CategoryName) + "';</script>");
         }
 
         #endregion

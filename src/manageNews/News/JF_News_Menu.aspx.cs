@@ -55,7 +55,7 @@ namespace PrideRix.Net.manageNews.News
                         ssql = myds.Tables[0].Rows[i]["CategoryParent"].ToString() + "," + ssql;
                     }
 
-                    this.treetxt += "folderTree.add(" + (Convert.ToInt16(myds.Tables[0].Rows[i]["CategoryID"]) + 100) + ", " + parentid + ", '" + myds.Tables[0].Rows[i]["CategoryName"] + "', 'JF_News_Main.aspx?CategoryID=" + ssql + "&CategoryName=" + CategoryName + "','','main');\n";
+                    this.treetxt += "folderTree.add(" + (Convert.ToInt16(myds.Tables[0].Rows[i]["CategoryID"]) + 100) + ", " + parentid + ", '" + System.Web.HttpUtility.JavaScriptStringEncode(CategoryName) + "', 'JF_News_Main.aspx?CategoryID=" + ssql + "&CategoryName=" + System.Web.HttpUtility.JavaScriptStringEncode(CategoryName) + "','','main');\n";
                 }
 
                 OleDbCommand mycomm1 = new OleDbCommand("select SpecialtyID,SpecialtyName from JF_SCategory order by SpecialtyID desc", conn.dbconn);
@@ -70,7 +70,7 @@ namespace PrideRix.Net.manageNews.News
                     string NodeValue = (Convert.ToInt16(myds1.Tables[0].Rows[i]["SpecialtyID"]) + 11).ToString();
                     string SpecialtyName = myds1.Tables[0].Rows[i]["SpecialtyName"].ToString();
 
-                    this.treetxt += "folderTree.add(" + NodeValue + ", " + parentid + ", '" + SpecialtyName + "', 'JF_SNewsMain.aspx?SpecialtyID=" + myds1.Tables[0].Rows[i]["SpecialtyID"] + "&SpecialtyName=" + SpecialtyName + "','','main','../images/Tree/images/default.url.gif');\n";
+                    this.treetxt += "folderTree.add(" + NodeValue + ", " + parentid + ", '" + System.Web.HttpUtility.JavaScriptStringEncode(SpecialtyName) + "', 'JF_SNewsMain.aspx?SpecialtyID=" + myds1.Tables[0].Rows[i]["SpecialtyID"] + "&SpecialtyName=" + System.Web.HttpUtility.JavaScriptStringEncode(SpecialtyName) + "','','main','../images/Tree/images/default.url.gif');\n";
 
                 }
                 conn.close();

@@ -60,6 +60,7 @@ namespace PrideRix.Net.manageNews.News
             }
             catch (Exception err) 
             {
+                conn.close();
                 Response.Redirect("../include/error.aspx?err_depict=" + Server.UrlEncode(err.Message) + "&err_code=" + Server.UrlEncode(err.StackTrace) + "&err_url=" + Server.UrlEncode(Request.RawUrl) + "");
             }
         }
@@ -124,7 +125,7 @@ namespace PrideRix.Net.manageNews.News
                         //查找列表
                         OleDbCommand nCmd=new OleDbCommand("select CategoryID from JF_News where NewsID=@NewsID",conn.dbconn);
                         nCmd.Parameters.Add("@NewsID",delidarr[i]);
-                        string[] CategoryIDArr=Regex.Split(nCmd.ExecuteScalar().ToString(),",");
+                        string[] CategoryIDArr=Regex.Split(Convert.ToString(nCmd.ExecuteScalar()),",");
                         //delHtmlFile
                         string CategoryPath;
                         string FileExt;

@@ -114,6 +114,7 @@ namespace PrideRix.Net.manageNews.News
 				 Response.Write("<script>alert('专题重写成功! 点击确定返回');window.location.href='JF_SNewsMain.aspx?SpecialtyID="+SpecialtyID+"'</script>");
 			    break;
 			 case "del":
+				 inc.ChkPermission("subject|del");
 				 conn.open();
 				 del(id);
 				 conn.close();
@@ -145,7 +146,8 @@ namespace PrideRix.Net.manageNews.News
 			 }
 			 else
 			 {
-				break;
+				myReader1.Close();
+				continue;
 			 }
 			
 			 myReader1.Close();

@@ -38,11 +38,13 @@ namespace PrideRix.Net.manageNews.News
 		private void BindData()
 		{
 		   conn.open();
-		   OleDbCommand cntcomm=new OleDbCommand("select count(NewsID) from JF_News where SpecialtyNewsID like @SpecialtyNewsID",conn.dbconn);
-		   cntcomm.Parameters.Add("@SpecialtyNewsID","%,"+SpecialtyNewsID+"%");
+		   OleDbCommand cntcomm=new OleDbCommand("select count(NewsID) from JF_News where SpecialtyNewsID like @SpecialtyNewsID or SpecialtyNewsID like @LastSpecialtyNewsID",conn.dbconn);
+		   cntcomm.Parameters.Add("@SpecialtyNewsID","%,"+SpecialtyNewsID+",%");
+		   cntcomm.Parameters.Add("@LastSpecialtyNewsID","%,"+SpecialtyNewsID);
 		   pager.RecordCount=(int)cntcomm.ExecuteScalar();
-		   OleDbCommand mycomm=new OleDbCommand("select Title,InputDate,CategoryID,NewsID,Auditing,DatePath,FileName,TitleColor,(select count(newsid) from JF_Review b where a.NewsID=b.NewsID) as ReviewCount from JF_News a where SpecialtyNewsID like @SpecialtyNewsID order by NewsID desc",conn.dbconn);
-		   mycomm.Parameters.Add("@SpecialtyNewsID","%,"+SpecialtyNewsID+"%");
+		   OleDbCommand mycomm=new OleDbCommand("select Title,InputDate,CategoryID,NewsID,Auditing,DatePath,FileName,TitleColor,(select count(newsid) from JF_Review b where a.NewsID=b.NewsID) as ReviewCount from JF_News a where (SpecialtyNewsID like @SpecialtyNewsID or SpecialtyNewsID like @LastSpecialtyNewsID) order by NewsID desc",conn.dbconn);
+		   mycomm.Parameters.Add("@SpecialtyNewsID","%,"+SpecialtyNewsID+",%");
+		   mycomm.Parameters.Add("@LastSpecialtyNewsID","%,"+SpecialtyNewsID);
 		   OleDbDataAdapter myda=new OleDbDataAdapter(mycomm);
 		   DataSet ds=new DataSet();
 		   myda.Fill(ds,pager.PageSize*(pager.CurrentPageIndex-1),pager.PageSize,"tab");
@@ -101,7 +103,7 @@ namespace PrideRix.Net.manageNews.News
 				//取SpecialtyNewsID
 				OleDbCommand cmd=new OleDbCommand("select SpecialtyNewsID from JF_News where NewsID=@NewsID",conn.dbconn);
 				cmd.Parameters.Add("@NewsID",arrayid[i]);
-				string ArraySpecialtyNewsID=cmd.ExecuteScalar().ToString();
+				string ArraySpecialtyNewsID=Convert.ToString(cmd.ExecuteScalar());
 				
 				string[] ListSpecialtyNewsID=ArraySpecialtyNewsID.Split(',');
 				string NewSpecialtyNewsID="";

@@ -195,7 +195,7 @@ namespace PrideRix.Net.manageNews.News
 		{
 		   string findkey=key.Text;
 		   string SearchField=Field.SelectedValue;
-		   Response.Write("<script>window.location.href='JF_TodayNews.aspx?Key="+findkey+"&Field="+SearchField+"';</script>");
+		   Response.Write("<script>window.location.href='JF_TodayNews.aspx?Key="+Server.UrlEncode(findkey)+"&Field="+SearchField+"';</script>");
 		}
 	}
 }

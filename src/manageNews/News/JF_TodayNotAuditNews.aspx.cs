@@ -171,7 +171,7 @@ namespace PrideRix.Net.manageNews.News
 		{
 		   string findkey=key.Text;
 		   string SearchField=Field.SelectedValue;
-		   Response.Write("<script>window.location.href='JF_TodayNotAuditNews.aspx?Key="+findkey+"&Field="+SearchField+"';</script>");
+		   Response.Write("<script>window.location.href='JF_TodayNotAuditNews.aspx?Key="+Server.UrlEncode(findkey)+"&Field="+SearchField+"';</script>");
 		}
 		#region Web 窗体设计器生成的代码
 		protected override void OnInit(EventArgs e)

@@ -28,14 +28,14 @@ namespace PrideRix.Net.manageNews.News
             {
                 case "UpIndex":
                     this.UpIndex();
-                    base.Response.Write("<script>alert('首页更新成功! 点击确定返回');window.location.href='JF_News_Main.aspx?CategoryID=" + catid + "&CategoryName=" + catname + "';</script>");
+                    base.Response.Write("<script>alert('首页更新成功! 点击确定返回');window.location.href='JF_News_Main.aspx?CategoryID=" + catid + "&CategoryName=" + base.Server.UrlEncode(catname) + "';</script>");
                     return;
 
                 case "UpCatIndex":
                 case "UpCatSub":
                 case "UpCatAll":
                     this.UpPage(action, catid);
-                    base.Response.Write("<script>alert('栏目更新成功! 点击确定返回');window.location.href='JF_News_Main.aspx?CategoryID=" + catid + "&CategoryName=" + catname + "';</script>");
+                    base.Response.Write("<script>alert('栏目更新成功! 点击确定返回');window.location.href='JF_News_Main.aspx?CategoryID=" + catid + "&CategoryName=" + base.Server.UrlEncode(catname) + "';</script>");
                     return;
 
                 case "Index":
@@ -44,7 +44,7 @@ namespace PrideRix.Net.manageNews.News
                     return;
             }
             this.UpPage(action, catid);
-            base.Response.Write("<script>alert('栏目更新成功! 点击确定返回');window.location.href='JF_News_Main.aspx?CategoryID=" + catid + "&CategoryName=" + catname + "';</script>");
+            base.Response.Write("<script>alert('栏目更新成功! 点击确定返回');window.location.href='JF_News_Main.aspx?CategoryID=" + catid + "&CategoryName=" + base.Server.UrlEncode(catname) + "';</script>");
         }
 
         private void UpIndex()
@@ -63,6 +63,7 @@ namespace PrideRix.Net.manageNews.News
             }
             catch (Exception e)
             {
+                this.conn.close();
                 inc.Err(e);
             }
         }
