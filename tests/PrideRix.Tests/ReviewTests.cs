@@ -231,7 +231,7 @@ public class ReviewTests(SiteFixture site)
 	{
 		const string denied = "权限不足，当前操作需要更高的权限请与管理员联系!";
 		string sid = Subject(), cat = Category();
-		site.Db($"insert into JF_SNews(SpecialtyID,Title,FileName) values({sid},'{k}','{k}')");
+		site.Db($"insert into JF_SNews(SpecialtyID,Title,FileName,Content) values({sid},'{k}','{k}','[JF:loop NewsType=ztnews][JF:Title];[/JF:loop]')");
 		string snid = site.Db($"select SpecialtyNewsID from JF_SNews where SpecialtyID={sid}");
 		News(cat, k + "own", 1, ",SpecialtyNewsID", $",',0,{snid}'");
 		News(cat, k + "other", 1, ",SpecialtyNewsID", $",',{snid}7'");   // attached to another subject whose id starts alike
@@ -254,5 +254,7 @@ public class ReviewTests(SiteFixture site)
 		u.Get($"/manageNews/News/JF_SNewsMain.aspx?SpecialtyID={sid}");
 		u.Post(new() { ["exe"] = "rewrite" }, "s_exe", ("delid", snid));
 		Assert.Equal("专题重写成功! 点击确定返回", u.Alert);
+		Assert.Contains(k + "own;", Read($"{k}/{k}.html"));
+		Assert.DoesNotContain(k + "other", Read($"{k}/{k}.html"));
 	}
 }

@@ -1352,7 +1352,7 @@ namespace PrideRix.Net
 						//二级联动判断条件
 						if(strType[ii]=="udlnews") UdlNews=true;
 						//专题条件标签增加，解决专题调用问题
-						if(strType[ii]=="ztnews") Whitfilter=Whitfilter + " and SpecialtyNewsID like '%," + SubjectID + "%'";
+						if(strType[ii]=="ztnews") Whitfilter=Whitfilter + " and (SpecialtyNewsID like '%," + SubjectID + ",%' or SpecialtyNewsID like '%," + SubjectID + "')";
 					}
 				}	
 				Filter=Filter + Whitfilter;
