@@ -266,6 +266,84 @@ public class SetupTests(SiteFixture site)
 		Assert.Equal(Jpeg, File.ReadAllBytes(site.PathOf("manageNews/images/watermark/watermark.jpg")));
 	}
 
+	// A folder row for the upload and file manager cases; returns its Fid.
+	string Folder(string name) => site.Db($"insert into JF_FileManage(FolderTitle,FolderName,FolderPath,WebUrl,Root) values('{name}','{name}','{site.Dir}/{name}\\','http://pics.example/{name}/',98); select last_insert_rowid()");
+
+	static Dictionary<string, string> PicFields(string fid) => new() { ["FolderID"] = fid, ["upcount"] = "1", ["ThumbWidth"] = "", ["ThumbHeight"] = "", ["f_upfile"] = "上传" };
+
+	[Fact]
+	public void UploadIsNamedByItsDateAndTimeAndARefusedTypeGivesNoFileName()
+	{
+		string name = "nm" + Uid(), fid = Folder(name);
+		var b = Browser.Admin(site);
+		DateTime before = DateTime.Now;
+		string html = Upload(b, $"/manageNews/Setup/JF_UploadFile.aspx?Fid={fid}&otype=picpath", PicFields(fid), "p.jpg", Jpeg, "image/jpeg");
+		string file = Regex.Match(html, $@"picpath\.value='http://pics\.example/{name}/([^']*)'").Groups[1].Value;
+		Assert.Matches($@"^({before:yyyyMMddHH}|{DateTime.Now:yyyyMMddHH})\d{{4}}0\.jpg$", file);
+		html = Upload(b, $"/manageNews/Setup/JF_UploadFile.aspx?Fid={fid}&otype=picpath", PicFields(fid), "notes.xyz", Encoding.ASCII.GetBytes("abc"), "application/octet-stream");
+		Assert.Contains("当前文件格式拒绝上传", html);
+		Assert.Contains($"picpath.value='http://pics.example/{name}/';", html);
+	}
+
+	[Fact]
+	public void ImageWatermarkUploadedAsJpegIsSavedAsSentAndApplied()
+	{
+		string name = "wm" + Uid(), fid = Folder(name);
+		byte[] blackGif = Convert.FromBase64String("R0lGODdhFAAUAIAAAAAAAAAAACwAAAAAFAAUAIAAAAAAAAACEYSPqcvtD6OctNqLs968+68VADs="); // 20x20 black
+		// A 64x64 grey JPEG with three components, so it loads as RGB and can be drawn on.
+		byte[] rgbJpeg = Convert.FromBase64String("/9j/2wBDAAEBAQEBAQEBAQEBAQEBAQEBAQEBAQEBAQEBAQEBAQEBAQEBAQEBAQEBAQEBAQEBAQEBAQEBAQEBAQEBAQEBAQH/wAARCABAAEADAREAAhEAAxEA/8QAFAABAAAAAAAAAAAAAAAAAAAAAP/EABQQAQAAAAAAAAAAAAAAAAAAAAD/2gAMAwEAAgADAAA/AAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAAP/Z");
+		var b = Browser.Admin(site);
+		site.Db("update JF_Setup set WatermarkType='2'");
+		byte[] Marked() => File.ReadAllBytes(site.PathOf(name + "/" + Regex.Match(Upload(b, $"/manageNews/Setup/JF_UploadFile.aspx?Fid={fid}&otype=picpath", PicFields(fid), "p.jpg", rgbJpeg, "image/jpeg"), $@"/{name}/([^']+)'").Groups[1].Value));
+		Upload(b, "/manageNews/Setup/JF_UploadFile.aspx?otype=watermark", new() { ["upcount"] = "1", ["f_upfile"] = "上传" }, "w.gif", blackGif, "image/gif");
+		byte[] withGif = Marked();
+		Upload(b, "/manageNews/Setup/JF_UploadFile.aspx?otype=watermark", new() { ["upcount"] = "1", ["f_upfile"] = "上传" }, "w.jpg", rgbJpeg, "image/jpeg");
+		byte[] withJpeg = Marked();
+		site.Db("update JF_Setup set WatermarkType='0'");
+		Assert.Equal(rgbJpeg, File.ReadAllBytes(site.PathOf("manageNews/images/watermark/watermark.jpg")));
+		Assert.NotEqual(withGif, withJpeg);
+	}
+
+	[Fact]
+	public void PasteWithNothingCopiedOrAgainAfterACutKeepsThePage()
+	{
+		string from = "pa" + Uid(), to = "pb" + Uid(), fa = Folder(from), fb = Folder(to);
+		Directory.CreateDirectory(site.PathOf(from));
+		File.WriteAllText(site.PathOf(from + "/f.txt"), "x");
+		var b = Browser.Admin(site);
+		b.Get("/manageNews/Setup/JF_FileManage.aspx?fid=" + fa);
+		b.Post(new(), null, ("pas.x", "1"), ("pas.y", "1"));
+		b.Post(new(), null, ("cut.x", "1"), ("cut.y", "1"), ("DelFileName", "f.txt"));
+		b.Get("/manageNews/Setup/JF_FileManage.aspx?fid=" + fb);
+		b.Post(new(), null, ("pas.x", "1"), ("pas.y", "1"));
+		b.Get("/manageNews/Setup/JF_FileManage.aspx?fid=" + fa);
+		b.Post(new(), null, ("pas.x", "1"), ("pas.y", "1"));
+		Assert.Equal("x", File.ReadAllText(site.PathOf(to + "/f.txt")));
+		Assert.False(File.Exists(site.PathOf(from + "/f.txt")));
+	}
+
+	[Fact]
+	public void DeletingASubfolderKeepsTheSubfolderAddedAfterIt()
+	{
+		string n = Uid();
+		var b = Browser.Admin(site);
+		b.Get("/manageNews/Setup/JF_EditFolder.aspx");
+		var f = Fields(b.Html);
+		f["FolderTitle"] = f["FolderName"] = "top" + n;
+		b.Post(f, "f_add");
+		string fid = site.Db($"select Fid from JF_FileManage where FolderName='top{n}'");
+		foreach (string sub in new[] { "s1", "s2" })
+		{
+			b.Get($"/manageNews/Setup/JF_EditFolder.aspx?ParentID={fid}&path=x");
+			f = Fields(b.Html);
+			f["FolderTitle"] = f["FolderName"] = sub + n;
+			b.Post(f, "f_add");
+		}
+		b.Get($"/manageNews/Setup/JF_FileManage.aspx?fid={fid}&action=del&FolderID=" + site.Db($"select Fid from JF_FileManage where FolderName='s1{n}'"));
+		Assert.Equal("删除成功! 点击确定返回", b.Alert);
+		Assert.Equal("s2" + n, site.Db($"select FolderName from JF_FileManage where ParentID='{fid}'"));
+	}
+
 	[Fact]
 	public void LoginLogIsListedByUserAndDeleted()
 	{

@@ -136,6 +136,7 @@ namespace PrideRix.Net.manageNews.Setup
 					{
 						chkmsg.Visible=true;
 						chkmsg.Text="目录已经存在，请更换文件夹名称";
+						conn.close();
 						return;
 					}
 					else
@@ -204,6 +205,7 @@ namespace PrideRix.Net.manageNews.Setup
 					{
 						chkmsg.Visible=true;
 						chkmsg.Text="目录已经存在，请更换文件夹名称";
+						conn.close();
 						return;
 					}
 					else

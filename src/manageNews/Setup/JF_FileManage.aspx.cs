@@ -34,7 +34,7 @@ namespace PrideRix.Net.manageNews.Setup
 			string currentdir ="0";
 			string pdir="0";
 			fid=inc.FilterSql(Request.QueryString["fid"],true,false);
-			string FileName=Request.QueryString["FileName"];
+			string FileName=Path.GetFileName(Request.QueryString["FileName"]);
 			string FolderID=Request.QueryString["FolderID"];
 			string action=Request.QueryString["action"];
 			conn.open();
@@ -189,7 +189,7 @@ namespace PrideRix.Net.manageNews.Setup
 				FileNames=FromFileName.Split(',');
 				for(int i=0;i<FileNames.Length;i++)
 				{
-					FileInfo fi=new FileInfo(path+FileNames[i]);
+					FileInfo fi=new FileInfo(path+Path.GetFileName(FileNames[i]));
 					if(fi.Exists)
 						 fi.Delete();
 				}
@@ -214,9 +214,12 @@ namespace PrideRix.Net.manageNews.Setup
 					dr.Close();
 					if(Directory.Exists(FolderPath))
 						Directory.Delete(FolderPath,true);
-					OleDbCommand cmdFolder=new OleDbCommand("Delete From JF_FileManage Where Root=@Root And (Fid >@Fid Or Fid=@Fid)",conn.dbconn);
+					OleDbCommand cmdFolder=new OleDbCommand("Delete From JF_FileManage Where Root=@Root And (Fid=@Fid Or ParentID=@Fid Or ParentID like @First Or ParentID like @Last Or ParentID like @Inner)",conn.dbconn);
 					cmdFolder.Parameters.Add("@Root",Root);
 					cmdFolder.Parameters.Add("@Fid",FolderIDs[i]);
+					cmdFolder.Parameters.Add("@First",FolderIDs[i]+",%");
+					cmdFolder.Parameters.Add("@Last","%,"+FolderIDs[i]);
+					cmdFolder.Parameters.Add("@Inner","%,"+FolderIDs[i]+",%");
 					cmdFolder.ExecuteNonQuery();
 				}
 				conn.close();
@@ -242,14 +245,14 @@ namespace PrideRix.Net.manageNews.Setup
 		{
 
 			string[] CutOrFile;
-			if((bool)Session["otype"])
+			if(Session["otype"]!=null && (bool)Session["otype"])
 			{
 				if(Session["copyFile"] != null)
 				{
 				string CopyOrCut=Session["copyFile"].ToString();
 			    CutOrFile=CopyOrCut.Split(',');
 				for(int i=0;i <CutOrFile.Length;i++)
-				File.Copy(Session["path"].ToString()+CutOrFile[i],path+CutOrFile[i],true);
+				File.Copy(Session["path"].ToString()+Path.GetFileName(CutOrFile[i]),path+Path.GetFileName(CutOrFile[i]),true);
 				Response.Write("<script>window.location.href='JF_FileManage.aspx?fid="+fid+"'</script>");
 				}
 			}
@@ -260,7 +263,8 @@ namespace PrideRix.Net.manageNews.Setup
 				string CutOrCopy=Session["cutFile"].ToString();
 				CutOrFile=CutOrCopy.Split(',');
 				for(int j=0;j<CutOrFile.Length;j++)
-				File.Move(Session["path"].ToString()+CutOrFile[j],path+CutOrFile[j]);
+				File.Move(Session["path"].ToString()+Path.GetFileName(CutOrFile[j]),path+Path.GetFileName(CutOrFile[j]));
+				Session["cutFile"]=null;
 				Response.Write("<script>window.location.href='JF_FileManage.aspx?fid="+fid+"'</script>");
 				}
 			}
@@ -288,9 +292,12 @@ namespace PrideRix.Net.manageNews.Setup
 				dr.Close();
 				if(Directory.Exists(FolderPath))
 					Directory.Delete(FolderPath,true);
-				OleDbCommand cmdFolder=new OleDbCommand("Delete From JF_FileManage Where Root=@Root And (Fid >@Fid Or Fid=@Fid)",conn.dbconn);
+				OleDbCommand cmdFolder=new OleDbCommand("Delete From JF_FileManage Where Root=@Root And (Fid=@Fid Or ParentID=@Fid Or ParentID like @First Or ParentID like @Last Or ParentID like @Inner)",conn.dbconn);
 				cmdFolder.Parameters.Add("@Root",Root);
 				cmdFolder.Parameters.Add("@Fid",FolderID);
+				cmdFolder.Parameters.Add("@First",FolderID+",%");
+				cmdFolder.Parameters.Add("@Last","%,"+FolderID);
+				cmdFolder.Parameters.Add("@Inner","%,"+FolderID+",%");
 				cmdFolder.ExecuteNonQuery();
 			}
 			Response.Write("<script>alert('删除成功! 点击确定返回');window.location.href='JF_FileManage.aspx?Fid="+fid+"'</script>");
@@ -298,7 +305,7 @@ namespace PrideRix.Net.manageNews.Setup
 
 		private void ReFileName(string path,string FileName)
 		{
-			string NewFileName=Request.QueryString["NewFileName"];
+			string NewFileName=Path.GetFileName(Request.QueryString["NewFileName"]);
 			if(File.Exists(path+FileName))
 				File.Move(path+FileName,path+NewFileName);
 			Response.Write("<script>alert('改名成功! 点击确定返回');window.location.href='JF_FileManage.aspx?Fid="+fid+"'</script>");

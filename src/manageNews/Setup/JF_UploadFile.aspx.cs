@@ -155,16 +155,18 @@ namespace PrideRix.Net.manageNews.Setup
 						{
 							bool AllowUpFile=false;
 							string FileExtName=System.IO.Path.GetExtension(s_upfile2.FileName).ToLower();
-							string strNote=DateTime.Now.ToString("yyyyhhmmss") + intI +FileExtName;
+							string strNote=DateTime.Now.ToString("yyyyMMddHHmmss") + intI +FileExtName;
 							if (otype=="watermark")
 							{
 								Response.Write(FileExtName);
 								if (FileExtName!=".gif" && FileExtName!=".jpg")
 								{
 									Response.Write("<script>alert(\"水印文件请上传GIF、JPG格式的文件\")</script>");
+									conn.close();
 									return;
 								}
 								strNote="watermark" + FileExtName;
+								WatermarkType="0";	//水印图片本身不加水印
 							}
 							for (FArrayLength=0;FArrayLength<FArray.Length;FArrayLength++)
 							{  
@@ -214,6 +216,8 @@ namespace PrideRix.Net.manageNews.Setup
 									{
                                         string ImgPath = System.IO.Path.GetDirectoryName(Request.PhysicalPath);
                                         ImgPath = ImgPath.Substring(0, ImgPath.LastIndexOf(System.IO.Path.DirectorySeparatorChar))+"\\images\\watermark\\watermark.gif";
+										if (File.GetLastWriteTime(System.IO.Path.ChangeExtension(ImgPath,".jpg"))>File.GetLastWriteTime(ImgPath))
+											ImgPath=System.IO.Path.ChangeExtension(ImgPath,".jpg");
 										try
 										{
 											System.Drawing.Image tImage= System.Drawing.Image.FromStream(s_upfile2.InputStream);
@@ -223,6 +227,7 @@ namespace PrideRix.Net.manageNews.Setup
 												System.Drawing.Graphics gp=System.Drawing.Graphics.FromImage(tImage);
 												gp.DrawImage(wi,new Rectangle(tImage.Width-wi.Width-5,tImage.Height-wi.Height-5,wi.Width,wi.Height),0,0,wi.Width,wi.Height,GraphicsUnit.Pixel);
                                                 gp.Dispose();
+												wi.Dispose();
 												tImage.Save(AttachmentDIR + strNote);
 											}
 											else
@@ -247,7 +252,8 @@ namespace PrideRix.Net.manageNews.Setup
 							{
 								Response.Write("<script>alert(\"当前文件格式拒绝上传，点击确定上传下一个文件\")</script>");
 							}
-							fileurl=fileurl+strNote;											
+							if (AllowUpFile)
+								fileurl=fileurl+strNote;
 						}
 						else
 						{
