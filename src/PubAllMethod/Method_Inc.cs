@@ -325,6 +325,8 @@ namespace PrideRix.Net
 						string wmpath=System.IO.Path.GetDirectoryName(System.Web.HttpContext.Current.Request.PhysicalPath);
 						wmpath=wmpath.Substring(0,wmpath.LastIndexOf(System.IO.Path.DirectorySeparatorChar));
 						wmpath=System.IO.Path.Combine(wmpath,"images","watermark","watermark.gif");
+						if (System.IO.File.GetLastWriteTime(System.IO.Path.ChangeExtension(wmpath,".jpg"))>System.IO.File.GetLastWriteTime(wmpath))
+							wmpath=System.IO.Path.ChangeExtension(wmpath,".jpg");
 
 						System.Drawing.Image img=null;
 						try
@@ -336,6 +338,7 @@ namespace PrideRix.Net
 								System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(img);
 								g.DrawImage(copyImage,new System.Drawing.Rectangle(img.Width-copyImage.Width-5,img.Height-copyImage.Height-5,copyImage.Width,copyImage.Height),0,0,copyImage.Width,copyImage.Height,System.Drawing.GraphicsUnit.Pixel);					
 								g.Dispose();
+								copyImage.Dispose();
 								img.Save(savepath+newurl);				
 								img.Dispose();
 								System.IO.File.Delete(savepath+i);	
