@@ -57,7 +57,7 @@ namespace PrideRix.Net.manageNews.Login
 			Session["JF_UserName"]=UserName.Text;
 
 			string ReturnUrl=Request.QueryString["ReturnUrl"];
-			if (ReturnUrl!=null && ReturnUrl.StartsWith("/") && !ReturnUrl.StartsWith("//"))
+			if (ReturnUrl!=null && ReturnUrl.StartsWith("/") && !ReturnUrl.StartsWith("//") && !ReturnUrl.StartsWith("/\\"))
 				Response.Redirect(ReturnUrl);
 			else
 				Response.Redirect("../News/JF_News.aspx");
