@@ -138,8 +138,6 @@ namespace PrideRix.Net.manageNews.Other
 				conn.open();
 				string title = Request["VoteTitle"];
 				string votetype = Request["Votetype"];
-				string voteoper = Request["VoteOper"];
-				string statcount = Request["StatCount"];
 				OleDbCommand cmd=new OleDbCommand("insert into JF_VoteClass(Title,Type)values(@Title,@Type)",conn.dbconn);
 				cmd.Parameters.Add("@Title",title);
 				cmd.Parameters.Add("@Type",votetype);
@@ -194,8 +192,6 @@ namespace PrideRix.Net.manageNews.Other
 				cmdmd.ExecuteNonQuery();
 
 				//更改子表
-				string oldvoteoper = Request["OldVoteOper"];
-				string oldstatcount = Request["OldStatCount"];
 				string ID = Request["OldID"];
 
 				String[] voteoperarr=Request.Form.GetValues("OldVoteOper");
@@ -219,8 +215,6 @@ namespace PrideRix.Net.manageNews.Other
 					}
 				}
 				//往子表增加
-				string voteoper = Request["VoteOper"];
-				string statcount = Request["StatCount"];
 
 				String[] voteoperarr2=Request.Form.GetValues("VoteOper");
 				String[] statcountarr2=Request.Form.GetValues("StatCount");
