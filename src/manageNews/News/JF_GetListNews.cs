@@ -49,6 +49,8 @@ namespace PrideRix.Net.manageNews.News
 					Response.Redirect("../include/error.aspx?err_depict=新闻采集规则不存在&err_code=&err_url="+this.Server.UrlEncode(this.Request.RawUrl)+"");
 					return;
 				}
+				readerr.Close();
+				conn.close();
 				inc.PlasesWait(true,"正在获取数据, 请稍等...");
 
 
@@ -121,7 +123,6 @@ namespace PrideRix.Net.manageNews.News
 					}
 
 				}
-				conn.close();
 				list_getnews.DataSource=dt;
 				list_getnews.DataBind();
 				dt.Clear();

@@ -125,9 +125,10 @@ namespace PrideRix.Net.manageNews.News
 		   
 		   Response.Write("<script>window.location.href='JF_SubjectNews.aspx?SpecialtyNewsID="+SpecialtyNewsID+"';</script>");
 		  }
-		  catch
+		  catch(Exception err)
 		  {
-		     Response.Write("<script>window.location.href='JF_SubjectNews.aspx?SpecialtyNewsID="+SpecialtyNewsID+"';</script>");
+		     conn.close();
+		     inc.Err(err);
 		  }
 		}
 	}
