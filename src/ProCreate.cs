@@ -630,7 +630,7 @@ namespace PrideRix.Net
 					cNews=cNews + temp + "";
 				}	
 				
-				((DataSet)dsp).Dispose();
+				dsp.Dispose();
 			}
 			
 			//替换相关文章标签为符合条件新闻
@@ -851,7 +851,7 @@ namespace PrideRix.Net
 				}
 				NewsTemplet=Regex.Replace(NewsTemplet, @"<JF:CurrentPage>",PageNum.ToString(),RegexOptions.IgnoreCase);
 				NewsTemplet=Regex.Replace(NewsTemplet, @"\[JF:CurrentPage\]",PageNum.ToString(),RegexOptions.IgnoreCase);
-				object DropDownList="<select onchange=\"if(this.options[this.selectedIndex].value!=''){location=this.options[this.selectedIndex].value;}\">";
+				string DropDownList="<select onchange=\"if(this.options[this.selectedIndex].value!=''){location=this.options[this.selectedIndex].value;}\">";
 				for(int ii=1;ii<=PageCount;ii++)
 				{
 					if(PageNum==ii)
@@ -1083,7 +1083,7 @@ namespace PrideRix.Net
 				}
 				CategorySubTemplet=Regex.Replace(CategorySubTemplet, @"<JF:CurrentPage>",PageNum.ToString(),RegexOptions.IgnoreCase);
 				CategorySubTemplet=Regex.Replace(CategorySubTemplet, @"\[JF:CurrentPage\]",PageNum.ToString(),RegexOptions.IgnoreCase);
-				object DropDownList="<select onchange=\"if(this.options[this.selectedIndex].value!=''){location=this.options[this.selectedIndex].value;}\">";
+				string DropDownList="<select onchange=\"if(this.options[this.selectedIndex].value!=''){location=this.options[this.selectedIndex].value;}\">";
 				for(int ii=1;ii<=PageCount;ii++)
 				{
 					if(PageNum==ii)
@@ -1094,7 +1094,7 @@ namespace PrideRix.Net
 				DropDownList=DropDownList + "</select>";
 				CategorySubTemplet=Regex.Replace(CategorySubTemplet, @"<JF:DropDownList>",DropDownList.ToString(),RegexOptions.IgnoreCase);
 				CategorySubTemplet=Regex.Replace(CategorySubTemplet, @"\[JF:DropDownList\]",DropDownList.ToString(),RegexOptions.IgnoreCase);
-				object ListPage="";
+				string ListPage="";
 				int PageGroup=PageNum/10;
 				if(PageNum % 10==0) PageGroup=PageGroup-1;
 				if(PageNum<11) PageGroup=0;
@@ -1431,7 +1431,7 @@ namespace PrideRix.Net
 				if(CatNews=="true")
 				{
 					string SafeCategoryID=CategoryID==null ? "" : CategoryID.Replace("'","''");
-					cmdnews= "select " + strL + " from JF_News " + Filter + " " + TmpOrder + ""; cmdnews= "select " + strL + " from JF_News where isdel=false and auditing=true and CategoryID='" + SafeCategoryID + "' " + TmpOrder + ""; OleDbCommand cmdRCount=new OleDbCommand("select count(NewsID) from JF_News where isdel=false and auditing=true and CategoryID='" + SafeCategoryID + "'",conn.dbconn);
+					cmdnews= "select " + strL + " from JF_News where isdel=false and auditing=true and CategoryID='" + SafeCategoryID + "' " + TmpOrder + ""; OleDbCommand cmdRCount=new OleDbCommand("select count(NewsID) from JF_News where isdel=false and auditing=true and CategoryID='" + SafeCategoryID + "'",conn.dbconn);
 					int NewsCount=(int)cmdRCount.ExecuteScalar();
 					Templet=Regex.Replace(Templet, @"<JF:RecordCount>",NewsCount.ToString(),RegexOptions.IgnoreCase);
 					Templet=Regex.Replace(Templet, @"\[JF:RecordCount\]",NewsCount.ToString(),RegexOptions.IgnoreCase);}
