@@ -337,24 +337,24 @@ namespace PrideRix.Net
 				OleDbCommand cmdcate=new OleDbCommand(sql,conn.dbconn);
 				cmdcate.Parameters.Add("@CategoryID",oCat[oCat.Length-1]);
 			
-				OleDbDataReader dr0=cmdcate.ExecuteReader();
-				if(dr0.Read())
+				OleDbDataReader drCate=cmdcate.ExecuteReader();
+				if(drCate.Read())
 				{
-					CategoryPath=dr0["CategoryPath"].ToString();
-					CategoryDir=dr0["CategoryDir"].ToString();
-					NewsTemplet=dr0["NewsTemplet"].ToString();
-					FileExt=dr0["FileExt"].ToString();
-					NewsNavigation=dr0["NewsNavigation"].ToString();
+					CategoryPath=drCate["CategoryPath"].ToString();
+					CategoryDir=drCate["CategoryDir"].ToString();
+					NewsTemplet=drCate["NewsTemplet"].ToString();
+					FileExt=drCate["FileExt"].ToString();
+					NewsNavigation=drCate["NewsNavigation"].ToString();
 				}
 				else
 				{
 					//如果没有读取到，输出错误信息
-					dr0.Close();
+					drCate.Close();
 					conn.close();
 					HttpContext.Current.Response.Redirect("../include/error.aspx?err_depict=栏目不存在&err_code=&err_url=" + Server.UrlEncode(Request.RawUrl) + "");
 					return;
 				}
-				dr0.Close(); //关闭
+				drCate.Close(); //关闭
 			}
 			catch(Exception err)
 			{inc.Err(err);}
@@ -433,44 +433,44 @@ namespace PrideRix.Net
 			string PageText="";
 			if(PageCount>1)
 			{
-				string cPage="";
-				string Cpage="";
-				string CPage="";
+				string ListPage="";
+				string PrevPage="";
+				string NextPage="";
 				for(int ii=1;ii<=PageCount;ii++)
 				{
 					if(ii==CurrentPage)
-						cPage=cPage + "&nbsp;[" + ii + "]";
+						ListPage=ListPage + "&nbsp;[" + ii + "]";
 					else if(ii==1)
-						cPage=cPage + "&nbsp;<a href='" + FileName + "." + FileExt + "'>[" + ii + "]</a>";
+						ListPage=ListPage + "&nbsp;<a href='" + FileName + "." + FileExt + "'>[" + ii + "]</a>";
 					else
-						cPage=cPage + "&nbsp;<a href='" + FileName + "_" + ii + "." + FileExt + "'>[" + ii + "]</a>";
-					Cpage="";
-					CPage="";
+						ListPage=ListPage + "&nbsp;<a href='" + FileName + "_" + ii + "." + FileExt + "'>[" + ii + "]</a>";
+					PrevPage="";
+					NextPage="";
 					if(CurrentPage==1)
 					{
-						Cpage="";
-						CPage="&nbsp;<a href='" + FileName + "_" + (CurrentPage + 1).ToString() + "." + FileExt + "'>下一页</a>&nbsp;";
+						PrevPage="";
+						NextPage="&nbsp;<a href='" + FileName + "_" + (CurrentPage + 1).ToString() + "." + FileExt + "'>下一页</a>&nbsp;";
 					}
 					else if(CurrentPage==PageCount)
 					{
-						Cpage="&nbsp;<a href='" + FileName + "_" + (CurrentPage - 1).ToString() + "." + FileExt + "'>上一页</a>";
+						PrevPage="&nbsp;<a href='" + FileName + "_" + (CurrentPage - 1).ToString() + "." + FileExt + "'>上一页</a>";
 						if(CurrentPage-1==1)
 						{
-							Cpage="&nbsp;<a href='" + FileName + "." + FileExt + "'>上一页</a>&nbsp;";
+							PrevPage="&nbsp;<a href='" + FileName + "." + FileExt + "'>上一页</a>&nbsp;";
 						}
-						CPage="&nbsp;";
+						NextPage="&nbsp;";
 					}
 					else
 					{
-						Cpage="&nbsp;<a href='" + FileName + "_" + (CurrentPage - 1).ToString() + "." + FileExt + "'>上一页</a>";
+						PrevPage="&nbsp;<a href='" + FileName + "_" + (CurrentPage - 1).ToString() + "." + FileExt + "'>上一页</a>";
 						if(CurrentPage-1==1)
 						{
-							Cpage="&nbsp;<a href='" + FileName + "." + FileExt + "'>上一页</a>&nbsp;";
+							PrevPage="&nbsp;<a href='" + FileName + "." + FileExt + "'>上一页</a>&nbsp;";
 						}
-						CPage="&nbsp;<a href='" + FileName + "_" + (CurrentPage + 1).ToString() + "." + FileExt + "'>下一页</a>&nbsp;"; 
+						NextPage="&nbsp;<a href='" + FileName + "_" + (CurrentPage + 1).ToString() + "." + FileExt + "'>下一页</a>&nbsp;"; 
 					}
 				}
-				PageText="<!--Page Start-->共<font color=red><b>" + PageCount + "</b></font>页" + Cpage + cPage + CPage + "<!--Page End-->";	
+				PageText="<!--Page Start-->共<font color=red><b>" + PageCount + "</b></font>页" + PrevPage + ListPage + NextPage + "<!--Page End-->";	
 			}
 			NewsTemplet=Regex.Replace(NewsTemplet, @"<JF:Title>",Title,RegexOptions.IgnoreCase);
 			NewsTemplet=Regex.Replace(NewsTemplet, @"\[JF:Title\]",Title,RegexOptions.IgnoreCase);
@@ -504,14 +504,14 @@ namespace PrideRix.Net
 			NewsTemplet=Regex.Replace(NewsTemplet, @"<JF:Source>",Source,RegexOptions.IgnoreCase);
 			NewsTemplet=Regex.Replace(NewsTemplet, @"\[JF:Author\]",Author,RegexOptions.IgnoreCase);
 			NewsTemplet=Regex.Replace(NewsTemplet, @"<JF:Author>",Author,RegexOptions.IgnoreCase);
-			string cmd="<script src='http://" + HttpContext.Current.Request.Url.Host + HttpContext.Current.Request.ApplicationPath + "/Click.aspx?NewsID=" + NewsID + "'></script>";
-			string cmdview="<script src='http://" + HttpContext.Current.Request.Url.Host + HttpContext.Current.Request.ApplicationPath + "/Click.aspx?NewsID=" + NewsID + "&otype=show'></script>";
-			NewsTemplet=Regex.Replace(NewsTemplet, @"\[JF:Click\]",cmdview,RegexOptions.IgnoreCase);
-			NewsTemplet=Regex.Replace(NewsTemplet, @"<JF:Click>",cmdview,RegexOptions.IgnoreCase);
-			NewsTemplet=Regex.Replace(NewsTemplet, @"\[JF:ViewClick\]",cmdview,RegexOptions.IgnoreCase);
-			NewsTemplet=Regex.Replace(NewsTemplet, @"<JF:ViewClick>",cmdview,RegexOptions.IgnoreCase);
-			NewsTemplet=Regex.Replace(NewsTemplet, @"<JF:NVClick>",cmd,RegexOptions.IgnoreCase);
-			NewsTemplet=Regex.Replace(NewsTemplet, @"\[JF:NVClick\]",cmd,RegexOptions.IgnoreCase);
+			string NVClick="<script src='http://" + HttpContext.Current.Request.Url.Host + HttpContext.Current.Request.ApplicationPath + "/Click.aspx?NewsID=" + NewsID + "'></script>";
+			string ViewClick="<script src='http://" + HttpContext.Current.Request.Url.Host + HttpContext.Current.Request.ApplicationPath + "/Click.aspx?NewsID=" + NewsID + "&otype=show'></script>";
+			NewsTemplet=Regex.Replace(NewsTemplet, @"\[JF:Click\]",ViewClick,RegexOptions.IgnoreCase);
+			NewsTemplet=Regex.Replace(NewsTemplet, @"<JF:Click>",ViewClick,RegexOptions.IgnoreCase);
+			NewsTemplet=Regex.Replace(NewsTemplet, @"\[JF:ViewClick\]",ViewClick,RegexOptions.IgnoreCase);
+			NewsTemplet=Regex.Replace(NewsTemplet, @"<JF:ViewClick>",ViewClick,RegexOptions.IgnoreCase);
+			NewsTemplet=Regex.Replace(NewsTemplet, @"<JF:NVClick>",NVClick,RegexOptions.IgnoreCase);
+			NewsTemplet=Regex.Replace(NewsTemplet, @"\[JF:NVClick\]",NVClick,RegexOptions.IgnoreCase);
 			NewsTemplet=Regex.Replace(NewsTemplet, @"\[JF:ReviewPath\]","comment_" + FileName + "_1." + FileExt,RegexOptions.IgnoreCase);
 			NewsTemplet=Regex.Replace(NewsTemplet, @"<JF:ReviewPath>","comment_" + FileName + "_1." + FileExt,RegexOptions.IgnoreCase);
 			NewsTemplet=Regex.Replace(NewsTemplet, @"\[JF:Editer\]",Editer,RegexOptions.IgnoreCase);
@@ -1439,7 +1439,7 @@ namespace PrideRix.Net
 				{cmdnews= "select top " + RCount + " " + strL + " from JF_News " + Filter + " " + TmpOrder + "";}
 				//获得照片角标标志
 				OleDbCommand cmdPicP=new OleDbCommand("select PhotoNews from JF_Setup",conn.dbconn);
-				string PicPic=cmdPicP.ExecuteScalar().ToString();
+				string PicSign=cmdPicP.ExecuteScalar().ToString();
 				//初始化数据表和数据集
 				OleDbDataAdapter cmdp= new OleDbDataAdapter(cmdnews,conn.dbconn);
 				DataSet dsp=new DataSet();
@@ -1459,7 +1459,7 @@ namespace PrideRix.Net
 					{
 						DateTime InputDate=Convert.ToDateTime(dsp.Tables[0].Rows[i]["InputDate"].ToString());
 						string Path=dsp.Tables[0].Rows[i]["DatePath"] + "/" + dsp.Tables[0].Rows[i]["FileName"] +"";
-						string CatePath1="";
+						string CatePath="";
 						string CateName="";
 						string FileExtName="";
 						string[] oCat=dsp.Tables[0].Rows[i]["CategoryID"].ToString().Split(',');
@@ -1468,12 +1468,12 @@ namespace PrideRix.Net
 						OleDbDataReader drFilePath=cmdFilePath.ExecuteReader();
 						if(drFilePath.Read())
 						{
-							CatePath1=drFilePath[0].ToString();
+							CatePath=drFilePath[0].ToString();
 							FileExtName=drFilePath[1].ToString();
 							CateName=drFilePath[2].ToString();
 						}
 						drFilePath.Close();
-						string TrueUrl=CatePath1 + Path + "." + FileExtName;
+						string TrueUrl=CatePath + Path + "." + FileExtName;
 						if(Convert.ToBoolean(dsp.Tables[0].Rows[i]["TitleNews"].ToString()))
 							TrueUrl=dsp.Tables[0].Rows[i]["ObjUrl"].ToString();
 
@@ -1514,14 +1514,14 @@ namespace PrideRix.Net
 						newsTemp=Regex.Replace(newsTemp, @"<JF:Editer>",dsp.Tables[0].Rows[i]["Editer"].ToString(),RegexOptions.IgnoreCase);
 						newsTemp=Regex.Replace(newsTemp, @"\[JF:CategoryName\]",CateName,RegexOptions.IgnoreCase);
 						newsTemp=Regex.Replace(newsTemp, @"<JF:CategoryName>",CateName,RegexOptions.IgnoreCase);
-						newsTemp=Regex.Replace(newsTemp, @"\[JF:CategoryPath\]",CatePath1,RegexOptions.IgnoreCase);
-						newsTemp=Regex.Replace(newsTemp, @"<JF:CategoryPath>",CatePath1,RegexOptions.IgnoreCase);
+						newsTemp=Regex.Replace(newsTemp, @"\[JF:CategoryPath\]",CatePath,RegexOptions.IgnoreCase);
+						newsTemp=Regex.Replace(newsTemp, @"<JF:CategoryPath>",CatePath,RegexOptions.IgnoreCase);
 						newsTemp=Regex.Replace(newsTemp, @"\[JF:Depict\]",dsp.Tables[0].Rows[i]["PicDepict"].ToString(),RegexOptions.IgnoreCase);
 						newsTemp=Regex.Replace(newsTemp, @"<JF:Depict>",dsp.Tables[0].Rows[i]["PicDepict"].ToString(),RegexOptions.IgnoreCase);
 						newsTemp=Regex.Replace(newsTemp, @"\[JF:PicPath\]",dsp.Tables[0].Rows[i]["PicPath"].ToString(),RegexOptions.IgnoreCase);
 						newsTemp=Regex.Replace(newsTemp, @"<JF:PicPath>",dsp.Tables[0].Rows[i]["PicPath"].ToString(),RegexOptions.IgnoreCase);
-						newsTemp=Regex.Replace(newsTemp, @"\[JF:PicSign\]",PicPic,RegexOptions.IgnoreCase);
-						newsTemp=Regex.Replace(newsTemp, @"<JF:PicSign>",PicPic,RegexOptions.IgnoreCase);
+						newsTemp=Regex.Replace(newsTemp, @"\[JF:PicSign\]",PicSign,RegexOptions.IgnoreCase);
+						newsTemp=Regex.Replace(newsTemp, @"<JF:PicSign>",PicSign,RegexOptions.IgnoreCase);
 						newsTemp=Regex.Replace(newsTemp, @"\[JF:Click\]",dsp.Tables[0].Rows[i]["Click"].ToString(),RegexOptions.IgnoreCase);
 						newsTemp=Regex.Replace(newsTemp, @"<JF:Click>",dsp.Tables[0].Rows[i]["Click"].ToString(),RegexOptions.IgnoreCase);
 
@@ -1601,8 +1601,8 @@ namespace PrideRix.Net
 						newsTemp=Regex.Replace(newsTemp, @"<JF:Depict>",dsp.Tables[0].Rows[i]["PicDepict"].ToString(),RegexOptions.IgnoreCase);
 						newsTemp=Regex.Replace(newsTemp, @"\[JF:PicPath\]",dsp.Tables[0].Rows[i]["PicPath"].ToString(),RegexOptions.IgnoreCase);
 						newsTemp=Regex.Replace(newsTemp, @"<JF:PicPath>",dsp.Tables[0].Rows[i]["PicPath"].ToString(),RegexOptions.IgnoreCase);
-						newsTemp=Regex.Replace(newsTemp, @"\[JF:PicSign\]",PicPic,RegexOptions.IgnoreCase);
-						newsTemp=Regex.Replace(newsTemp, @"<JF:PicSign>",PicPic,RegexOptions.IgnoreCase);
+						newsTemp=Regex.Replace(newsTemp, @"\[JF:PicSign\]",PicSign,RegexOptions.IgnoreCase);
+						newsTemp=Regex.Replace(newsTemp, @"<JF:PicSign>",PicSign,RegexOptions.IgnoreCase);
 						newsTemp=Regex.Replace(newsTemp, @"\[JF:Click\]",dsp.Tables[0].Rows[i]["Click"].ToString(),RegexOptions.IgnoreCase);
 						newsTemp=Regex.Replace(newsTemp, @"<JF:Click>",dsp.Tables[0].Rows[i]["Click"].ToString(),RegexOptions.IgnoreCase);
 						NewsPath=NewsPath + newsTemp;
