@@ -112,7 +112,7 @@ namespace PrideRix.Net
 					{
 						charLen ++;
 						string oneChar = filterStr.Substring(i, 1);
-						if (Convert.ToInt32(System.Text.Encoding.Default.GetByteCount(oneChar)) > 1)
+						if (System.Text.Encoding.Default.GetByteCount(oneChar) > 1)
 						{
 							charLen ++;
 							if (charLen<limitLen) resultStr = resultStr + oneChar;
@@ -218,14 +218,14 @@ namespace PrideRix.Net
 			string Source="";
 			try
 			{
-				System.Net.HttpWebRequest ft=(System.Net.HttpWebRequest)System.Net.WebRequest.Create(Url);
-				System.Net.HttpWebResponse fp=(System.Net.HttpWebResponse)ft.GetResponse();
-				System.IO.Stream fq = fp.GetResponseStream();	
+				System.Net.HttpWebRequest request=(System.Net.HttpWebRequest)System.Net.WebRequest.Create(Url);
+				System.Net.HttpWebResponse response=(System.Net.HttpWebResponse)request.GetResponse();
+				System.IO.Stream stream = response.GetResponseStream();	
 
-				System.IO.StreamReader fw = new System.IO.StreamReader(fq, System.Text.Encoding.GetEncoding("gb2312"));
-				Source = fw.ReadToEnd();
-				fq.Close();
-				fp.Close();
+				System.IO.StreamReader reader = new System.IO.StreamReader(stream, System.Text.Encoding.GetEncoding("gb2312"));
+				Source = reader.ReadToEnd();
+				stream.Close();
+				response.Close();
 			}
 			catch(Exception ers)
 			{
@@ -283,7 +283,7 @@ namespace PrideRix.Net
 			{	
 				strname =DateTime.Now.ToString("yyMMddHHmmss") + x;				
 				soldstr= match.Groups["src"].ToString();
-				System.Drawing.Graphics font;
+				System.Drawing.Graphics graphics;
 				System.Drawing.Image image=null;
 				System.Drawing.Font f ;
 				System.Drawing.Brush b;
@@ -303,13 +303,13 @@ namespace PrideRix.Net
 						try
 						{
 							image=System.Drawing.Image.FromFile(savepath+i);																				
-							font=System.Drawing.Graphics.FromImage(image);
-							font.DrawImage(image,0,0,image.Width,image.Height);
+							graphics=System.Drawing.Graphics.FromImage(image);
+							graphics.DrawImage(image,0,0,image.Width,image.Height);
 							f = new System.Drawing.Font("Verdana",12);				
 							b = new System.Drawing.SolidBrush(System.Drawing.Color.White);
 							drawString=strText;
-							font.DrawString(drawString,f,b,10,10);
-							font.Dispose();
+							graphics.DrawString(drawString,f,b,10,10);
+							graphics.Dispose();
 							image.Save(savepath+newurl);
 							image.Dispose();
 							System.IO.File.Delete(savepath+i);
