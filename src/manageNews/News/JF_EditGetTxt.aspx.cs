@@ -225,12 +225,12 @@ namespace PrideRix.Net.manageNews.News {
             bool audit;
             string variable;
             string Templet;
-            string time, pk_data;
-            string bigfile, filename, filemonth = null;
-            string jyf = null, jyx = null, minath = "1", writeath = "1";
+            string time, datepath;
+            string categorypath, filename, categorydir = null;
+            string date_ind = null, file_ind = null, file_ind_pos = "1", date_ind_pos = "1";
             string QuerySql;
-            string b_cssx = null, index_template = null, sort_template = null, resume_template = null;
-            string[] cate_datebase;
+            string thumb_width = null, thumb_height = null, mark_review = null, mark_index = null;
+            string[] categorynav;
             string newfilenav = null, newstemp = null;
             conn.open();
             FolderID = Request.Form["FolderID"];
@@ -274,19 +274,19 @@ namespace PrideRix.Net.manageNews.News {
             string[] b_Set;
             if (dr.Read()) {
                 b_Set = dr[8].ToString().Split('|');
-                b_cssx = b_Set[0];
-                index_template = b_Set[1];
-                sort_template = b_Set[2];
-                resume_template = b_Set[3];
-                jyf = b_Set[4];
-                jyx = b_Set[5];
-                writeath = b_Set[6];
-                minath = b_Set[7];
-                bigfile = dr[0].ToString();
-                filemonth = dr["CategoryDir"].ToString();
+                thumb_width = b_Set[0];
+                thumb_height = b_Set[1];
+                mark_review = b_Set[2];
+                mark_index = b_Set[3];
+                date_ind = b_Set[4];
+                file_ind = b_Set[5];
+                date_ind_pos = b_Set[6];
+                file_ind_pos = b_Set[7];
+                categorypath = dr[0].ToString();
+                categorydir = dr["CategoryDir"].ToString();
                 newfilenav = dr["NewsNavigation"].ToString();
                 newstemp = dr["NewsTemplet"].ToString();
-                cate_datebase = dr["CategoryNavigation"].ToString().Split('$');
+                categorynav = dr["CategoryNavigation"].ToString().Split('$');
             } else {
                 Response.Redirect("../include/error.aspx?err_depict=栏目不存在&err_code=&err_url=" + Server.UrlEncode(Request.RawUrl) + "");
                 return;
@@ -294,16 +294,16 @@ namespace PrideRix.Net.manageNews.News {
 
             dr.Close();
             time = DateTime.Now.ToString();
-            if (writeath == "1") {
-                pk_data = jyf + System.Convert.ToDateTime(time).ToString("yyyyMMdd");
+            if (date_ind_pos == "1") {
+                datepath = date_ind + System.Convert.ToDateTime(time).ToString("yyyyMMdd");
             } else {
-                pk_data = System.Convert.ToDateTime(time).ToString("yyyyMMdd") + jyf;
+                datepath = System.Convert.ToDateTime(time).ToString("yyyyMMdd") + date_ind;
             }
 
-            if (minath == "1") {
-                filename = jyx + System.Convert.ToDateTime(time).ToString("hhmmss");
+            if (file_ind_pos == "1") {
+                filename = file_ind + System.Convert.ToDateTime(time).ToString("hhmmss");
             } else {
-                filename = System.Convert.ToDateTime(time).ToString("hhmmss") + jyx;
+                filename = System.Convert.ToDateTime(time).ToString("hhmmss") + file_ind;
             }
 
             try {
@@ -312,7 +312,7 @@ namespace PrideRix.Net.manageNews.News {
                 cmd.Parameters.Add("@title", title);
                 cmd.Parameters.Add("@content", content);
                 cmd.Parameters.Add("@filename", filename);
-                cmd.Parameters.Add("@datepath", pk_data);
+                cmd.Parameters.Add("@datepath", datepath);
                 cmd.Parameters.Add("@CategoryID", variable);
                 cmd.Parameters.Add("@InputDate", indate);
                 cmd.Parameters.Add("@KeyWord", key);
