@@ -219,11 +219,11 @@ namespace PrideRix.Net.manageNews.News {
         private void n_add_Click(object sender, System.EventArgs e) {
             string title, stitle, content;
             string filepath = "", FilesWebUrl = "";
-            string click, author, outer, editer, key;
-            bool sifjy;
+            string click, author, newssource, editer, key;
+            bool recommended;
             DateTime indate = System.DateTime.Now;
             bool audit;
-            string variable;
+            string categoryid;
             string Templet;
             string time, datepath;
             string categorypath, filename, categorydir = null;
@@ -255,21 +255,21 @@ namespace PrideRix.Net.manageNews.News {
             author = this.author.Text;
             key = this.keyword.Text;
             audit = this.audit.Checked;
-            variable = this.category.SelectedValue;
+            categoryid = this.category.SelectedValue;
             try {
                 indate = System.Convert.ToDateTime(inputdate.Text);
             } catch (Exception err) {
                 inc.Err(err);
             }
 
-            sifjy = recommend.Checked;
-            outer = source.Text;
+            recommended = recommend.Checked;
+            newssource = source.Text;
             Templet = this.Templet.SelectedValue.ToString();
-            string[] mm;
-            mm = System.Text.RegularExpressions.Regex.Split(variable, ",");
+            string[] categoryids;
+            categoryids = System.Text.RegularExpressions.Regex.Split(categoryid, ",");
             QuerySql = "select CategoryPath,FileExt,CategoryIndexTemplet,CategorySubPageTemplet,NewsTemplet,PageSize,CategoryDir,CategoryDomain,CategorySet,NewsNavigation,NewsTemplet,FileExt,CategoryNavigation from JF_Category where CategoryID=@CategoryID";
             System.Data.OleDb.OleDbCommand CategorySql = new System.Data.OleDb.OleDbCommand(QuerySql, conn.dbconn);
-            CategorySql.Parameters.Add("@CategoryID", mm[mm.Length - 1]);
+            CategorySql.Parameters.Add("@CategoryID", categoryids[categoryids.Length - 1]);
             System.Data.OleDb.OleDbDataReader dr = CategorySql.ExecuteReader();
             string[] b_Set;
             if (dr.Read()) {
@@ -313,7 +313,7 @@ namespace PrideRix.Net.manageNews.News {
                 cmd.Parameters.Add("@content", content);
                 cmd.Parameters.Add("@filename", filename);
                 cmd.Parameters.Add("@datepath", datepath);
-                cmd.Parameters.Add("@CategoryID", variable);
+                cmd.Parameters.Add("@CategoryID", categoryid);
                 cmd.Parameters.Add("@InputDate", indate);
                 cmd.Parameters.Add("@KeyWord", key);
                 cmd.Parameters.Add("@Author", author);
@@ -321,17 +321,17 @@ namespace PrideRix.Net.manageNews.News {
                 cmd.Parameters.Add("@Click", click);
                 cmd.Parameters.Add("@Auditing", audit);
                 cmd.Parameters.Add("@sTitle", stitle);
-                cmd.Parameters.Add("@Recommend", sifjy);
-                cmd.Parameters.Add("@Source", outer);
+                cmd.Parameters.Add("@Recommend", recommended);
+                cmd.Parameters.Add("@Source", newssource);
                 cmd.Parameters.Add("@TempletID", Templet);
                 cmd.ExecuteNonQuery();
             } catch (Exception err) {
                 inc.Err(err);
             }
 
-            System.Data.OleDb.OleDbCommand date_oledbconn = new System.Data.OleDb.OleDbCommand("select max(NewsID) from JF_News where CategoryID=@CategoryID", conn.dbconn);
-            date_oledbconn.Parameters.Add("@CategoryID", variable);
-            string A_NewsID = date_oledbconn.ExecuteScalar().ToString();
+            System.Data.OleDb.OleDbCommand maxid_cmd = new System.Data.OleDb.OleDbCommand("select max(NewsID) from JF_News where CategoryID=@CategoryID", conn.dbconn);
+            maxid_cmd.Parameters.Add("@CategoryID", categoryid);
+            string A_NewsID = maxid_cmd.ExecuteScalar().ToString();
             ProCreate create = new ProCreate();
             create.CreateNews(A_NewsID);
             create.Dispose();
