@@ -78,7 +78,7 @@ namespace PrideRix.Net.manageNews.News {
 
         private void Page_Load(object sender, System.EventArgs e) {
             string NewsUrl;
-            System.Data.OleDb.OleDbCommand dr;
+            System.Data.OleDb.OleDbCommand cmd;
             string mtitle = null;
             string mcontent = null;
             string mauthor = null;
@@ -87,25 +87,25 @@ namespace PrideRix.Net.manageNews.News {
             string gid = inc.FilterSql(Request.QueryString["gid"], true, true);
             if (!this.Page.IsPostBack) {
                 conn.open();
-                dr = new System.Data.OleDb.OleDbCommand("select g_Content,g_Title,g_Author,g_Source,CategoryID,s_ad,o_ad,FolderID,g_Audit from JF_GetNews where gid=@gid", conn.dbconn);
-                dr.Parameters.Add("@gid", gid);
-                System.Data.OleDb.OleDbDataReader da = dr.ExecuteReader();
+                cmd = new System.Data.OleDb.OleDbCommand("select g_Content,g_Title,g_Author,g_Source,CategoryID,s_ad,o_ad,FolderID,g_Audit from JF_GetNews where gid=@gid", conn.dbconn);
+                cmd.Parameters.Add("@gid", gid);
+                System.Data.OleDb.OleDbDataReader reader = cmd.ExecuteReader();
                 string g_ttitle, g_tauthor, g_tcontent, g_tsource, g_cat, g_s, g_o;
-                if (da.Read()) {
-                    g_ttitle = da["g_Title"].ToString();
-                    g_tauthor = da["g_Author"].ToString();
-                    g_tcontent = da["g_Content"].ToString();
-                    g_tsource = da["g_Source"].ToString();
-                    g_cat = da["CategoryID"].ToString();
-                    g_s = da["s_ad"].ToString();
-                    g_o = da["o_ad"].ToString();
-                    this.FolderID = da["FolderID"].ToString();
-                    audit.Checked = da.GetBoolean(8);
+                if (reader.Read()) {
+                    g_ttitle = reader["g_Title"].ToString();
+                    g_tauthor = reader["g_Author"].ToString();
+                    g_tcontent = reader["g_Content"].ToString();
+                    g_tsource = reader["g_Source"].ToString();
+                    g_cat = reader["CategoryID"].ToString();
+                    g_s = reader["s_ad"].ToString();
+                    g_o = reader["o_ad"].ToString();
+                    this.FolderID = reader["FolderID"].ToString();
+                    audit.Checked = reader.GetBoolean(8);
                 } else {
                     Response.Redirect("../include/error.aspx?err_depict=新闻采集规则不存在&err_code=&err_url=" + Server.UrlEncode(Request.RawUrl) + "");
                     return;
                 }
-                da.Close();
+                reader.Close();
                 inc.PlasesWait(true, "正在获取数据, 请稍等...");
                 string g_source = inc.GetSource(NewsUrl);
                 Regex g_reg_t = new Regex("" + g_ttitle + "", RegexOptions.IgnoreCase | RegexOptions.Compiled);
@@ -123,8 +123,8 @@ namespace PrideRix.Net.manageNews.News {
                     mcontent = reg.Groups["content"].ToString();
                     string[] ad;
                     ad = g_s.Split('\n');
-                    string[] da_t;
-                    da_t = g_o.Split('\n');
+                    string[] ad_replace;
+                    ad_replace = g_o.Split('\n');
                     for (int i = 0; i < ad.Length; i++) {
                         //实例化正则类
                         Regex g_reg = new Regex("" + ad[i] + "", RegexOptions.IgnoreCase | RegexOptions.Compiled);
@@ -132,7 +132,7 @@ namespace PrideRix.Net.manageNews.News {
                         for (System.Text.RegularExpressions.Match regl = g_reg.Match(g_source);
                             regl.Success; regl = regl.NextMatch()) {
                             if (regl.Groups[0].ToString().Length > 0)
-                                mcontent = mcontent.Replace(regl.Groups[0].ToString(), da_t[i]);
+                                mcontent = mcontent.Replace(regl.Groups[0].ToString(), ad_replace[i]);
                         }
                     }
                 }
