@@ -44,7 +44,7 @@ namespace PrideRix.Net.manageNews.News
                 {
                     string parentid = "-1";
 
-                    string ssql = myds.Tables[0].Rows[i]["CategoryID"].ToString();
+                    string CategoryID = myds.Tables[0].Rows[i]["CategoryID"].ToString();
                     string CategoryName = myds.Tables[0].Rows[i]["CategoryName"].ToString();
 
                     if (myds.Tables[0].Rows[i]["CategoryParent"].ToString() != "0")
@@ -52,10 +52,10 @@ namespace PrideRix.Net.manageNews.News
                         string[] arrst = myds.Tables[0].Rows[i]["CategoryParent"].ToString().Split(',');
                         parentid = (Convert.ToInt16(arrst[arrst.Length - 1]) + 100).ToString();
 
-                        ssql = myds.Tables[0].Rows[i]["CategoryParent"].ToString() + "," + ssql;
+                        CategoryID = myds.Tables[0].Rows[i]["CategoryParent"].ToString() + "," + CategoryID;
                     }
 
-                    this.treetxt += "folderTree.add(" + (Convert.ToInt16(myds.Tables[0].Rows[i]["CategoryID"]) + 100) + ", " + parentid + ", '" + System.Web.HttpUtility.JavaScriptStringEncode(CategoryName) + "', 'JF_News_Main.aspx?CategoryID=" + ssql + "&CategoryName=" + System.Web.HttpUtility.JavaScriptStringEncode(CategoryName) + "','','main');\n";
+                    this.treetxt += "folderTree.add(" + (Convert.ToInt16(myds.Tables[0].Rows[i]["CategoryID"]) + 100) + ", " + parentid + ", '" + System.Web.HttpUtility.JavaScriptStringEncode(CategoryName) + "', 'JF_News_Main.aspx?CategoryID=" + CategoryID + "&CategoryName=" + System.Web.HttpUtility.JavaScriptStringEncode(CategoryName) + "','','main');\n";
                 }
 
                 OleDbCommand mycomm1 = new OleDbCommand("select SpecialtyID,SpecialtyName from JF_SCategory order by SpecialtyID desc", conn.dbconn);
