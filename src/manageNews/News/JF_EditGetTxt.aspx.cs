@@ -264,7 +264,7 @@ namespace PrideRix.Net.manageNews.News {
 
             recommended = recommend.Checked;
             newssource = source.Text;
-            Templet = this.Templet.SelectedValue.ToString();
+            Templet = this.Templet.SelectedValue;
             string[] categoryids;
             categoryids = System.Text.RegularExpressions.Regex.Split(categoryid, ",");
             QuerySql = "select CategoryPath,FileExt,CategoryIndexTemplet,CategorySubPageTemplet,NewsTemplet,PageSize,CategoryDir,CategoryDomain,CategorySet,NewsNavigation,NewsTemplet,FileExt,CategoryNavigation from JF_Category where CategoryID=@CategoryID";

@@ -110,8 +110,8 @@ namespace PrideRix.Net.manageNews.News
 						strUrl=chkurl(strUrl,p_listurl,DomainUrlb);
 					
 						DataRow dr=dt.NewRow();
-						dr[0]=strTitle.ToString();
-						dr[1]=strUrl.ToString();
+						dr[0]=strTitle;
+						dr[1]=strUrl;
 						dt.Rows.Add(dr);
 
 						if(j>=g_count)
@@ -246,7 +246,7 @@ namespace PrideRix.Net.manageNews.News
 				for(int i=0;i<curl.Length;i++)
 				{	
 					string fname=Filename+i;
-					string url=curl[i].ToString();				
+					string url=curl[i];				
 					string newstitle="";		
 					string newscontent="";		
 					string newsauthor="";		

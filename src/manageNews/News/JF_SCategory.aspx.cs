@@ -49,8 +49,8 @@ namespace PrideRix.Net.manageNews.News
                 
                 conn.open();
                 
-                WebPath.Text="http://"+Request.Url.Host.ToString()+"/";
-                DirPath.Text=Request.PhysicalApplicationPath.ToString();
+                WebPath.Text="http://"+Request.Url.Host+"/";
+                DirPath.Text=Request.PhysicalApplicationPath;
                 if (action == "modify") 
 				{
 					inc.ChkPermission("subject|modifycategory");
@@ -193,10 +193,10 @@ namespace PrideRix.Net.manageNews.News
         {
             if (DirName.Text != "") 
             {
-                WebPath.Text="http://"+Request.Url.Host.ToString()+"/"+DirName.Text+"/";
+                WebPath.Text="http://"+Request.Url.Host+"/"+DirName.Text+"/";
             }
             else
-                WebPath.Text="http://"+Request.Url.Host.ToString()+"/";
+                WebPath.Text="http://"+Request.Url.Host+"/";
         }
 
 	}
