@@ -78,7 +78,7 @@ namespace PrideRix.Net.manageNews.News {
 
         private void Page_Load(object sender, System.EventArgs e) {
             string NewsUrl;
-            System.Data.OleDb.OleDbCommand dr;
+            System.Data.OleDb.OleDbCommand cmd;
             string mtitle = null;
             string mcontent = null;
             string mauthor = null;
@@ -87,25 +87,25 @@ namespace PrideRix.Net.manageNews.News {
             string gid = inc.FilterSql(Request.QueryString["gid"], true, true);
             if (!this.Page.IsPostBack) {
                 conn.open();
-                dr = new System.Data.OleDb.OleDbCommand("select g_Content,g_Title,g_Author,g_Source,CategoryID,s_ad,o_ad,FolderID,g_Audit from JF_GetNews where gid=@gid", conn.dbconn);
-                dr.Parameters.Add("@gid", gid);
-                System.Data.OleDb.OleDbDataReader da = dr.ExecuteReader();
+                cmd = new System.Data.OleDb.OleDbCommand("select g_Content,g_Title,g_Author,g_Source,CategoryID,s_ad,o_ad,FolderID,g_Audit from JF_GetNews where gid=@gid", conn.dbconn);
+                cmd.Parameters.Add("@gid", gid);
+                System.Data.OleDb.OleDbDataReader reader = cmd.ExecuteReader();
                 string g_ttitle, g_tauthor, g_tcontent, g_tsource, g_cat, g_s, g_o;
-                if (da.Read()) {
-                    g_ttitle = da["g_Title"].ToString();
-                    g_tauthor = da["g_Author"].ToString();
-                    g_tcontent = da["g_Content"].ToString();
-                    g_tsource = da["g_Source"].ToString();
-                    g_cat = da["CategoryID"].ToString();
-                    g_s = da["s_ad"].ToString();
-                    g_o = da["o_ad"].ToString();
-                    this.FolderID = da["FolderID"].ToString();
-                    audit.Checked = da.GetBoolean(8);
+                if (reader.Read()) {
+                    g_ttitle = reader["g_Title"].ToString();
+                    g_tauthor = reader["g_Author"].ToString();
+                    g_tcontent = reader["g_Content"].ToString();
+                    g_tsource = reader["g_Source"].ToString();
+                    g_cat = reader["CategoryID"].ToString();
+                    g_s = reader["s_ad"].ToString();
+                    g_o = reader["o_ad"].ToString();
+                    this.FolderID = reader["FolderID"].ToString();
+                    audit.Checked = reader.GetBoolean(8);
                 } else {
                     Response.Redirect("../include/error.aspx?err_depict=新闻采集规则不存在&err_code=&err_url=" + Server.UrlEncode(Request.RawUrl) + "");
                     return;
                 }
-                da.Close();
+                reader.Close();
                 inc.PlasesWait(true, "正在获取数据, 请稍等...");
                 string g_source = inc.GetSource(NewsUrl);
                 Regex g_reg_t = new Regex("" + g_ttitle + "", RegexOptions.IgnoreCase | RegexOptions.Compiled);
@@ -123,8 +123,8 @@ namespace PrideRix.Net.manageNews.News {
                     mcontent = reg.Groups["content"].ToString();
                     string[] ad;
                     ad = g_s.Split('\n');
-                    string[] da_t;
-                    da_t = g_o.Split('\n');
+                    string[] ad_replace;
+                    ad_replace = g_o.Split('\n');
                     for (int i = 0; i < ad.Length; i++) {
                         //实例化正则类
                         Regex g_reg = new Regex("" + ad[i] + "", RegexOptions.IgnoreCase | RegexOptions.Compiled);
@@ -132,7 +132,7 @@ namespace PrideRix.Net.manageNews.News {
                         for (System.Text.RegularExpressions.Match regl = g_reg.Match(g_source);
                             regl.Success; regl = regl.NextMatch()) {
                             if (regl.Groups[0].ToString().Length > 0)
-                                mcontent = mcontent.Replace(regl.Groups[0].ToString(), da_t[i]);
+                                mcontent = mcontent.Replace(regl.Groups[0].ToString(), ad_replace[i]);
                         }
                     }
                 }
@@ -219,18 +219,18 @@ namespace PrideRix.Net.manageNews.News {
         private void n_add_Click(object sender, System.EventArgs e) {
             string title, stitle, content;
             string filepath = "", FilesWebUrl = "";
-            string click, author, outer, editer, key;
-            bool sifjy;
+            string click, author, newssource, editer, key;
+            bool recommended;
             DateTime indate = System.DateTime.Now;
             bool audit;
-            string variable;
+            string categoryid;
             string Templet;
-            string time, pk_data;
-            string bigfile, filename, filemonth = null;
-            string jyf = null, jyx = null, minath = "1", writeath = "1";
+            string time, datepath;
+            string categorypath, filename, categorydir = null;
+            string date_ind = null, file_ind = null, file_ind_pos = "1", date_ind_pos = "1";
             string QuerySql;
-            string b_cssx = null, index_template = null, sort_template = null, resume_template = null;
-            string[] cate_datebase;
+            string thumb_width = null, thumb_height = null, mark_review = null, mark_index = null;
+            string[] categorynav;
             string newfilenav = null, newstemp = null;
             conn.open();
             FolderID = Request.Form["FolderID"];
@@ -255,38 +255,38 @@ namespace PrideRix.Net.manageNews.News {
             author = this.author.Text;
             key = this.keyword.Text;
             audit = this.audit.Checked;
-            variable = this.category.SelectedValue;
+            categoryid = this.category.SelectedValue;
             try {
                 indate = System.Convert.ToDateTime(inputdate.Text);
             } catch (Exception err) {
                 inc.Err(err);
             }
 
-            sifjy = recommend.Checked;
-            outer = source.Text;
-            Templet = this.Templet.SelectedValue.ToString();
-            string[] mm;
-            mm = System.Text.RegularExpressions.Regex.Split(variable, ",");
+            recommended = recommend.Checked;
+            newssource = source.Text;
+            Templet = this.Templet.SelectedValue;
+            string[] categoryids;
+            categoryids = System.Text.RegularExpressions.Regex.Split(categoryid, ",");
             QuerySql = "select CategoryPath,FileExt,CategoryIndexTemplet,CategorySubPageTemplet,NewsTemplet,PageSize,CategoryDir,CategoryDomain,CategorySet,NewsNavigation,NewsTemplet,FileExt,CategoryNavigation from JF_Category where CategoryID=@CategoryID";
             System.Data.OleDb.OleDbCommand CategorySql = new System.Data.OleDb.OleDbCommand(QuerySql, conn.dbconn);
-            CategorySql.Parameters.Add("@CategoryID", mm[mm.Length - 1]);
+            CategorySql.Parameters.Add("@CategoryID", categoryids[categoryids.Length - 1]);
             System.Data.OleDb.OleDbDataReader dr = CategorySql.ExecuteReader();
             string[] b_Set;
             if (dr.Read()) {
                 b_Set = dr[8].ToString().Split('|');
-                b_cssx = b_Set[0];
-                index_template = b_Set[1];
-                sort_template = b_Set[2];
-                resume_template = b_Set[3];
-                jyf = b_Set[4];
-                jyx = b_Set[5];
-                writeath = b_Set[6];
-                minath = b_Set[7];
-                bigfile = dr[0].ToString();
-                filemonth = dr["CategoryDir"].ToString();
+                thumb_width = b_Set[0];
+                thumb_height = b_Set[1];
+                mark_review = b_Set[2];
+                mark_index = b_Set[3];
+                date_ind = b_Set[4];
+                file_ind = b_Set[5];
+                date_ind_pos = b_Set[6];
+                file_ind_pos = b_Set[7];
+                categorypath = dr[0].ToString();
+                categorydir = dr["CategoryDir"].ToString();
                 newfilenav = dr["NewsNavigation"].ToString();
                 newstemp = dr["NewsTemplet"].ToString();
-                cate_datebase = dr["CategoryNavigation"].ToString().Split('$');
+                categorynav = dr["CategoryNavigation"].ToString().Split('$');
             } else {
                 Response.Redirect("../include/error.aspx?err_depict=栏目不存在&err_code=&err_url=" + Server.UrlEncode(Request.RawUrl) + "");
                 return;
@@ -294,16 +294,16 @@ namespace PrideRix.Net.manageNews.News {
 
             dr.Close();
             time = DateTime.Now.ToString();
-            if (writeath == "1") {
-                pk_data = jyf + System.Convert.ToDateTime(time).ToString("yyyyMMdd");
+            if (date_ind_pos == "1") {
+                datepath = date_ind + System.Convert.ToDateTime(time).ToString("yyyyMMdd");
             } else {
-                pk_data = System.Convert.ToDateTime(time).ToString("yyyyMMdd") + jyf;
+                datepath = System.Convert.ToDateTime(time).ToString("yyyyMMdd") + date_ind;
             }
 
-            if (minath == "1") {
-                filename = jyx + System.Convert.ToDateTime(time).ToString("hhmmss");
+            if (file_ind_pos == "1") {
+                filename = file_ind + System.Convert.ToDateTime(time).ToString("hhmmss");
             } else {
-                filename = System.Convert.ToDateTime(time).ToString("hhmmss") + jyx;
+                filename = System.Convert.ToDateTime(time).ToString("hhmmss") + file_ind;
             }
 
             try {
@@ -312,8 +312,8 @@ namespace PrideRix.Net.manageNews.News {
                 cmd.Parameters.Add("@title", title);
                 cmd.Parameters.Add("@content", content);
                 cmd.Parameters.Add("@filename", filename);
-                cmd.Parameters.Add("@datepath", pk_data);
-                cmd.Parameters.Add("@CategoryID", variable);
+                cmd.Parameters.Add("@datepath", datepath);
+                cmd.Parameters.Add("@CategoryID", categoryid);
                 cmd.Parameters.Add("@InputDate", indate);
                 cmd.Parameters.Add("@KeyWord", key);
                 cmd.Parameters.Add("@Author", author);
@@ -321,17 +321,17 @@ namespace PrideRix.Net.manageNews.News {
                 cmd.Parameters.Add("@Click", click);
                 cmd.Parameters.Add("@Auditing", audit);
                 cmd.Parameters.Add("@sTitle", stitle);
-                cmd.Parameters.Add("@Recommend", sifjy);
-                cmd.Parameters.Add("@Source", outer);
+                cmd.Parameters.Add("@Recommend", recommended);
+                cmd.Parameters.Add("@Source", newssource);
                 cmd.Parameters.Add("@TempletID", Templet);
                 cmd.ExecuteNonQuery();
             } catch (Exception err) {
                 inc.Err(err);
             }
 
-            System.Data.OleDb.OleDbCommand date_oledbconn = new System.Data.OleDb.OleDbCommand("select max(NewsID) from JF_News where CategoryID=@CategoryID", conn.dbconn);
-            date_oledbconn.Parameters.Add("@CategoryID", variable);
-            string A_NewsID = date_oledbconn.ExecuteScalar().ToString();
+            System.Data.OleDb.OleDbCommand maxid_cmd = new System.Data.OleDb.OleDbCommand("select max(NewsID) from JF_News where CategoryID=@CategoryID", conn.dbconn);
+            maxid_cmd.Parameters.Add("@CategoryID", categoryid);
+            string A_NewsID = maxid_cmd.ExecuteScalar().ToString();
             ProCreate create = new ProCreate();
             create.CreateNews(A_NewsID);
             create.Dispose();
