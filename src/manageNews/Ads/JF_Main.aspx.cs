@@ -51,7 +51,7 @@ namespace PrideRix.Net.manageNews.Ads
             if(MonthShow.Text!="0")
                 MonthAverage.Text = String.Format("{0:F2}", Convert.ToDouble(MonthClick.Text)/Convert.ToDouble(MonthShow.Text)*100)+"%";
             string startdate = "#"+DateTime.Today+"#";
-            string enddate = "#"+DateTime.Today.AddSeconds((((1-1)*24+23)*60+59)*60+59)+"#";
+            string enddate = "#"+DateTime.Today.AddSeconds(86399)+"#";
             MyCommon = new OleDbCommand("select count(aid) from JF_AdsLog where optype='access' and AccessTime>"+startdate+" and AccessTime<"+enddate+"",this.conn.dbconn);
             TodayShow.Text = MyCommon.ExecuteScalar().ToString();
             cmdclick = new OleDbCommand("select count(aid) from JF_AdsLog where optype='click' and ClickTime>"+startdate+" and ClickTime<"+enddate+"",this.conn.dbconn);
