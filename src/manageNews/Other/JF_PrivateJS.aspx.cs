@@ -53,10 +53,8 @@ namespace PrideRix.Net.manageNews.Other
             this.list_privatejs.DataSource = dataSet.Tables[0];
             this.list_privatejs.DataBind();
             this.pager.CustomInfoText ="总数：<font color=\"blue\"><b>" + this.pager.RecordCount.ToString() + "</b></font>";
-            Wuqi.Webdiyer.AspNetPager pager1 = this.pager;
-            pager1.CustomInfoText = pager1.CustomInfoText + " 总页数：<font color=\"blue\"><b>" + this.pager.PageCount.ToString() + "</b></font>";
-            Wuqi.Webdiyer.AspNetPager pager2 = this.pager;
-            pager2.CustomInfoText = pager2.CustomInfoText + " 当前页：<font color=\"red\"><b>" + this.pager.CurrentPageIndex.ToString() + "</b></font>";
+            this.pager.CustomInfoText += " 总页数：<font color=\"blue\"><b>" + this.pager.PageCount.ToString() + "</b></font>";
+            this.pager.CustomInfoText += " 当前页：<font color=\"red\"><b>" + this.pager.CurrentPageIndex.ToString() + "</b></font>";
             this.conn.close();
         }
 
