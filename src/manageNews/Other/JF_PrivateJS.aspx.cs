@@ -110,7 +110,7 @@ namespace PrideRix.Net.manageNews.Other
 
         private void p_btn_setup_Click(object sender, EventArgs e)
         {
-            string text = this.PrivateJSWebUrl.Text;
+            string webUrl = this.PrivateJSWebUrl.Text;
             string path = this.PrivateJSDirPath.Text;
             try
             {
@@ -126,7 +126,7 @@ namespace PrideRix.Net.manageNews.Other
             }
             this.conn.open();
             OleDbCommand command = new OleDbCommand("update JF_Setup set PrivateJSWebUrl=@PrivateJSWebUrl,PrivateJSDirPath=@PrivateJSDirPath", this.conn.dbconn);
-            command.Parameters.Add("@PrivateJSWebUrl", text);
+            command.Parameters.Add("@PrivateJSWebUrl", webUrl);
             command.Parameters.Add("@PrivateJSDirPath", path);
             command.ExecuteNonQuery();
             this.conn.close();
@@ -135,43 +135,43 @@ namespace PrideRix.Net.manageNews.Other
 
         private void p_exe_Click(object sender, EventArgs e)
         {
-            string str = base.Request.Form["exe"];
-            string input = base.Request.Form["delid"];
-            if (input != null)
+            string exe = base.Request.Form["exe"];
+            string delid = base.Request.Form["delid"];
+            if (delid != null)
             {
-                string[] strArray = Regex.Split(input, ",");
+                string[] pids = Regex.Split(delid, ",");
                 this.conn.open();
                 OleDbCommand command = new OleDbCommand("select PrivateJSDirPath from JF_Setup", this.conn.dbconn);
                 string path = command.ExecuteScalar().ToString();
-                switch (str)
+                switch (exe)
                 {
                     case "del":
-                        for (int i = 0; i < strArray.Length; i++)
+                        for (int i = 0; i < pids.Length; i++)
                         {
                             OleDbCommand command2 = new OleDbCommand("select JSFileName from JF_PrivateJS where pid=@pid", this.conn.dbconn);
-                            command2.Parameters.Add("@pid", strArray[i]);
-                            string str5 = path + @"\" + command2.ExecuteScalar().ToString() + ".js";
-                            if (File.Exists(str5))
+                            command2.Parameters.Add("@pid", pids[i]);
+                            string jsFile = path + @"\" + command2.ExecuteScalar().ToString() + ".js";
+                            if (File.Exists(jsFile))
                             {
-                                File.Delete(str5);
+                                File.Delete(jsFile);
                             }
                             OleDbCommand command3 = new OleDbCommand("delete from JF_PrivateJS where pid=@pid", this.conn.dbconn);
-                            command3.Parameters.Add("@pid", strArray[i]);
+                            command3.Parameters.Add("@pid", pids[i]);
                             command3.ExecuteNonQuery();
                         }
                         base.Response.Write("<script>alert('自定义JS删除成功! 点击确定返回');window.location.href='JF_PrivateJS.aspx';</script>");
                         break;
 
                     case "update":
-                        for (int j = 0; j < strArray.Length; j++)
+                        for (int j = 0; j < pids.Length; j++)
                         {
                             OleDbCommand command4 = new OleDbCommand("select JSFileName,JSContent from JF_PrivateJS where pid=@pid", this.conn.dbconn);
-                            command4.Parameters.Add("@pid", strArray[j]);
+                            command4.Parameters.Add("@pid", pids[j]);
                             OleDbDataReader reader = command4.ExecuteReader();
                             while (reader.Read())
                             {
-                                string str4 = this.PrivateJSDirPath.Text + @"\" + reader[0].ToString() + ".js";
-                                this.cd.CreatePrivateJS(str4, reader[1].ToString());
+                                string jsFile = this.PrivateJSDirPath.Text + @"\" + reader[0].ToString() + ".js";
+                                this.cd.CreatePrivateJS(jsFile, reader[1].ToString());
                             }
                             reader.Close();
                         }
@@ -210,7 +210,7 @@ namespace PrideRix.Net.manageNews.Other
             this.p_add.Attributes["onclick"] = "javascript:return chkPrivateJS();";
             this.p_btn_setup.Attributes["onclick"] = "javascript:return chkPrivateJSSetup();";
             this.CodeJSTitle.Attributes["onchange"] = "drop2text(RemoteCode,this.options[this.selectedIndex].value)";
-            string str = base.Request["action"];
+            string action = base.Request["action"];
             this.pid = inc.FilterSql(base.Request["pid"], true, false);
             if (!base.IsPostBack)
             {
@@ -235,7 +235,7 @@ namespace PrideRix.Net.manageNews.Other
                 {
                     this.CodeJSTitle.Items.Add(new ListItem(dataSet.Tables[0].Rows[i]["JSTitle"].ToString(), "<script src='" + this.PrivateJSWebUrl.Text.Trim() + dataSet.Tables[0].Rows[i]["JSFileName"].ToString() + ".js'></script>"));
                 }
-                if (str == "modify")
+                if (action == "modify")
                 {
                     this.state.Text = "修改自定义JS";
                     this.JSFileName.Enabled = false;
