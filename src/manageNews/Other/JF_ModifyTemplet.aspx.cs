@@ -63,9 +63,9 @@ namespace PrideRix.Net.manageNews.Other
 
         private void t_submit_Click(object sender, EventArgs e)
         {
-            string selectedValue = this.TempletType.SelectedValue;
+            string templetColumn = this.TempletType.SelectedValue;
             this.conn.open();
-            if (selectedValue == "OhterTemplet")
+            if (templetColumn == "OhterTemplet")
             {
                 OleDbCommand cmd = new OleDbCommand("select Tid,Templet from JF_Templet", this.conn.dbconn);
                 OleDbDataAdapter dataAdapter = new OleDbDataAdapter(cmd);
@@ -78,16 +78,16 @@ namespace PrideRix.Net.manageNews.Other
                 {
                     if (this.all.Checked)
                     {
-                        string str2 = this.objText.Text;
+                        string templet = this.objText.Text;
                         OleDbCommand command2 = new OleDbCommand("update JF_Templet Set Templet=@Templet", this.conn.dbconn);
-                        command2.Parameters.Add("@Templet", str2);
+                        command2.Parameters.Add("@Templet", templet);
                         command2.ExecuteNonQuery();
                     }
                     else
                     {
-                        string str = dataSet.Tables[0].Rows[i]["Templet"].ToString().Replace(this.souText.Text, this.objText.Text);
+                        string templet = dataSet.Tables[0].Rows[i]["Templet"].ToString().Replace(this.souText.Text, this.objText.Text);
                         OleDbCommand command = new OleDbCommand("update JF_Templet Set Templet=@Templet where Tid=@Tid", this.conn.dbconn);
-                        command.Parameters.Add("@Templet", str);
+                        command.Parameters.Add("@Templet", templet);
                         command.Parameters.Add("@Tid", dataSet.Tables[0].Rows[i]["Tid"]);
                         command.ExecuteNonQuery();
                     }
@@ -95,30 +95,30 @@ namespace PrideRix.Net.manageNews.Other
             }
             else
             {
-                string str3 = base.Request.Form["categoryid"];
-                if (str3 == null)
+                string categoryIDs = base.Request.Form["categoryid"];
+                if (categoryIDs == null)
                 {
                     this.conn.close();
                     return;
                 }
-                foreach (string str4 in Regex.Split(str3, ","))
+                foreach (string categoryID in Regex.Split(categoryIDs, ","))
                 {
                     if (this.all.Checked)
                     {
-                        string sql = "update JF_Category set " + selectedValue + "=@Content where CategoryID=@CategoryID";
+                        string sql = "update JF_Category set " + templetColumn + "=@Content where CategoryID=@CategoryID";
                         OleDbCommand command4 = new OleDbCommand(sql, this.conn.dbconn);
                         command4.Parameters.Add("@Content", this.objText.Text);
-                        command4.Parameters.Add("@CategoryID", str4);
+                        command4.Parameters.Add("@CategoryID", categoryID);
                         command4.ExecuteNonQuery();
                     }
                     else
                     {
-                        OleDbCommand command5 = new OleDbCommand("select " + selectedValue + " From JF_Category where CategoryID=@CategoryID", this.conn.dbconn);
-                        command5.Parameters.Add("@CategoryID", str4);
-                        string str5 = command5.ExecuteScalar().ToString().Replace(this.souText.Text, this.objText.Text);
-                        OleDbCommand command6 = new OleDbCommand("update JF_Category set " + selectedValue + "=@t where CategoryID=@CategoryID", this.conn.dbconn);
-                        command6.Parameters.Add("@t", str5);
-                        command6.Parameters.Add("@CategoryID", str4);
+                        OleDbCommand command5 = new OleDbCommand("select " + templetColumn + " From JF_Category where CategoryID=@CategoryID", this.conn.dbconn);
+                        command5.Parameters.Add("@CategoryID", categoryID);
+                        string content = command5.ExecuteScalar().ToString().Replace(this.souText.Text, this.objText.Text);
+                        OleDbCommand command6 = new OleDbCommand("update JF_Category set " + templetColumn + "=@t where CategoryID=@CategoryID", this.conn.dbconn);
+                        command6.Parameters.Add("@t", content);
+                        command6.Parameters.Add("@CategoryID", categoryID);
                         command6.ExecuteNonQuery();
                     }
                 }
