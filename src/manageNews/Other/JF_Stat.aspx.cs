@@ -48,17 +48,17 @@ namespace PrideRix.Net.manageNews.Other
                 this.Category.Items.Add(new ListItem("所有栏目", "0"));
                 for (int i = 0; i < count; i++)
                 {
-                    string str = "";
-                    string str2 = "";
+                    string indent = "";
+                    string parentPath = "";
                     if (dataSet.Tables[0].Rows[i]["CategoryParent"].ToString() != "0")
                     {
-                        str2 = dataSet.Tables[0].Rows[i]["CategoryParent"].ToString() + ",";
+                        parentPath = dataSet.Tables[0].Rows[i]["CategoryParent"].ToString() + ",";
                     }
                     for (int j = 0; j < Convert.ToInt16(dataSet.Tables[0].Rows[i]["CompriseCategoryCount"]); j++)
                     {
-                        str = str + "--";
+                        indent = indent + "--";
                     }
-                    this.Category.Items.Add(new ListItem(str + dataSet.Tables[0].Rows[i]["CategoryName"].ToString(), str2 + dataSet.Tables[0].Rows[i]["CategoryID"].ToString()));
+                    this.Category.Items.Add(new ListItem(indent + dataSet.Tables[0].Rows[i]["CategoryName"].ToString(), parentPath + dataSet.Tables[0].Rows[i]["CategoryID"].ToString()));
                 }
                 this.conn.close();
             }
@@ -67,29 +67,29 @@ namespace PrideRix.Net.manageNews.Other
         private void s_submit_Click(object sender, EventArgs e)
         {
             this.conn.open();
-            string selectedValue = this.Otype.SelectedValue;
-            string str2 = this.Category.SelectedValue;
-            string str3 = "";
-            if (str2 != "0")
+            string groupColumn = this.Otype.SelectedValue;
+            string categoryID = this.Category.SelectedValue;
+            string whereClause = "";
+            if (categoryID != "0")
             {
-                str3 = "where CategoryID=?";
+                whereClause = "where CategoryID=?";
             }
             if (!this.AllDate.Checked)
             {
-                if (str3.Length > 10)
+                if (whereClause.Length > 10)
                 {
-                    str3 = str3 + " and InputDate>=? and InputDate<=?";
+                    whereClause = whereClause + " and InputDate>=? and InputDate<=?";
                 }
                 else
                 {
-                    str3 = " where InputDate>=? and InputDate<=?";
+                    whereClause = " where InputDate>=? and InputDate<=?";
                 }
             }
-            string cmdText = "select " + selectedValue + " as otype,count(NewsID) as total from JF_News " + str3 + " group by " + selectedValue + "";
+            string cmdText = "select " + groupColumn + " as otype,count(NewsID) as total from JF_News " + whereClause + " group by " + groupColumn + "";
             OleDbCommand command = new OleDbCommand(cmdText, this.conn.dbconn);
-            if (str2 != "0")
+            if (categoryID != "0")
             {
-                command.Parameters.Add("@CategoryID", str2);
+                command.Parameters.Add("@CategoryID", categoryID);
             }
             if (!this.AllDate.Checked)
             {
