@@ -36,27 +36,27 @@ namespace PrideRix.Net.manageNews.Ads
 				conn.open();
 				
 				string Today="#"+DateTime.Today.ToString()+"#";
-				string ToDay="#"+DateTime.Today.AddSeconds(86399).ToString()+"#";
+				string TodayEnd="#"+DateTime.Today.AddSeconds(86399).ToString()+"#";
 
 
-				OleDbCommand myCommand = new OleDbCommand("select count(*) from JF_AdsLog where AdsID=@AdsID and OpType='access' and AccessTime>"+Today+" and AccessTime<"+ToDay+"", conn.dbconn);
+				OleDbCommand myCommand = new OleDbCommand("select count(*) from JF_AdsLog where AdsID=@AdsID and OpType='access' and AccessTime>"+Today+" and AccessTime<"+TodayEnd+"", conn.dbconn);
 				myCommand.Parameters.Add("@AdsID", AdsID);
 				TodayShowCount.Text = myCommand.ExecuteScalar().ToString();
 
-				OleDbCommand myCommand1 = new OleDbCommand("select count(*) from JF_AdsLog where AdsID=@AdsID and OpType='click' and ClickTime>"+Today+" and ClickTime<"+ToDay+"", conn.dbconn);
+				OleDbCommand myCommand1 = new OleDbCommand("select count(*) from JF_AdsLog where AdsID=@AdsID and OpType='click' and ClickTime>"+Today+" and ClickTime<"+TodayEnd+"", conn.dbconn);
 				myCommand1.Parameters.Add("@AdsID", AdsID);
 				TodayClickCount.Text = myCommand1.ExecuteScalar().ToString();
 
 			    if (TodayShowCount.Text!="0") 	TodayAverageClick.Text=string.Format("{0:F2}", Convert.ToDouble(TodayClickCount.Text)/Convert.ToDouble(TodayShowCount.Text)*100)+"%";
 			
-				string day= "#"+System.DateTime.Now.Year+"-"+System.DateTime.Now.Month.ToString()+"-1#";
-				string moonth = "#"+System.DateTime.Now.Year+"-"+System.DateTime.Now.Month.ToString()+"-"+DateTime.DaysInMonth(System.DateTime.Now.Year, System.DateTime.Now.Month)+" 23:59:59#";	
+				string monthStart= "#"+System.DateTime.Now.Year+"-"+System.DateTime.Now.Month.ToString()+"-1#";
+				string monthEnd = "#"+System.DateTime.Now.Year+"-"+System.DateTime.Now.Month.ToString()+"-"+DateTime.DaysInMonth(System.DateTime.Now.Year, System.DateTime.Now.Month)+" 23:59:59#";	
 				
-				OleDbCommand myCommand2 = new OleDbCommand("select count(AdsID) from JF_AdsLog where AdsID=@AdsID and OpType='access' and AccessTime>="+day+" and AccessTime<="+moonth+"", conn.dbconn);
+				OleDbCommand myCommand2 = new OleDbCommand("select count(AdsID) from JF_AdsLog where AdsID=@AdsID and OpType='access' and AccessTime>="+monthStart+" and AccessTime<="+monthEnd+"", conn.dbconn);
 				myCommand2.Parameters.Add("@AdsID", AdsID);
 				MonthShowCount.Text=myCommand2.ExecuteScalar().ToString();
 
-				OleDbCommand myCommand3 = new OleDbCommand("select count(AdsID) from JF_AdsLog where AdsID=@AdsID and OpType='click' and ClickTime>="+day+" and ClickTime<="+moonth+"", conn.dbconn);
+				OleDbCommand myCommand3 = new OleDbCommand("select count(AdsID) from JF_AdsLog where AdsID=@AdsID and OpType='click' and ClickTime>="+monthStart+" and ClickTime<="+monthEnd+"", conn.dbconn);
 				myCommand3.Parameters.Add("@AdsID", AdsID);
 				MonthClickCount.Text=myCommand3.ExecuteScalar().ToString();
 
