@@ -144,11 +144,11 @@ namespace PrideRix.Net.manageNews.Ads
                     this.conn.close();
                     return;
                 }
-                string[] Arr_NewsIDs;
-                Arr_NewsIDs=Arrange_AdsIDs.Split(',');
-                for(int i=0;i<Arr_NewsIDs.Length;i++)
+                string[] Arr_AdsIDs;
+                Arr_AdsIDs=Arrange_AdsIDs.Split(',');
+                for(int i=0;i<Arr_AdsIDs.Length;i++)
                 {
-                    AdsID=Arr_NewsIDs[i];
+                    AdsID=Arr_AdsIDs[i];
                     string sShowState=Request["ShowState-"+AdsID+""];
                     string sShowCount=Request["ShowCount-"+AdsID+""];
                     if(sShowState=="true")
@@ -211,11 +211,11 @@ namespace PrideRix.Net.manageNews.Ads
                     this.conn.close();
                     return;
                 }
-                string[] Arr_NewsIDs;
-                Arr_NewsIDs=Arrange_AdsIDs.Split(',');
-                for(int i=0;i<Arr_NewsIDs.Length;i++)
+                string[] Arr_AdsIDs;
+                Arr_AdsIDs=Arrange_AdsIDs.Split(',');
+                for(int i=0;i<Arr_AdsIDs.Length;i++)
                 {
-                    AdsID=Arr_NewsIDs[i];
+                    AdsID=Arr_AdsIDs[i];
                     string sShowState=Request["ShowFiltrationIP-"+AdsID+""];
                     string sShowCount=Request["ShowTime-"+AdsID+""];
                     if(sShowState=="true")
@@ -278,15 +278,15 @@ namespace PrideRix.Net.manageNews.Ads
                     this.conn.close();
                     return;
                 }
-                string[] Arr_NewsIDs;
-                Arr_NewsIDs=Arrange_AdsIDs.Split(',');
-                for(int i=0;i<Arr_NewsIDs.Length;i++)
+                string[] Arr_AdsIDs;
+                Arr_AdsIDs=Arrange_AdsIDs.Split(',');
+                for(int i=0;i<Arr_AdsIDs.Length;i++)
                 {
                     OleDbCommand MyComm_4=new OleDbCommand("delete from JF_Ads where AdsID=@AdsID",this.conn.dbconn);
-                    MyComm_4.Parameters.Add("@AdsID",Arr_NewsIDs[i]);
+                    MyComm_4.Parameters.Add("@AdsID",Arr_AdsIDs[i]);
                     MyComm_4.ExecuteNonQuery();
                     OleDbCommand MyComm_5=new OleDbCommand("delete from JF_AdsLog where AdsID=@AdsID",this.conn.dbconn);
-                    MyComm_5.Parameters.Add("@AdsID",Arr_NewsIDs[i]);
+                    MyComm_5.Parameters.Add("@AdsID",Arr_AdsIDs[i]);
                     MyComm_5.ExecuteNonQuery();
                 }
                 this.conn.close();
