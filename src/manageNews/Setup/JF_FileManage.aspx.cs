@@ -99,7 +99,7 @@ namespace PrideRix.Net.manageNews.Setup
 						dr1[0]=fi[i].Name;
 						dr1[1]=size;
 						dr1[2]=fi[i].LastWriteTime.ToString();
-						dr1[3]=fi[i].Extension.ToString();
+						dr1[3]=fi[i].Extension;
 						dt.Rows.Add(dr1);
 					}
 					list_files.DataSource=dt;
