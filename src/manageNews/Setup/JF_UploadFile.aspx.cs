@@ -200,8 +200,7 @@ namespace PrideRix.Net.manageNews.Setup
 											gx.DrawImage(tImage,0,0,tImage.Width,tImage.Height);
 											Font fontx = new Font("Verdana",12);
 											Brush bx = new SolidBrush(System.Drawing.Color.White);
-											String strx = WorkWatermark;
-											gx.DrawString(strx,fontx,bx,10,10);    
+											gx.DrawString(WorkWatermark,fontx,bx,10,10);    
 											gx.Dispose();
 											tImage.Save(AttachmentDIR + strNote);
 										}
