@@ -94,7 +94,7 @@ namespace PrideRix.Net.manageNews.Setup
 			string fid="",AttachmentDIR="";
 			string FileType="",WorkWatermark="",WatermarkType="0";
 			
-			int FArrayLength;
+			int FArrayIndex;
 			int TotalFileSize=10240;
 			int thumbwidth=120,thumbheight=120;
 
@@ -166,9 +166,9 @@ namespace PrideRix.Net.manageNews.Setup
 								strNote="watermark" + FileExtName;
 								WatermarkType="0";	//水印图片本身不加水印
 							}
-							for (FArrayLength=0;FArrayLength<FArray.Length;FArrayLength++)
+							for (FArrayIndex=0;FArrayIndex<FArray.Length;FArrayIndex++)
 							{  
-								if(FileExtName.Replace(".","")==FArray[FArrayLength])
+								if(FileExtName.Replace(".","")==FArray[FArrayIndex])
 								{
 									AllowUpFile=true;
 									break;
