@@ -60,8 +60,7 @@ namespace PrideRix.Net.manageNews.Setup
 						OleDbDataReader rs =sqlsubject.ExecuteReader();
 						while(rs.Read())
 						{
-							string path=rs[0].ToString();
-							cd.CreateSpecialty(path);
+							cd.CreateSpecialty(rs[0].ToString());
 						}
 						rs.Close();
 						conn.close();
