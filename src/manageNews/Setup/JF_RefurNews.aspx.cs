@@ -80,14 +80,14 @@ namespace PrideRix.Net.manageNews.Setup
 				inc.PlasesWait(true,"正在刷新新闻, 请稍等...");
 				conn.open();
 				strCategoryid = Regex.Split(categoryidlist,",");
-				for (int categoryid=0;categoryid<strCategoryid.Length;categoryid++)
+				for (int i=0;i<strCategoryid.Length;i++)
 				{
 					#region 栏目信息
 
-					string catid=strCategoryid[categoryid];
+					string catid=strCategoryid[i];
 					string categorypath=null,categorydir=null,nwstemplet=null,fileext=null,newsnavigation=null,CategoryName=null;
 					OleDbCommand sqlcategory=new OleDbCommand("select CategoryPath,CategoryDir,NewsTemplet,FileExt,NewsNavigation,CategoryParent,CategoryName from JF_Category where CategoryID=@CategoryID",conn.dbconn);
-					sqlcategory.Parameters.Add("@CategoryID",strCategoryid[categoryid]);
+					sqlcategory.Parameters.Add("@CategoryID",strCategoryid[i]);
 					OleDbDataReader Rs = sqlcategory.ExecuteReader();
 					if (Rs.Read())
 					{
