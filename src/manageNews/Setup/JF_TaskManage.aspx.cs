@@ -104,10 +104,10 @@ namespace PrideRix.Net.manageNews.Setup
 			try
 			{
 				strctaid = Regex.Split(txt,",");
-				for (int catid=0;catid<strctaid.Length;catid++)
+				for (int i=0;i<strctaid.Length;i++)
 				{
 					OleDbCommand sqlname =new OleDbCommand("select CategoryName from JF_Category where CategoryID=@CategoryID",conn.dbconn);
-					sqlname.Parameters.Add("@CategoryID",strctaid[catid]);
+					sqlname.Parameters.Add("@CategoryID",strctaid[i]);
 					h=h+sqlname.ExecuteScalar().ToString()+" ";
 				}
 			}
