@@ -53,8 +53,8 @@ namespace PrideRix.Net.manageNews.Setup
 					SaveFid.Items.Add(new ListItem("不保存","0"));
 					DataSet dset = new DataSet();
 					dad.Fill(dset);
-					int CategoryValue=dset.Tables[0].Rows.Count;
-					for (int r=0;r<CategoryValue; r++)
+					int FolderCount=dset.Tables[0].Rows.Count;
+					for (int r=0;r<FolderCount; r++)
 					{
 						string lever="";
 						for(int i=0;i<Convert.ToInt16(dset.Tables[0].Rows[r]["CompriseCount"]);i++)
