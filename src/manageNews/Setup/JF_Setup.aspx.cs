@@ -48,8 +48,8 @@ namespace PrideRix.Net.manageNews.Setup
 				try
 				{
 					conn.open();
-					String sqlcategory="select Fid,CompriseCount,FolderTitle,FolderPath from JF_FileManage order by Root desc,orders";
-					OleDbDataAdapter dad = new OleDbDataAdapter (sqlcategory,conn.dbconn);
+					String sqlfolder="select Fid,CompriseCount,FolderTitle,FolderPath from JF_FileManage order by Root desc,orders";
+					OleDbDataAdapter dad = new OleDbDataAdapter (sqlfolder,conn.dbconn);
 					SaveFid.Items.Add(new ListItem("不保存","0"));
 					DataSet dset = new DataSet();
 					dad.Fill(dset);
