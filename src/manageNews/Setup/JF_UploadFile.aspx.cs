@@ -4,14 +4,12 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Data;
 using System.Data.OleDb;
-using System.Drawing;
 using System.IO;
 using System.Web;
 using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using System.Drawing.Drawing2D;
 
 namespace PrideRix.Net.manageNews.Setup
 {
@@ -96,7 +94,7 @@ namespace PrideRix.Net.manageNews.Setup
 			string fid="",AttachmentDIR="";
 			string FileType="",WorkWatermark="",WatermarkType="0";
 			
-			int FArrayLength;
+			int FArrayIndex;
 			int TotalFileSize=10240;
 			int thumbwidth=120,thumbheight=120;
 
@@ -168,9 +166,9 @@ namespace PrideRix.Net.manageNews.Setup
 								strNote="watermark" + FileExtName;
 								WatermarkType="0";	//水印图片本身不加水印
 							}
-							for (FArrayLength=0;FArrayLength<FArray.Length;FArrayLength++)
+							for (FArrayIndex=0;FArrayIndex<FArray.Length;FArrayIndex++)
 							{  
-								if(FileExtName.Replace(".","")==FArray[FArrayLength])
+								if(FileExtName.Replace(".","")==FArray[FArrayIndex])
 								{
 									AllowUpFile=true;
 									break;
@@ -202,8 +200,7 @@ namespace PrideRix.Net.manageNews.Setup
 											gx.DrawImage(tImage,0,0,tImage.Width,tImage.Height);
 											Font fontx = new Font("Verdana",12);
 											Brush bx = new SolidBrush(System.Drawing.Color.White);
-											String strx = WorkWatermark;
-											gx.DrawString(strx,fontx,bx,10,10);    
+											gx.DrawString(WorkWatermark,fontx,bx,10,10);    
 											gx.Dispose();
 											tImage.Save(AttachmentDIR + strNote);
 										}
